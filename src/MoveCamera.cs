@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class MoveCamera : MonoBehaviour {
+
+    public float speed = 0.1f;
+    bool Direction;
+    Camera can;
+    // Use this for initialization
+    void Start () {
+
+        can = GetComponent<Camera>();
+        Direction = true;
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+        if(transform.position.x >= 54)
+        {
+            Direction = true;
+        }
+        if(transform.position.x <= -54)
+        {
+            Direction = false;
+        }
+
+        if (Direction)
+        {
+            transform.Translate(Vector3.left * -speed);
+        }
+       if(!Direction)
+        {
+            transform.Translate(Vector3.left * speed);
+        }
+        if (transform.position.x <= 16)
+        {
+            can.fieldOfView = Mathf.Lerp(can.fieldOfView, 40, Time.deltaTime / 4f);
+        }
+        if(transform.position.x >= 17)
+        {
+            can.fieldOfView = Mathf.Lerp(can.fieldOfView, 60, Time.deltaTime / 4f);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Velnotia.UI
+{
+    /// <summary>
+    /// Panel that runs Open and Close animator triggers; the animator runs only while shown.
+    /// </summary>
+    public abstract class AnimatedAbstractUIController : AbstractUIController
+    {
+        private Animator _animator;
+        private static readonly string OPEN = "Open";
+        private static readonly string CLOSE = "Close";
+
+
+        void Awake()
+        {
+            _animator = Root.GetComponent<Animator>();
+            _animator.enabled = false;
+        }
+
+        public override void Open()
+        {
+            _animator.enabled = true;
+            _animator.SetTrigger(OPEN);
+            base.Open();
+        }
+
+        /// <summary>
+        /// The closed state is set only after the clip ends, so Open during that wait is skipped by
+        /// the base check.
+        /// </summary>
+        public override void Close()
+        {
+            _animator.SetTrigger(CLOSE);
+            StartCoroutine(C_Close());
+        }
+
+        private IEnumerator C_Close()
+        {
+            // Waits for the length of the clip playing now on layer 0; throws if no clip is
+            // playing.
+            yield return new WaitForSeconds(_animator.GetCurrentAnimatorClipInfo(0)[0].clip.length);
+            base.Close();
+            _animator.enabled = false;
+        }
+    }
+}

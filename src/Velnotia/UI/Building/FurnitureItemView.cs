@@ -1,0 +1,7 @@
+namespace Velnotia.UI.Building
+{
+    /// <summary>Визуализация мебели.</summary>
+    public class FurnitureItemView : BuildableItemView
+    {
+    }
+}
