@@ -1,6 +1,6 @@
 namespace Velnotia {
     using System.Collections;
-    using Velnotia.Core.AppModel;
+    using static Velnotia.Core.AppModel;
     using UltimateSurvival.AI;
     using UnityEngine;
     using UltimateSurvival;

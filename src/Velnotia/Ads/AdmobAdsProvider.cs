@@ -1,6 +1,6 @@
 namespace Velnotia.Ads {
     using Velnotia.Core;
-    using Velnotia.Core.AppModel;
+    using static Velnotia.Core.AppModel;
     using Velnotia.Core.Ads;
     using Velnotia.Core.Dto.Ads;
     using Velnotia.Core.Utils;
@@ -11,8 +11,7 @@ namespace Velnotia.Ads {
     using System.Linq;
     using Applovin = GoogleMobileAds.Api.Mediation.UnityAds.UnityAds;
     using UnityEngine;
-    using Storage.RpgData;
-    using Core.Ads.Data;
+    using Storage;
 
     public class AdmobAdsProvider : IAdProvider {
         private string _appKey;

@@ -1,7 +1,7 @@
 namespace Velnotia.Analytics {
     using System.Collections.Generic;
     using System.Linq;
-    using Velnotia.Core.AppModel;
+    using static Velnotia.Core.AppModel;
     using Velnotia.Core.Analytics;
     using Velnotia.Core.Dto.Analytics;
     using UnityLogger;

@@ -1,13 +1,12 @@
 namespace Velnotia.Analytics {
     using Velnotia.Core.Analytics;
-    using Velnotia.Core.AppModel;
+    using static Velnotia.Core.AppModel;
     using Velnotia.Core.Dto.Analytics;
     using Firebase.Analytics;
     using System.Collections.Generic;
     using System.Linq;
     using UnityEngine;
-    using Firebase.Unity.Editor;
-    using Storage.RpgData;
+    using static Storage.RpgData;
 
     public class FirebaseProvider : IAnalyticsProvider
     {

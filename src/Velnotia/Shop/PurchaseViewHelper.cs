@@ -1,5 +1,5 @@
 using System;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
 using Velnotia.UI.Notification;
 using TMPro;

@@ -1,4 +1,4 @@
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
 using Velnotia.Storage;
 using Velnotia.UI.Notification;

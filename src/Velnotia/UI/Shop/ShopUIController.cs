@@ -1,5 +1,5 @@
 using Velnotia.Core;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
 using Velnotia.Observable;
 using Velnotia.Shop;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Velnotia;
 using Velnotia.Core.Ads;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Shop;
 using MEC;
 using Slash.Unity.DataBind.Core.Data;

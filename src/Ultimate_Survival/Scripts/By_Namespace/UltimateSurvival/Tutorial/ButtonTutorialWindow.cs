@@ -1,4 +1,4 @@
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Event;
 using UnityEngine;
 

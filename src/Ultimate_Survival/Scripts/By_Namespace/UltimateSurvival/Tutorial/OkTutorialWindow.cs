@@ -1,4 +1,4 @@
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-using UltimateSurvival.GameController;
+using static UltimateSurvival.GameController;
 using UnityEngine;
 
 namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial

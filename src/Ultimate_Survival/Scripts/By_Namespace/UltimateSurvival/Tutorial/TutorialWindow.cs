@@ -1,5 +1,5 @@
 using System;
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using TMPro;
 using UltimateSurvival;
 using UnityEngine;

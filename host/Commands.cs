@@ -1,0 +1,89 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// The typed commands: tap, type, wait, show, quit.
+/// </summary>
+public class Commands
+{
+    private readonly TextWriter _out;
+
+    public Commands(TextWriter output)
+    {
+        _out = output;
+    }
+
+    /// <summary>
+    /// Runs one command and a frame after it; false on quit.
+    /// </summary>
+    public bool Run(string line)
+    {
+        var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        _out.WriteLine("> " + line.Trim());
+        switch (parts[0])
+        {
+            case "quit":
+                return false;
+            case "wait":
+                EngineLoop.Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                return true;
+            case "show":
+                Show();
+                return true;
+        }
+        var target = parts.Length > 1 ? EngineLoop.Find(parts[1]) : null;
+        if (target == null)
+        {
+            _out.WriteLine("No object: " + (parts.Length > 1 ? parts[1] : ""));
+            return true;
+        }
+        switch (parts[0])
+        {
+            case "tap":
+                UnityEngine.EventSystems.InputSimulator.Tap(target);
+                break;
+            case "type":
+                var input = target.GetComponent<TMP_InputField>();
+                input.text = parts.Length > 2 ? parts[2] : "";
+                input.onEndEdit.Invoke(input.text);
+                break;
+            default:
+                _out.WriteLine("Unknown command: " + parts[0]);
+                break;
+        }
+        EngineLoop.Frame();
+        return true;
+    }
+
+    /// <summary>
+    /// Prints every text that is on screen: active, and under no switched-off canvas.
+    /// </summary>
+    private void Show()
+    {
+        foreach (var root in EngineLoop.Roots.ToList())
+        {
+            foreach (var label in root.GetComponentsInChildren<TextMeshProUGUI>())
+            {
+                if (label.enabled && OnScreen(label.transform))
+                {
+                    _out.WriteLine($"{label.gameObject.name}: {label.text}");
+                }
+            }
+        }
+    }
+
+    private static bool OnScreen(Transform transform)
+    {
+        for (var t = transform; t != null; t = t.parent)
+        {
+            var canvas = t.GetComponent<Canvas>();
+            if (canvas != null && !canvas.enabled) return false;
+        }
+        return true;
+    }
+}
