@@ -7,29 +7,29 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        internal bool enabledFlag = true;
+        internal bool eEnabled = true;
         public bool enabled
         {
-            get => enabledFlag;
-            set { if (enabledFlag == value) return; enabledFlag = value; if (this is MonoBehaviour mb) EngineLoop.Toggle(mb); }
+            get => eEnabled;
+            set { if (eEnabled == value) return; eEnabled = value; if (this is MonoBehaviour mb) EngineLoop.Toggle(mb); }
         }
-        public bool isActiveAndEnabled => enabledFlag && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => eEnabled && gameObject.activeInHierarchy;
     }
 
     // Engine messages (Awake, OnEnable, Start, Update, FixedUpdate, OnDisable, OnDestroy) are found by name; see EngineLoop.
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, on, started;
-        internal readonly List<Coroutine> routines = new List<Coroutine>();
+        internal bool eAwoken, eOn, eStarted;
+        internal readonly List<Coroutine> eRoutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) EngineLoop.Finish(routine); }
         public void StopCoroutine(IEnumerator routine)
         {
-            var co = routines.Find(c => c.routine == routine);
+            var co = eRoutines.Find(c => c.routine == routine);
             if (co != null) EngineLoop.Finish(co);
         }
-        public void StopAllCoroutines() { foreach (var co in routines.ToArray()) EngineLoop.Finish(co); }
+        public void StopAllCoroutines() { foreach (var co in eRoutines.ToArray()) EngineLoop.Finish(co); }
     }
 
     public class YieldInstruction { }

@@ -8,11 +8,11 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool destroyed;
+        internal bool eDestroyed;
         string _name;
         public virtual string name { get => _name; set => _name = value; }
 
-        static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        static bool Dead(Object o) => ReferenceEquals(o, null) || o.eDestroyed;
         public static bool operator ==(Object a, Object b) { bool an = Dead(a), bn = Dead(b); return an || bn ? an && bn : ReferenceEquals(a, b); }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !Dead(o);
@@ -24,7 +24,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keep = true;
+            if (go != null) go.transform.root.gameObject.eKeep = true;
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null);
@@ -36,7 +36,7 @@ namespace UnityEngine
             foreach (var go in EngineLoop.AllObjects(false))
             {
                 if (go is T g) return g;
-                foreach (var c in go.components) if (c is T t && !c.destroyed) return t;
+                foreach (var c in go.eComponents) if (c is T t && !c.eDestroyed) return t;
             }
             return null;
         }
@@ -44,30 +44,30 @@ namespace UnityEngine
 
     public sealed class GameObject : Object
     {
-        internal readonly List<Component> components = new List<Component>();
-        internal bool self = true, asset, keep; // activeSelf, prefab asset (outside the scene), DontDestroyOnLoad
+        internal readonly List<Component> eComponents = new List<Component>();
+        internal bool eActive = true, eAsset, eKeep; // activeSelf, prefab asset (outside the scene), DontDestroyOnLoad
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            asset = EngineLoop.buildingPrefab;
+            eAsset = EngineLoop.buildingPrefab;
             transform = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
             Attach(transform);
-            if (!asset) EngineLoop.roots.Add(this);
+            if (!eAsset) EngineLoop.roots.Add(this);
             foreach (var t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
 
-        internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
+        internal void Attach(Component c) { c.gameObject = this; eComponents.Add(c); }
 
-        public bool activeSelf => self;
-        public bool activeInHierarchy => self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeSelf => eActive;
+        public bool activeInHierarchy => eActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         [Obsolete] public bool active { get => activeSelf; set => SetActive(value); }
         public void SetActive(bool value)
         {
-            if (self == value) return;
-            self = value;
+            if (eActive == value) return;
+            eActive = value;
             EngineLoop.Refresh(this);
         }
 
@@ -88,9 +88,9 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }
-        public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
-        public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T t) l.Add(t); return l.ToArray(); }
+        public Component GetComponent(Type type) { foreach (var c in eComponents) if (type.IsInstanceOfType(c)) return c; return null; }
+        public T GetComponent<T>() { foreach (var c in eComponents) if (c is T t) return t; return default; }
+        public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in eComponents) if (c is T t) l.Add(t); return l.ToArray(); }
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -102,8 +102,8 @@ namespace UnityEngine
         static void Collect<T>(GameObject go, bool inactive, List<T> result)
         {
             if (!inactive && !go.activeInHierarchy) return;
-            foreach (var c in go.components) if (c is T t) result.Add(t);
-            foreach (var ch in go.transform.children) Collect(ch.gameObject, inactive, result);
+            foreach (var c in go.eComponents) if (c is T t) result.Add(t);
+            foreach (var ch in go.transform.eChildren) Collect(ch.gameObject, inactive, result);
         }
         public T GetComponentInParent<T>() { var l = new List<T>(); GetComponentsInParent(false, l); return l.Count > 0 ? l[0] : default; }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { var l = new List<T>(); GetComponentsInParent(includeInactive, l); return l.ToArray(); }
@@ -112,7 +112,7 @@ namespace UnityEngine
             result.Clear();
             for (var tr = transform; tr != null; tr = tr.parent)
                 if (includeInactive || tr.gameObject.activeInHierarchy)
-                    foreach (var c in tr.gameObject.components) if (c is T t) result.Add(t);
+                    foreach (var c in tr.gameObject.eComponents) if (c is T t) result.Add(t);
         }
     }
 
@@ -136,40 +136,40 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        internal Transform _parent;
-        internal readonly List<Transform> children = new List<Transform>();
+        internal Transform eParent;
+        internal readonly List<Transform> eChildren = new List<Transform>();
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent { get => _parent; set => SetParent(value, true); }
-        public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+        public Transform parent { get => eParent; set => SetParent(value, true); }
+        public Transform root => eParent == null ? this : eParent.root;
+        public int childCount => eChildren.Count;
+        public Transform GetChild(int index) => eChildren[index];
+        public IEnumerator GetEnumerator() => eChildren.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            for (var t = p; t != null; t = t._parent) if (t == this) return;
+            for (var t = p; t != null; t = t.eParent) if (t == this) return;
             Vector3 pos = position; Quaternion rot = rotation;
-            if (_parent != null) _parent.children.Remove(this); else EngineLoop.roots.Remove(gameObject);
-            _parent = p;
-            if (p != null) { p.children.Add(this); if (p.gameObject.asset) gameObject.asset = true; }
-            else if (!gameObject.asset && !gameObject.destroyed) EngineLoop.roots.Add(gameObject);
+            if (eParent != null) eParent.eChildren.Remove(this); else EngineLoop.roots.Remove(gameObject);
+            eParent = p;
+            if (p != null) { p.eChildren.Add(this); if (p.gameObject.eAsset) gameObject.eAsset = true; }
+            else if (!gameObject.eAsset && !gameObject.eDestroyed) EngineLoop.roots.Add(gameObject);
             if (worldPositionStays) { position = pos; rotation = rot; }
             EngineLoop.Refresh(gameObject);
         }
 
         public Vector3 position
         {
-            get => _parent == null ? localPosition : _parent.TransformPoint(localPosition);
-            set => localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+            get => eParent == null ? localPosition : eParent.TransformPoint(localPosition);
+            set => localPosition = eParent == null ? value : eParent.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
-            get => _parent == null ? localRotation : _parent.rotation * localRotation;
-            set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+            get => eParent == null ? localRotation : eParent.rotation * localRotation;
+            set => localRotation = eParent == null ? value : Quaternion.Inverse(eParent.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
@@ -180,11 +180,11 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p)
         {
             var q = localPosition + localRotation * Vector3.Scale(localScale, p);
-            return _parent == null ? q : _parent.TransformPoint(q);
+            return eParent == null ? q : eParent.TransformPoint(q);
         }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            var q = Quaternion.Inverse(localRotation) * ((_parent == null ? p : _parent.InverseTransformPoint(p)) - localPosition);
+            var q = Quaternion.Inverse(localRotation) * ((eParent == null ? p : eParent.InverseTransformPoint(p)) - localPosition);
             var s = localScale;
             return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
         }
@@ -195,11 +195,11 @@ namespace UnityEngine
         // Replaces a plain Transform by a RectTransform (AddComponent<RectTransform>()), keeping place and children.
         internal Transform BecomeRect(GameObject go)
         {
-            var r = new RectTransform { _parent = _parent, localPosition = localPosition, localRotation = localRotation, localScale = localScale, gameObject = go };
-            r.children.AddRange(children);
-            foreach (var c in children) c._parent = r;
-            if (_parent != null) _parent.children[_parent.children.IndexOf(this)] = r;
-            go.components[go.components.IndexOf(this)] = r;
+            var r = new RectTransform { eParent = eParent, localPosition = localPosition, localRotation = localRotation, localScale = localScale, gameObject = go };
+            r.eChildren.AddRange(eChildren);
+            foreach (var c in eChildren) c.eParent = r;
+            if (eParent != null) eParent.eChildren[eParent.eChildren.IndexOf(this)] = r;
+            go.eComponents[go.eComponents.IndexOf(this)] = r;
             return r;
         }
     }
@@ -257,7 +257,7 @@ namespace UnityEngine
             GameObject root;
             try
             {
-                root = Shallow(src, map, parent != null && parent.gameObject.asset);
+                root = Shallow(src, map, parent != null && parent.gameObject.eAsset);
                 root.name = src.name + "(Clone)";
                 foreach (var kv in map)
                     if (kv.Key is Component c)
@@ -269,7 +269,7 @@ namespace UnityEngine
                             if (t is RectTransform rt) { var cr = (RectTransform)ct; cr.sizeDelta = rt.sizeDelta; cr.pivot = rt.pivot; }
                         }
                         else CopyFields(c, kv.Value, map, 0);
-                        if (c is Behaviour b) ((Behaviour)kv.Value).enabledFlag = b.enabledFlag;
+                        if (c is Behaviour b) ((Behaviour)kv.Value).eEnabled = b.eEnabled;
                     }
                 if (parent != null) root.transform.SetParent(parent, false);
                 place?.Invoke(root.transform);
@@ -284,15 +284,15 @@ namespace UnityEngine
             var was = EngineLoop.buildingPrefab; EngineLoop.buildingPrefab = asset;
             var go = src.transform is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
             EngineLoop.buildingPrefab = was;
-            go.self = src.self;
+            go.eActive = src.eActive;
             map[src] = go; map[src.transform] = go.transform;
-            foreach (var c in src.components)
-                if (!(c is Transform) && !c.destroyed)
+            foreach (var c in src.eComponents)
+                if (!(c is Transform) && !c.eDestroyed)
                 {
                     var cc = (Component)Activator.CreateInstance(c.GetType(), true);
                     go.Attach(cc); map[c] = cc;
                 }
-            foreach (var ch in src.transform.children)
+            foreach (var ch in src.transform.eChildren)
             {
                 var cg = Shallow(ch.gameObject, map, asset);
                 cg.transform.SetParent(go.transform, false);
@@ -312,7 +312,7 @@ namespace UnityEngine
                 {
                     bool standIn = (t.Namespace ?? "").StartsWith("UnityEngine") || (t.Namespace ?? "").StartsWith("TMPro");
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType)
+                        if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(f.FieldType)
                             && (f.IsPublic || standIn || f.IsDefined(typeof(SerializeField), true)))
                             list.Add(f);
                 }
@@ -325,7 +325,7 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            return t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t)
+            return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t)
                    && !(t.Namespace ?? "").StartsWith("System");
         }
 

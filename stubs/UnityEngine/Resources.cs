@@ -25,8 +25,8 @@ namespace UnityEngine
         static void MakeAsset(GameObject go)
         {
             if (go.transform.parent == null) EngineLoop.roots.Remove(go);
-            go.asset = true;
-            foreach (var ch in go.transform.children) MakeAsset(ch.gameObject);
+            go.eAsset = true;
+            foreach (var ch in go.transform.eChildren) MakeAsset(ch.gameObject);
         }
 
         internal static void Clear()

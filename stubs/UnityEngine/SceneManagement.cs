@@ -54,7 +54,7 @@ namespace UnityEngine.SceneManagement
                 Action build;
                 lock (scenes) { index = scenes.FindIndex(s => s.name == name); build = index >= 0 ? scenes[index].build : null; }
                 if (build == null) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered"); continue; }
-                foreach (var root in EngineLoop.Roots) if (!root.keep) EngineLoop.DestroyNow(root);
+                foreach (var root in EngineLoop.Roots) if (!root.eKeep) EngineLoop.DestroyNow(root);
                 active = new Scene { name = name, buildIndex = index };
                 EngineLoop.Load(build);
                 try { sceneLoaded?.Invoke(active, LoadSceneMode.Single); } catch (Exception e) { EngineLoop.Report(e); }

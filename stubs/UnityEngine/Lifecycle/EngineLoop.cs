@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public static void Reset(string persistentDataPath, bool developerBuild)
         {
-            foreach (var go in AllObjects(true)) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
+            foreach (var go in AllObjects(true)) { go.eDestroyed = true; foreach (var c in go.eComponents) c.eDestroyed = true; }
             roots.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear(); pendingDestroy.Clear(); Exceptions.Clear();
             defer = 0; buildingPrefab = false; time = 0;
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
@@ -61,17 +61,18 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale; time += Time.deltaTime; Time.time = (float)time;
             SceneManager.LoadPending();
             RunStarts();
-            foreach (var mb in behaviours.ToArray()) if (mb.on && mb.started && !mb.destroyed) Send(mb, FixedUpdateMsg);
-            foreach (var mb in behaviours.ToArray()) if (mb.on && mb.started && !mb.destroyed) Send(mb, UpdateMsg);
+            foreach (var mb in behaviours.ToArray()) if (mb.eOn && mb.eStarted && !mb.eDestroyed) Send(mb, FixedUpdateMsg);
+            foreach (var mb in behaviours.ToArray()) if (mb.eOn && mb.eStarted && !mb.eDestroyed) Send(mb, UpdateMsg);
             ResumeCoroutines(false);
             try { OnFrame?.Invoke(); } catch (Exception e) { Report(e); }
             ResumeCoroutines(true);
             FlushDestroys();
         }
 
+        /// <summary>Frames of 1/30 s (unscaled) until that much time has passed.</summary>
         public static void Run(float seconds)
         {
-            for (double end = time + seconds - 1e-6; time < end;) Frame();
+            for (int n = (int)Math.Ceiling(seconds * 30 - 1e-3); n > 0; n--) Frame();
         }
 
         /// <summary>Depth-first over all scene roots, inactive objects included; first object with that name.</summary>
@@ -103,9 +104,9 @@ namespace UnityEngine
             while (stack.Count > 0)
             {
                 var t = stack.Pop();
-                if (t.gameObject.destroyed || (!includeInactive && !t.gameObject.activeSelf)) continue;
+                if (t.gameObject.eDestroyed || (!includeInactive && !t.gameObject.activeSelf)) continue;
                 yield return t.gameObject;
-                for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
+                for (int i = t.eChildren.Count - 1; i >= 0; i--) stack.Push(t.eChildren[i]);
             }
         }
 
@@ -137,7 +138,7 @@ namespace UnityEngine
             Debug.LogException(e);
         }
 
-        static bool Dying(MonoBehaviour mb) => mb.destroyed || pendingDestroy.Contains(mb) || pendingDestroy.Contains(mb.gameObject);
+        static bool Dying(MonoBehaviour mb) => mb.eDestroyed || pendingDestroy.Contains(mb) || pendingDestroy.Contains(mb.gameObject);
 
         // A component was added.
         internal static void Wake(GameObject go, MonoBehaviour mb)
@@ -150,40 +151,40 @@ namespace UnityEngine
         static void Activate(MonoBehaviour mb)
         {
             var go = mb.gameObject;
-            if (go.asset || mb.destroyed || !go.activeInHierarchy) return;
-            if (!mb.awoken) { mb.awoken = true; Send(mb, AwakeMsg); }
-            if (mb.enabledFlag && !mb.on && go.activeInHierarchy && !Dying(mb))
+            if (go.eAsset || mb.eDestroyed || !go.activeInHierarchy) return;
+            if (!mb.eAwoken) { mb.eAwoken = true; Send(mb, AwakeMsg); }
+            if (mb.eEnabled && !mb.eOn && go.activeInHierarchy && !Dying(mb))
             {
-                mb.on = true;
+                mb.eOn = true;
                 Send(mb, OnEnableMsg);
-                if (!mb.started) pendingStart.Add(mb);
+                if (!mb.eStarted) pendingStart.Add(mb);
             }
         }
 
         static void Deactivate(MonoBehaviour mb, bool stopCoroutines)
         {
-            if (mb.on) { mb.on = false; Send(mb, OnDisableMsg); }
+            if (mb.eOn) { mb.eOn = false; Send(mb, OnDisableMsg); }
             if (stopCoroutines) mb.StopAllCoroutines();
         }
 
         // Brings the behaviours of go and its children in line with activeInHierarchy.
         internal static void Refresh(GameObject go)
         {
-            if (defer > 0 || go.asset || go.destroyed) return;
-            foreach (var c in go.components.ToArray())
+            if (defer > 0 || go.eAsset || go.eDestroyed) return;
+            foreach (var c in go.eComponents.ToArray())
                 if (c is MonoBehaviour mb)
                 {
                     if (go.activeInHierarchy) Activate(mb);
-                    else if (mb.on || mb.routines.Count > 0) Deactivate(mb, true);
+                    else if (mb.eOn || mb.eRoutines.Count > 0) Deactivate(mb, true);
                 }
-            foreach (var ch in go.transform.children.ToArray()) Refresh(ch.gameObject);
+            foreach (var ch in go.transform.eChildren.ToArray()) Refresh(ch.gameObject);
         }
 
         // Behaviour.enabled changed. Like Unity, disabling does not stop coroutines.
         internal static void Toggle(MonoBehaviour mb)
         {
-            if (defer > 0 || mb.gameObject.asset || !mb.gameObject.activeInHierarchy) return;
-            if (mb.enabledFlag) Activate(mb); else Deactivate(mb, false);
+            if (defer > 0 || mb.gameObject.eAsset || !mb.gameObject.activeInHierarchy) return;
+            if (mb.eEnabled) Activate(mb); else Deactivate(mb, false);
         }
 
         static void RunStarts()
@@ -194,8 +195,8 @@ namespace UnityEngine
                 pendingStart.Clear();
                 foreach (var mb in list)
                 {
-                    if (mb.started || !mb.on || Dying(mb)) continue;
-                    mb.started = true;
+                    if (mb.eStarted || !mb.eOn || Dying(mb)) continue;
+                    mb.eStarted = true;
                     if (Send(mb, StartMsg) is IEnumerator e) StartCoroutine(mb, e);
                 }
             }
@@ -227,50 +228,50 @@ namespace UnityEngine
                     Disable(go);
                     Kill(go);
                     var t = go.transform;
-                    if (t._parent != null) t._parent.children.Remove(t); else roots.Remove(go);
+                    if (t.eParent != null) t.eParent.eChildren.Remove(t); else roots.Remove(go);
                     break;
                 case Transform _:
                     Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead.");
                     break;
                 case Component c:
-                    if (c is MonoBehaviour mb) { Deactivate(mb, true); if (mb.awoken) Send(mb, OnDestroyMsg); behaviours.Remove(mb); }
-                    c.destroyed = true;
-                    c.gameObject.components.Remove(c);
+                    if (c is MonoBehaviour mb) { Deactivate(mb, true); if (mb.eAwoken) Send(mb, OnDestroyMsg); behaviours.Remove(mb); }
+                    c.eDestroyed = true;
+                    c.gameObject.eComponents.Remove(c);
                     break;
                 default:
-                    obj.destroyed = true;
+                    obj.eDestroyed = true;
                     break;
             }
         }
 
         static void Disable(GameObject go)
         {
-            foreach (var c in go.components.ToArray()) if (c is MonoBehaviour mb) Deactivate(mb, true);
-            foreach (var ch in go.transform.children.ToArray()) Disable(ch.gameObject);
+            foreach (var c in go.eComponents.ToArray()) if (c is MonoBehaviour mb) Deactivate(mb, true);
+            foreach (var ch in go.transform.eChildren.ToArray()) Disable(ch.gameObject);
         }
 
         static void Kill(GameObject go)
         {
-            foreach (var ch in go.transform.children.ToArray()) Kill(ch.gameObject);
-            foreach (var c in go.components.ToArray())
+            foreach (var ch in go.transform.eChildren.ToArray()) Kill(ch.gameObject);
+            foreach (var c in go.eComponents.ToArray())
             {
-                if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); if (mb.awoken) Send(mb, OnDestroyMsg); behaviours.Remove(mb); }
-                c.destroyed = true;
+                if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); if (mb.eAwoken) Send(mb, OnDestroyMsg); behaviours.Remove(mb); }
+                c.eDestroyed = true;
             }
-            go.destroyed = true;
+            go.eDestroyed = true;
         }
 
         // ---- coroutines
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
-            if (owner.destroyed || !owner.gameObject.activeInHierarchy)
+            if (owner.eDestroyed || !owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.gameObject.name + "' is inactive!");
                 return null;
             }
             var co = new Coroutine { routine = routine, owner = owner };
-            owner.routines.Add(co);
+            owner.eRoutines.Add(co);
             coroutines.Add(co);
             Step(co);
             return co;
@@ -296,7 +297,7 @@ namespace UnityEngine
         {
             co.done = true;
             coroutines.Remove(co);
-            co.owner.routines.Remove(co);
+            co.owner.eRoutines.Remove(co);
         }
 
         static bool Ready(Coroutine co, bool endOfFrame)
