@@ -18,7 +18,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && Dead(this);
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name + " (" + GetType().FullName + ")";
+        public override string ToString() => eDestroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj) => EngineLoop.Destroy(obj);
         public static void DontDestroyOnLoad(Object target)
@@ -234,8 +234,7 @@ namespace UnityEngine
         public byte[] bytes { get; internal set; }
     }
 
-    public class Texture : Object { public int width { get; set; } public int height { get; set; } }
-    public class Texture2D : Texture { }
+    public class Texture : Object { }
     public class Sprite : Object { }
 
     // Instantiate: deep copy of a hierarchy, remapping references into the copied hierarchy to the copies.
