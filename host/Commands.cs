@@ -48,9 +48,7 @@ public class Commands
                 UnityEngine.EventSystems.InputSimulator.Tap(target);
                 break;
             case "type":
-                var input = target.GetComponent<TMP_InputField>();
-                input.text = parts.Length > 2 ? parts[2] : "";
-                input.onEndEdit.Invoke(input.text);
+                UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");
                 break;
             default:
                 _out.WriteLine("Unknown command: " + parts[0]);
