@@ -44,11 +44,11 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
-            if (!_hooked) { EngineLoop.OnFrame += Update; _hooked = true; }
+            if (!_hooked) { EngineLoop.OnFrame += Update; EngineLoop.OnReset += Running.Clear; _hooked = true; }
             Running.Add(t);
         }
 
-        /// <summary>One step by Time.deltaTime. A tween whose target was destroyed is dropped silently.</summary>
+        /// <summary>One step by Time.deltaTime. A tween whose target was destroyed is dropped silently; a throwing OnComplete is logged.</summary>
         private static void Update()
         {
             foreach (var t in Running.ToArray())
@@ -67,7 +67,9 @@ namespace DG.Tweening
             if (!t.active) return;
             t.active = false;
             Running.Remove(t);
-            if (complete && t.onComplete != null) t.onComplete();
+            if (!complete || t.onComplete == null) return;
+            try { t.onComplete(); }
+            catch (Exception e) { EngineLoop.Exceptions.Add(e); Debug.LogException(e); }
         }
 
         public static int KillAll(bool complete = false)

@@ -218,9 +218,14 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
+        /// <summary>As Unity's event system: a handler that throws is logged (and kept in EngineLoop.Exceptions); the rest still run.</summary>
         private static void Execute<T>(GameObject go, Action<T> call) where T : class
         {
-            foreach (var h in Targets<T>(go)) call(h);
+            foreach (var h in Targets<T>(go))
+            {
+                try { call(h); }
+                catch (Exception e) { EngineLoop.Exceptions.Add(e); Debug.LogException(e); }
+            }
         }
 
         private static GameObject ExecuteHierarchy<T>(GameObject go, Action<T> call) where T : class

@@ -5,7 +5,7 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
-    /// <summary>Pinhole camera on its transform (no roll); the screen is Screen.width x Screen.height.</summary>
+    /// <summary>Pinhole camera at its transform, looking along forward; the screen is Screen.width x Screen.height.</summary>
     public class Camera : Behaviour
     {
         private float[] _layerCullDistances = new float[32];
@@ -64,12 +64,8 @@ namespace UnityEngine
 
         private void Basis(out Vector3 pos, out Vector3 f, out Vector3 r, out Vector3 u)
         {
-            pos = transform.position;
-            f = WorldMath.Normalize(transform.forward);
-            r = WorldMath.Cross(new Vector3(0, 1, 0), f);
-            // Looking straight up or down: keep world x as the screen's right.
-            r = WorldMath.Dot(r, r) < 1e-8f ? new Vector3(1, 0, 0) : WorldMath.Normalize(r);
-            u = WorldMath.Cross(f, r);
+            var t = transform;
+            pos = t.position; f = t.forward; r = t.right; u = t.up;
         }
     }
 
@@ -117,7 +113,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private Material _material;
+        [NonSerialized] private Material _material;
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
 
