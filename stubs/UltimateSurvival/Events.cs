@@ -66,6 +66,8 @@ namespace UltimateSurvival
 
         public void AddListener(Action<T> listener) { m_Listeners += listener; }
 
+        public void RemoveListener(Action<T> listener) { m_Listeners -= listener; }
+
         public void Send(T arg) { m_Listeners?.Invoke(arg); }
     }
 

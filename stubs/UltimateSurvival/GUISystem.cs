@@ -237,7 +237,7 @@ namespace UltimateSurvival.GUISystem
             var slots = GetComponentsInChildren<Slot>(true).ToList();
             var template = m_SlotTemplate != null ? m_SlotTemplate : slots.FirstOrDefault();
             while (slots.Count < holders.Count && template != null)
-                slots.Add(Instantiate(template, slots.Count > 0 ? slots[0].transform.parent : transform));
+                slots.Add(Instantiate(template, transform));
 
             m_ItemHolders = holders;
             m_Slots = slots.Take(holders.Count).ToList();
