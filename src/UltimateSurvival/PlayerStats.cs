@@ -93,12 +93,12 @@ namespace UltimateSurvival
             {
                 if (item.HasProperty("Thirst Change"))// set thirst value
                 {
-                    if (Player.Thirst.Get() < 100f || Player.Thirst.Get() > 0f)
+                    if (Player.Thirst.Get() < 100f && Player.Thirst.Get() > 0f)
                         Player.Thirst.Set(Player.Thirst.Get() + item.GetPropertyValue("Thirst Change").RandomInt.RandomValue);
                 }
                 if (item.HasProperty("Hunger Change"))// set hunger value
                 {
-                    if (Player.Hunger.Get() < 100f || Player.Hunger.Get() > 0f)
+                    if (Player.Hunger.Get() < 100f && Player.Hunger.Get() > 0f)
                         Player.Hunger.Set(Player.Hunger.Get() + item.GetPropertyValue("Hunger Change").RandomInt.RandomValue);
                 }
                 if (item.HasProperty("Health Change"))// set health value

@@ -29,6 +29,7 @@ namespace UltimateSurvival.Debugging
 		{
 			foreach(var itemToAdd in m_InventoryItems)
 			{
+				Velnotia.UI.InventoryUIController.I.AddItem(itemToAdd.Name, itemToAdd.Count, out _);
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PowerInventory;
 using DG.Tweening;
 
 namespace UltimateSurvival.GUISystem

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UltimateSurvival;
 using UltimateSurvival.GUISystem;
-using UltimateSurvival.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityLogger;
@@ -99,7 +98,7 @@ namespace Velnotia.UI
                 NotificationWindowUIController.I.OpenOk(
                     title,
                     desc,
-                    onOk:() => 
+                    onOkAction:() => 
                     {
                         NotificationWindowUIController.I.CloseCurrentWindow();
                     });
@@ -114,7 +113,7 @@ namespace Velnotia.UI
                 data.Desc, 
                 RpgData.Name.Get(),                       
                 15,
-                onOk: newName => 
+                onConfirmNewName: newName => 
                 {
                     //При первом входе игрока имя - пустая строка, чтобы сработало ввывести окно и заставить игрока ввести имя
                     if (!string.IsNullOrEmpty(newName) && !newName.Equals(RpgData.Name.Get()))

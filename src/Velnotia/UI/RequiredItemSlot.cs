@@ -3,7 +3,6 @@ using Velnotia.Core;
 using TMPro;
 using UltimateSurvival;
 using UltimateSurvival.GUISystem;
-using UltimateSurvival.GUISystem.Interaction;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using Velnotia.UI.Shop;
 using TMPro;
 using UnityEngine;
-using UnityAudio;
 using UnityEngine.UI;
 
 namespace Velnotia.UI

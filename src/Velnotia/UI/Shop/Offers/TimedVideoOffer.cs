@@ -131,7 +131,7 @@ namespace Velnotia.UI.Shop.Offers
                         AppModel.AnController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Cancel", true);
                     },
                     "WatchKey".Localize(),
-                    Cancel: () =>
+                    bgBackAction: () =>
                     {
                         AppModel.AnController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Cancel", true);
                     }
