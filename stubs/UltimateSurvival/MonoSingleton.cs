@@ -1,22 +1,25 @@
-// Stand-in for UltimateSurvival (survival framework): MonoSingleton<T>
+// Stand-in for the survival framework's MonoSingleton<T> (missing from the tree): one live instance, found or created on first use.
 using UnityEngine;
 
 namespace UltimateSurvival
 {
-    /// <summary>
-    /// Scene-wide single instance, found on first use (derived classes keep their own Awake).
-    /// </summary>
     public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
     {
-        private static T m_Instance;
+        private static T _instance;
 
         public static T Instance
         {
             get
             {
-                if (m_Instance == null)
-                    m_Instance = FindObjectOfType<T>();
-                return m_Instance;
+                if (_instance == null)
+                {
+                    _instance = FindObjectOfType<T>();
+                    if (_instance == null)
+                    {
+                        _instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                    }
+                }
+                return _instance;
             }
         }
     }

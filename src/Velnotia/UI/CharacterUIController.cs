@@ -1,4 +1,4 @@
-using Velnotia.Core.AppModel;
+using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
 using Velnotia.Storage;
 using Velnotia.UI.Notification;
@@ -363,7 +363,7 @@ namespace Velnotia.UI
             var modelPath = RpgData.IsPlayerMale
                 ? "MenuModels/PlayerModelMale"
                 : "MenuModels/PlayerModelFemale";
-            GameObject model = Instantiate(ResourceManager.Load<GameObject>(modelPath, false));
+            GameObject model = Instantiate(Core.AppModel.ResourceManager.Load<GameObject>(modelPath, false));
             _character.Init(model);
         }
         
