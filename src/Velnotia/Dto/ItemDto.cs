@@ -11,6 +11,21 @@ namespace Velnotia.Dto
 
         public List<float> propertyValues = new List<float>();
 
+        /// <summary>The holder's item with the current values of its float properties.</summary>
+        public static ItemDto CreateFromItemHolder(UltimateSurvival.ItemHolder holder)
+        {
+            var item = holder.CurrentItem;
+            var dto = new ItemDto { ItemName = item.Name, ItemCount = item.CurrentInStack };
+            foreach (var value in item.PropertyValues)
+            {
+                if (value.Type != UltimateSurvival.ItemProperty.Type.Float)
+                    continue;
+                dto.propertyNames.Add(value.Name);
+                dto.propertyValues.Add(value.Float.Current);
+            }
+            return dto;
+        }
+
         public float GetPropertyValueByName(string name)
         {
             var index = propertyNames.IndexOf(name);

@@ -18,6 +18,15 @@ namespace Velnotia.Dto
 
         [JsonIgnore]
         public int ItemCount { get => _itemCount; set => _itemCount = value; }
+
+        public SimpleItemDto() { }
+
+        /// <summary>The item's name and the count in its stack.</summary>
+        public SimpleItemDto(UltimateSurvival.SavableItem item)
+        {
+            _itemName = item.Name;
+            _itemCount = item.CurrentInStack;
+        }
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ namespace Velnotia.Shop
         public static void HandleStorePurchase(string sku, Core.Dto.Store.StoreItemDto storeItemDto)
         {
             AnController.ProceedBuyShopItem(sku);
-            Store.BuyProduct(sku, () =>
+            Core.AppModel.Store.BuyProduct(sku, () =>
             {
                 HandleSuccessPurchase(sku, storeItemDto);
             }, (reason) =>

@@ -1,7 +1,6 @@
 using Velnotia.Core;
 using static Velnotia.Core.AppModel;
 using Velnotia.Localization;
-using Velnotia.Observable;
 using Velnotia.Shop;
 using Velnotia.Storage;
 using System.Collections;

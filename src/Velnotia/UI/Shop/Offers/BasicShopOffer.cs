@@ -1,6 +1,5 @@
 using Velnotia.Analytics;
 using Velnotia.Core;
-using Velnotia.Core.Dto.Resource;
 using Velnotia.Core.Dto.Store;
 using Velnotia.Core.IAP;
 using Velnotia.Core.Utils;
