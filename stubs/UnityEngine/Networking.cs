@@ -19,6 +19,16 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
+        static readonly System.Collections.Generic.List<Task> pending = new System.Collections.Generic.List<Task>();
+
+        // While a request is out, a frame lasts its delta time on the wall clock too, so the game's waits and
+        // the network's answer meet as on a device.
+        static UnityWebRequest() => EngineLoop.OnFrame += () =>
+        {
+            Task[] tasks;
+            lock (pending) { pending.RemoveAll(t => t.IsCompleted); tasks = pending.ToArray(); }
+            if (tasks.Length > 0) Task.WaitAny(tasks, (int)(Time.deltaTime * 1000));
+        };
 
         public string url { get; set; }
         public string method { get; set; } = "GET";
@@ -39,7 +49,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var op = new UnityWebRequestAsyncOperation { webRequest = this };
-            Task.Run(async () =>
+            var task = Task.Run(async () =>
             {
                 try
                 {
@@ -59,6 +69,7 @@ namespace UnityEngine.Networking
                 isDone = true;
                 op.Complete();
             });
+            lock (pending) pending.Add(task);
             return op;
         }
 

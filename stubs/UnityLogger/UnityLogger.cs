@@ -33,20 +33,13 @@ namespace UnityLogger
 
         class Logger : ILog
         {
-            readonly string _name;
-            string _prefix;
+            readonly string _prefix;
             LogLevel _level = LogLevel.ALL;
 
-            public Logger(string name) { _name = name; _prefix = "[" + name + "] "; }
+            public Logger(string name) { _prefix = "[" + name + "] "; }
 
-            public Color Color
-            {
-                set
-                {
-                    int C(float f) => (int)(System.Math.Clamp(f, 0f, 1f) * 255f + 0.5f);
-                    _prefix = string.Format("<color=#{0:X2}{1:X2}{2:X2}>[{3}]</color> ", C(value.r), C(value.g), C(value.b), _name);
-                }
-            }
+            // Tints the logger's lines in Unity's console; a plain console shows them untinted.
+            public Color Color { set { } }
 
             public LogLevel Level { set { _level = value; } }
 
