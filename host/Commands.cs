@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, type, wait, show, quit.
+/// The typed commands: tap, hold, drag, type, wait, show, quit.
 /// </summary>
 public class Commands
 {
@@ -46,6 +46,12 @@ public class Commands
         {
             case "tap":
                 UnityEngine.EventSystems.InputSimulator.Tap(target);
+                break;
+            case "hold":
+                UnityEngine.EventSystems.InputSimulator.Hold(target, float.Parse(parts[2], CultureInfo.InvariantCulture));
+                break;
+            case "drag":
+                UnityEngine.EventSystems.InputSimulator.Drag(target, EngineLoop.Find(parts[2]));
                 break;
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace UltimateSurvival
 {
     /// <summary>Scene root: the databases, the world camera and the local player.</summary>
-    public class GameController : MonoSingleton<GameController>
+    public partial class GameController : MonoSingleton<GameController>
     {
         public const string ItemDatabasePath = "Custom Data/Items/Item Database";
 

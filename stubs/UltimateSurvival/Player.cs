@@ -11,7 +11,7 @@ namespace UltimateSurvival
     /// The player's event hub (health, ChangeHealth and Death come from EntityEventHandler). Equipping
     /// is answered here: ChangeEquippedItem makes the item the equipped one.
     /// </summary>
-    public class PlayerEventHandler : EntityEventHandler
+    public partial class PlayerEventHandler : EntityEventHandler
     {
         public Value<float> Hunger = new Value<float>(100f);
         public Value<float> Thirst = new Value<float>(100f);
