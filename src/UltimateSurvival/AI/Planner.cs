@@ -51,6 +51,7 @@ namespace UltimateSurvival.AI
                     // matchingActions lists the goal's action first, then the actions supplying
                     // its preconditions. Reversing puts the deepest supplier first, so [Eat,
                     // GetFood] enqueues GetFood, then Eat.
+                    plan.Clear();
                     for (int j = matchingActions.Count - 1; j >= 0; j--)
                         plan.Enqueue(matchingActions[j]);
 
@@ -73,8 +74,9 @@ namespace UltimateSurvival.AI
         {
             for (int i = 0; i < actions.Count; i++)
             {
-                StateData effects = actions[i].Effects;
-                StateData conditions = actions[i].Preconditions;
+                Action action = actions[i];
+                StateData effects = action.Effects;
+                StateData conditions = action.Preconditions;
 
                 foreach (var goal in goalState.m_Dictionary)
                 {
@@ -85,10 +87,10 @@ namespace UltimateSurvival.AI
                         // throws.
                         bool   match  = effect.Value.ToString() == goal.Value.ToString();
 
-                        if (found && match)
+                        if (found && match && actions.Remove(action))
                         {
-                            related.Add(actions[i]);
-                            actions.Remove(actions[i]);
+                            related.Add(action);
+                            i = -1; // the list changed: scan it again from the start
                             
                             // The matched action's preconditions become the next state to satisfy,
                             // which appends their suppliers after it.
