@@ -246,7 +246,7 @@ namespace UltimateSurvival.GUISystem
                 var bound = i < holders.Count;
                 slots[i].gameObject.SetActive(bound);
                 if (bound)
-                    slots[i].name = m_Name + " Slot " + i;
+                    slots[i].name = m_Name.Replace(" ", "") + "Slot" + i;
                 slots[i].Link(this, bound ? holders[i] : null);
             }
         }
