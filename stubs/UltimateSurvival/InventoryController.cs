@@ -3,15 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using UltimateSurvival.GUISystem;
 using UnityEngine;
-using Velnotia.UI;
 
 namespace UltimateSurvival
 {
     public enum InventoryState { Closed, Open }
 
     /// <summary>
-    /// Adds, removes and checks items in a named container ("Pocket", "Bag", a loot panel ...),
-    /// drops and removes items, and keeps whether the inventory screen is open.
+    /// Adds, removes and checks items in a named container ("Pocket", "Bag", a loot panel ...) and
+    /// drops and removes items. State is the framework's own inventory window, which this game
+    /// replaced by its InventoryUIController: it stays Closed (the building plan opens from the
+    /// inventory screen while that is still open).
     /// </summary>
     public class InventoryController : MonoSingleton<InventoryController>
     {
@@ -21,16 +22,6 @@ namespace UltimateSurvival
         public bool IsClosed { get { return State.Get() == InventoryState.Closed; } }
 
         public ItemDatabase Database { get { return GameController.Instance.ItemDatabase; } }
-
-        private void Awake()
-        {
-            AbstractUIController.Action += OnPanelToggled;
-        }
-
-        private void OnDestroy()
-        {
-            AbstractUIController.Action -= OnPanelToggled;
-        }
 
         /// <summary>Stacks onto the same item first, then into empty holders; added may be less than amount.</summary>
         public void AddItemToCollection(string itemName, int amount, string collection, out int added)
@@ -113,12 +104,6 @@ namespace UltimateSurvival
         {
             var container = ItemContainer.Find(collection);
             return container != null ? container.ItemHolders : null;
-        }
-
-        private void OnPanelToggled(Canvas root, bool opened)
-        {
-            if (InventoryUIController.I != null && root != null && root.GetComponentInParent<InventoryUIController>() == InventoryUIController.I)
-                State.Set(opened ? InventoryState.Open : InventoryState.Closed);
         }
     }
 }

@@ -9,7 +9,9 @@ namespace UltimateSurvival
 {
     /// <summary>
     /// The player's event hub (health, ChangeHealth and Death come from EntityEventHandler). Equipping
-    /// is answered here: ChangeEquippedItem makes the item the equipped one.
+    /// is answered here: ChangeEquippedItem makes the item the equipped one; OpenBuildingPlan(true)
+    /// equips the "BuildingPlan" item and starts SelectBuildable, OpenBuildingPlan(false) gives the
+    /// tool held before back.
     /// </summary>
     public class PlayerEventHandler : EntityEventHandler
     {
@@ -41,6 +43,8 @@ namespace UltimateSurvival
         /// <summary>Learning points granted on reaching the current level.</summary>
         public int LearningPointsCurrentLevel { get { return PerLevel(AppModel.GameState.InGameConfig.LearningPoints); } }
 
+        private SavableItem m_ToolBeforePlan;
+
         private void Awake()
         {
             ChangeEquippedItem.SetTryer((item, updateUI) =>
@@ -48,6 +52,26 @@ namespace UltimateSurvival
                 EquippedItem.Set(item);
                 return true;
             });
+            OpenBuildingPlan.SetTryer(Try_OpenBuildingPlan);
+        }
+
+        private bool Try_OpenBuildingPlan(bool open)
+        {
+            if (!open)
+            {
+                SelectBuildable.ForceStop();
+                return ChangeEquippedItem.Try(m_ToolBeforePlan, true);
+            }
+            ItemData plan;
+            if (!GameController.Instance.ItemDatabase.FindItemByName("BuildingPlan", out plan))
+                return false;
+            if (EquippedItem.Get() == null || EquippedItem.Get().Name != plan.Name)
+                m_ToolBeforePlan = EquippedItem.Get();
+            ChangeEquippedItem.Try(new SavableItem(plan), true);
+            if (SelectBuildable.Active || SelectBuildable.TryStart())
+                return true;
+            ChangeEquippedItem.Try(m_ToolBeforePlan, true);
+            return false;
         }
 
         private int PerLevel(System.Collections.Generic.List<int> values)
