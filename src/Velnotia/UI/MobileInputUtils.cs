@@ -27,6 +27,5 @@ namespace Velnotia.UI
         {
             Up.Add(key);
         }
-
     }
 }
