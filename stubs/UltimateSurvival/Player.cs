@@ -13,7 +13,7 @@ namespace UltimateSurvival
     /// equips the "BuildingPlan" item and starts SelectBuildable, OpenBuildingPlan(false) gives the
     /// tool held before back.
     /// </summary>
-    public class PlayerEventHandler : EntityEventHandler
+    public partial class PlayerEventHandler : EntityEventHandler
     {
         public Value<float> Hunger = new Value<float>(100f);
         public Value<float> Thirst = new Value<float>(100f);
