@@ -65,7 +65,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Prints every text that is on screen: active, and under no switched-off canvas.
+    /// Prints every text and picture on screen: active, under no switched-off canvas or faded-out group.
     /// </summary>
     private void Show()
     {
@@ -75,7 +75,14 @@ public class Commands
             {
                 if (label.enabled && OnScreen(label.transform))
                 {
-                    _out.WriteLine($"{label.gameObject.name}: {label.text}");
+                    _out.WriteLine($"{label.transform.parent?.name}/{label.gameObject.name}: {label.text}");
+                }
+            }
+            foreach (var image in root.GetComponentsInChildren<UnityEngine.UI.Image>())
+            {
+                if (image.enabled && image.sprite != null && OnScreen(image.transform))
+                {
+                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]");
                 }
             }
         }
@@ -87,6 +94,8 @@ public class Commands
         {
             var canvas = t.GetComponent<Canvas>();
             if (canvas != null && !canvas.enabled) return false;
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0f) return false;
         }
         return true;
     }

@@ -123,7 +123,8 @@ namespace UltimateSurvival
         public string Name { get { return m_Name; } }
         public string DisplayName { get { return string.IsNullOrEmpty(m_DisplayName) ? m_Name : m_DisplayName; } }
         public string Category { get { return m_Category; } }
-        public Sprite Icon { get { return m_Icon; } }
+        /// <summary>The item's art; missing art is a blank placeholder named after the item.</summary>
+        public Sprite Icon { get { return m_Icon ?? (m_Icon = new Sprite { name = m_Name }); } }
         public Sprite ToolIcon { get { return m_ToolIcon; } }
         /// <summary>Most of this item one holder takes; 1 = not stackable.</summary>
         public int StackSize { get { return Mathf.Max(1, m_StackSize); } }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events (Unity engine): UnityAction, UnityEvent, UnityEvent<T0>
+// Stand-in for UnityEngine.Events (Unity engine): UnityAction, UnityEvent, UnityEvent<T0>; AddPersistentListener plays a scene's inspector-set listener
 using System;
 using System.Collections.Generic;
 
@@ -12,11 +12,14 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         private readonly List<Delegate> _calls = new List<Delegate>();
+        // Listeners a scene file sets in the inspector: they run first, and RemoveAllListeners keeps them.
+        private readonly List<Delegate> _persistent = new List<Delegate>();
 
         protected void Add(Delegate call) { if (call != null) _calls.Add(call); }
+        protected void AddPersistent(Delegate call) { _persistent.Add(call); }
         // Every registration equal to the delegate goes, as in Unity.
         protected void Remove(Delegate call) { _calls.RemoveAll(c => c.Equals(call)); }
-        protected Delegate[] Snapshot() { return _calls.ToArray(); }
+        protected Delegate[] Snapshot() { var all = new List<Delegate>(_persistent); all.AddRange(_calls); return all.ToArray(); }
 
         public void RemoveAllListeners() { _calls.Clear(); }
     }
@@ -24,6 +27,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
+        public void AddPersistentListener(UnityAction call) { AddPersistent(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (UnityAction call in Snapshot()) call(); }
     }
@@ -31,6 +35,7 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
+        public void AddPersistentListener(UnityAction<T0> call) { AddPersistent(call); }
         public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in Snapshot()) call(arg0); }
     }
