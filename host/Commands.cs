@@ -56,6 +56,15 @@ public class Commands
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");
                 break;
+            case "goto":
+                // Puts the player on the ground 3 m before the object, facing it.
+                var player = UltimateSurvival.GameController.LocalPlayer.transform;
+                var to = target.transform.position;
+                var back = new Vector3(player.position.x - to.x, 0, player.position.z - to.z);
+                back = back.magnitude > 0.01f ? back.normalized : new Vector3(0, 0, -1);
+                player.position = new Vector3(to.x + back.x * 3f, 0, to.z + back.z * 3f);
+                player.rotation = Quaternion.Euler(0, Mathf.Atan2(-back.x, -back.z) * Mathf.Rad2Deg, 0);
+                break;
             default:
                 _out.WriteLine("Unknown command: " + parts[0]);
                 break;

@@ -112,7 +112,7 @@ namespace UltimateSurvival.AI
 
         private static string Describe(Goal goal, Queue<Action> plan)
         {
-            return goal == null ? "no plan" : "goal " + goal.name + ", plan " + string.Join(", ", plan.Select(a => a.name));
+            return goal == null ? "no plan" : "goal " + goal.GetType().Name + ", plan " + string.Join(", ", plan.Select(a => a.GetType().Name));
         }
     }
 
@@ -179,10 +179,12 @@ namespace UltimateSurvival.AI
 
 namespace UltimateSurvival.AI.Actions
 {
-    /// <summary>Walks to food: brings the animal near food.</summary>
+    /// <summary>A hungry animal walks to food: brings it near food.</summary>
     public class GoToFood : Action
     {
         public override void OnStart() { Effects.Add("Near Food", true); }
+
+        public override bool CanActivate(AIBrain brain) { return brain.Settings.Vitals.IsHungry; }
     }
 
     /// <summary>Eats once near food.</summary>
@@ -243,7 +245,7 @@ namespace UltimateSurvival.ProceduralGeneration
             for (int i = 0; i < m_Count && m_Prefabs.Length > 0; i++)
             {
                 var member = Instantiate(m_Prefabs[i % m_Prefabs.Length], GetRandomSpawnPoint(), Quaternion.identity);
-                member.name = m_Prefabs[i % m_Prefabs.Length].name + " " + (i + 1);
+                member.name = m_Prefabs[i % m_Prefabs.Length].name + (i + 1);
                 Members.Add(member);
             }
         }

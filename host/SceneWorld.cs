@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Assets.Scripts;
+using UltimateSurvival;
+using UltimateSurvival.AI;
+using UltimateSurvival.AI.Actions;
+using UltimateSurvival.AI.Goals;
+using UltimateSurvival.InputSystem;
+using UltimateSurvival.StandardAssets;
+using UnityEngine;
+using UnityEngine.UI;
+using Velnotia.Config;
+using Velnotia.Core.DevMode;
+using Velnotia.UI;
+using static SceneKit;
+
+/// <summary>
+/// The world: terrain, the day clock, the camera with its config and effects, clouds, the touch buttons and HUD
+/// widgets, a spawn polygon with its animal group, and the resources.
+/// </summary>
+public static class SceneWorld
+{
+    public static void Build()
+    {
+        var terrain = Go("Terrain").AddComponent<TerrainCollider>();
+        ObjectLayers.Set(terrain.gameObject, LayerMask.NameToLayer("TerrainLayer"));
+
+        // The game controller's input buttons and camera config; the world camera at the player's eyes.
+        var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
+        var buttons = (List<InputManager.Button>)typeof(GameController).GetField("m_Buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gc);
+        buttons.Add(new InputManager.Button { Name = "Jump", Key = KeyCode.Space });
+        buttons.Add(new InputManager.Button { Name = "Autocraft", Key = KeyCode.F });
+        var config = ScriptableObject.CreateInstance<CameraConfigDataHolder>();
+        config.LayerSettings = new List<LayerCullDistance> { Cull("Animals", 80f), Cull("Resources", 60f) };
+        Set(gc, "m_CameraConfigDataHolder", config);
+        var player = EngineLoop.Find("Player").transform;
+        var cam = gc.WorldCamera;
+        cam.transform.SetParent(player, false);
+        cam.transform.localPosition = new Vector3(0, 1.7f, 0);
+        cam.gameObject.AddComponent<CameraConfigBehaviour>();
+        var probe = Go("ReflectionProbe", cam.transform).AddComponent<ReflectionProbe>();
+        Set(cam.gameObject.AddComponent<SceneReflection>(), "m_ReflectionProbe", probe);
+        var pause = Go("PauseEffects").AddComponent<PlayerPauseHandler>();
+        Set(pause, "m_DOF", cam.gameObject.AddComponent<DOF>());
+        Set(pause, "m_ColorCorrectionCurves", cam.gameObject.AddComponent<ColorCorrection>());
+        Go("RunInBackground").AddComponent<RunInBg>();
+
+        // Day clock and its HUD widget.
+        var time = Go("TimeOfDay").AddComponent<TimeOfDay>();
+        Set(time, "m_DayDuration", 120f);
+        Set(time, "m_StartTime", 0.75f);
+        var hud = EngineLoop.Find("Hud").transform;
+        var clock = Go("Clock", hud).AddComponent<TimeViewUIController>();
+        Set(clock, "_time", Label("ClockTime", clock.transform));
+        Set(clock, "_image", Go("ClockIcon", clock.transform).AddComponent<Image>());
+        Set(clock, "_sun", new Sprite { name = "Sun" });
+        Set(clock, "_moon", new Sprite { name = "Moon" });
+
+        // Touch buttons: jump while held, autocraft latched.
+        Go("JumpButton", hud).AddComponent<MobileButton>().Name = "Jump";
+        Go("AutocraftButton", hud).AddComponent<MobileToggleButton>().Name = "Autocraft";
+
+        // A label only a developer build shows.
+        var dev = Label("DevBuildNote", hud, "Developer build").gameObject.AddComponent<DevModeElementEnabler>();
+        Set(dev, "_feature", DevModeFeature.NoAds);
+
+        // Clouds drifting along z over the island.
+        var cloud = EngineLoop.Prefab("Cloud");
+        var clouds = Go("Clouds").AddComponent<CloudSpawner>();
+        var box = Go("CloudBox").transform;
+        box.position = new Vector3(0, 60, 0);
+        box.localScale = new Vector3(200, 10, 40);
+        Set(clouds, "_cloudPrefabs", new[] { cloud });
+        Set(clouds, "_spawnInterval", 2f);
+        Set(clouds, "_spawnBox", box);
+        Set(clouds, "_initialCount", 3);
+        Set(clouds, "_minTime", 4f);
+        Set(clouds, "_maxTime", 8f);
+
+        // The animals' spawn area, away from the player's start.
+        var area = Go("AnimalArea");
+        area.transform.position = new Vector3(120, 30, 0);
+        area.AddComponent<CustomPolygon>().points = new[]
+        {
+            new CustomPolygonPoint(new Vector3(-10, 0, -10)), new CustomPolygonPoint(new Vector3(10, 0, -10)),
+            new CustomPolygonPoint(new Vector3(10, 0, 10)), new CustomPolygonPoint(new Vector3(-10, 0, 10)),
+        };
+        var group = area.AddComponent<AIGroupCustomPolygon>();
+        Set(group, "m_Prefabs", new[] { Animal("TRex"), Animal("Diplodocus") });
+        Set(group, "m_Count", 2);
+    }
+
+    private static LayerCullDistance Cull(string layer, float distance)
+    {
+        var single = new SingleLayer();
+        single.Set(LayerMask.NameToLayer(layer));
+        return new LayerCullDistance { Layer = single, Distance = distance };
+    }
+
+    /// <summary>An animal prefab: its AI (goals, actions, senses), its hit box on the Animals layer.</summary>
+    private static GameObject Animal(string name)
+    {
+        var animal = EngineLoop.Prefab(name);
+        animal.AddComponent<AIEventHandler>();
+        animal.AddComponent<AISettings>();
+        var brain = animal.AddComponent<AIBrain>();
+        Set(brain, "m_Goals", new List<Goal> { Goal<SatisfyHunger>(2, 6), Goal<AvoidPlayer>(1, 8), Goal<KillPlayer>(1, 9) });
+        Set(brain, "m_Actions", new List<Action> { Asset<GoToFood>(), Asset<Eat>(), Asset<RunAway>(), Asset<ChasePlayer>(), Asset<AttackPlayer>() });
+        var hitBox = Go("HitBox", animal.transform);
+        hitBox.AddComponent<SphereCollider>().radius = 1.5f;
+        hitBox.AddComponent<HitBox>();
+        ObjectLayers.Set(hitBox, LayerMask.NameToLayer("Animals"));
+        return animal;
+    }
+
+    private static T Goal<T>(float idle, float active) where T : Goal
+    {
+        return Set(Asset<T>(), "m_PriorityRange", new Vector2(idle, active));
+    }
+
+    private static T Asset<T>() where T : ScriptableObject
+    {
+        var asset = ScriptableObject.CreateInstance<T>();
+        asset.name = typeof(T).Name;
+        return asset;
+    }
+}
