@@ -91,7 +91,7 @@ public class Commands
             {
                 if (image.enabled && image.sprite != null && OnScreen(image.transform))
                 {
-                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]");
+                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]" + (image.fillAmount < 1f ? $" {image.fillAmount:0.##}" : ""));
                 }
             }
         }

@@ -30,6 +30,7 @@ public static class SceneWorld
         var buttons = (List<InputManager.Button>)typeof(GameController).GetField("m_Buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gc);
         buttons.Add(new InputManager.Button { Name = "Jump", Key = KeyCode.Space });
         buttons.Add(new InputManager.Button { Name = "Autocraft", Key = KeyCode.F });
+        buttons.Add(new InputManager.Button { Name = "Attack", Key = KeyCode.Mouse0 });
         var config = ScriptableObject.CreateInstance<CameraConfigDataHolder>();
         config.LayerSettings = new List<LayerCullDistance> { Cull("Animals", 80f), Cull("Resources", 60f) };
         Set(gc, "m_CameraConfigDataHolder", config);
@@ -60,6 +61,23 @@ public static class SceneWorld
         Go("JumpButton", hud).AddComponent<MobileButton>().Name = "Jump";
         Go("AutocraftButton", hud).AddComponent<MobileToggleButton>().Name = "Autocraft";
 
+        // The main tool's button: its icon, count and durability.
+        var tool = Go("ToolButton", hud).AddComponent<MobileButtonObserved>();
+        tool.Name = "Attack";
+        Set(tool, "m_image", Go("ToolIcon", tool.transform).AddComponent<Image>());
+        Set(tool, "m_amount", Label("ToolCount", tool.transform));
+        var durability = Go("ToolDurability", tool.transform).AddComponent<Image>();
+        durability.sprite = new Sprite { name = "DurabilityBar" };
+        Set(tool, "m_propertyProgress", durability);
+        Set(tool, "m_observableContainerName", "Main Tool");
+        Set(tool, "m_floatPropertyName", "Durability");
+
+        // The loading screen's tip.
+        var tips = Go("LoadingScreen", null, typeof(RectTransform), typeof(Canvas)).AddComponent<TipsController>();
+        Set(tips, "_image", Go("TipIcon", tips.transform).AddComponent<Image>());
+        Set(tips, "_name", Label("TipName", tips.transform));
+        Set(tips, "_description", Label("TipDescription", tips.transform));
+
         // A label only a developer build shows.
         var dev = Label("DevBuildNote", hud, "Developer build").gameObject.AddComponent<DevModeElementEnabler>();
         Set(dev, "_feature", DevModeFeature.NoAds);
@@ -76,6 +94,9 @@ public static class SceneWorld
         Set(clouds, "_initialCount", 3);
         Set(clouds, "_minTime", 4f);
         Set(clouds, "_maxTime", 8f);
+
+        // A spot 60 m from the animals: near enough to keep them switched on, too far for them to notice the player.
+        Go("Lookout").transform.position = new Vector3(60, 0, 0);
 
         // The animals' spawn area, away from the player's start.
         var area = Go("AnimalArea");
@@ -102,7 +123,7 @@ public static class SceneWorld
     {
         var animal = EngineLoop.Prefab(name);
         animal.AddComponent<AIEventHandler>();
-        animal.AddComponent<AISettings>();
+        Set(animal.AddComponent<AISettings>().Vitals, "m_HungerInterval", 10f);
         var brain = animal.AddComponent<AIBrain>();
         Set(brain, "m_Goals", new List<Goal> { Goal<SatisfyHunger>(2, 6), Goal<AvoidPlayer>(1, 8), Goal<KillPlayer>(1, 9) });
         Set(brain, "m_Actions", new List<Action> { Asset<GoToFood>(), Asset<Eat>(), Asset<RunAway>(), Asset<ChasePlayer>(), Asset<AttackPlayer>() });
