@@ -13,6 +13,9 @@ namespace GoogleMobileAds.Api
         static MobileAds() { UnityEngine.EngineLoop.OnReset += () => FailNext = false; }
 
         public static void Initialize(string appId) { AppId = appId; }
+
+        /// <summary>The ads shown so far ("interstitial" or "rewarded"), as the network's impression log.</summary>
+        public static readonly System.Collections.Generic.List<string> Impressions = new System.Collections.Generic.List<string>();
     }
 
     public class AdRequest
@@ -70,6 +73,7 @@ namespace GoogleMobileAds.Api
             _loaded = false;
             var fail = MobileAds.FailNext;
             MobileAds.FailNext = false;
+            MobileAds.Impressions.Add("rewarded");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             if (!fail) OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
@@ -106,6 +110,7 @@ namespace GoogleMobileAds.Api
         {
             if (!IsLoaded()) return;
             _loaded = false;
+            MobileAds.Impressions.Add("interstitial");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }

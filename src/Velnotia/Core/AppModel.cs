@@ -67,7 +67,7 @@ namespace Velnotia.Core
 
             // These services get the config objects that exist at this moment. A later
             // LoadGameState uses ObjectCreationHandling.Replace, so it swaps new sub-objects onto
-            // GameState rather than filling these ones.
+            // GameState; the services take the new ones when OnModelUpdated fires.
             Store = new Store(GameState);
             // Ads
             AdController = new AdController(GameState.AdConfig);

@@ -11,7 +11,7 @@ namespace Velnotia.Core.Ads
         private static readonly ILog Log = LogManager.GetLogger(nameof(AdController));
 
         private IAdProvider _adProvider;
-        private readonly AdConfigDto _adConfig;
+        private AdConfigDto _adConfig;
         private string _providerName;
 
         private readonly Dictionary<string, int> _count = new Dictionary<string, int>();
@@ -54,6 +54,7 @@ namespace Velnotia.Core.Ads
 
         private void UpdateAdProvider()
         {
+            _adConfig = AppModel.GameState.AdConfig;
             if (_adProvider != null && _adProvider.GetType().ToString() == ModelProviderType)
             {
                 return;

@@ -41,7 +41,7 @@ namespace Velnotia.Core.Analytics
         private static readonly ILog Log = LogManager.GetLogger(nameof(AnalyticsController));
 
         private IAnalyticsProvider _anProvider;
-        private readonly AnalyticsConfigDto _config;
+        private AnalyticsConfigDto _config;
         private string _providerName;
 
         public AnalyticsController(AnalyticsConfigDto configDto)
@@ -229,6 +229,7 @@ namespace Velnotia.Core.Analytics
 
         private void UpdateAnalyticsProvider()
         {
+            _config = AppModel.GameState.AnalyticsConfig;
             if (_anProvider != null && _anProvider.GetType().ToString() == AnProviderType) { return; }
 
             CreateAnalyticsProvider();

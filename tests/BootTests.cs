@@ -1,0 +1,127 @@
+using System.IO;
+using System.Linq;
+using Firebase.Analytics;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Velnotia;
+using Velnotia.Core;
+using Velnotia.Core.Ads;
+using Velnotia.Core.DevMode;
+using Velnotia.Storage;
+using Xunit;
+
+public class BootTests
+{
+    private static string Config(string dir, string json)
+    {
+        var path = Path.Combine(dir, "served.json");
+        File.WriteAllText(path, json);
+        return path;
+    }
+
+    [Fact]
+    public void FirstStartUsesBuiltInConfigThenFetchCachesItAndARefusedBodyKeepsTheCache()
+    {
+        using var host = new HostRun();
+        var builtIn = File.ReadAllText("Resources/GameState.json");
+
+        var first = host.Run("wait 2", "--serve-config", Config(Path.GetTempPath(), builtIn));
+        Assert.DoesNotContain("Load from", first.Split("Path:")[0]);
+        Assert.Contains("Path: " + host.DataDir, first);
+        var model = Path.Combine(host.DataDir, "model");
+        var cached = File.ReadAllBytes(model);
+        Assert.DoesNotContain("storeProducts", System.Text.Encoding.UTF8.GetString(cached));
+
+        var refused = host.Run("wait 2", "--serve-config", Config(host.DataDir, "<html>busy</html>"));
+        Assert.Contains("Load from " + model, refused);
+        Assert.Contains("Downloaded json is corrupted", refused);
+        Assert.Equal(cached, File.ReadAllBytes(model));
+    }
+
+    [Fact]
+    public void AdsFollowTheTagScheduleAndANetworkErrorIsRetriedAtTheNextSceneLoad()
+    {
+        GameBoot.Ensure();
+        var impressions = GoogleMobileAds.Api.MobileAds.Impressions;
+        impressions.Clear();
+        for (var i = 1; i <= 8; i++)
+        {
+            AppModel.AdController.ShowInterstitial(AdTags.SettingsOpen);
+            Assert.Equal(i == 8 ? 1 : 0, impressions.Count);
+        }
+        AppModel.AdController.ShowInterstitial(AdTags.InventoryOpen);
+        Assert.Single(impressions);
+
+        string failure = null;
+        var rewarded = false;
+        AppModel.AdController.ShowRewardedVideo(AdTags.FreeCoins, () => rewarded = true, reason => failure = reason);
+        EngineLoop.Frame();
+        Assert.True(rewarded);
+        GoogleMobileAds.Api.MobileAds.FailNext = true;
+        AppModel.AdController.ShowRewardedVideo(AdTags.FreeCoins, () => { }, reason => failure = reason);
+        EngineLoop.Frame();
+        Assert.Equal("_Close", failure);
+
+        var updated = 0;
+        AppModel.OnModelUpdated += () => updated++;
+        AppModel.GameState.OutGameConfig.ApiServer = "http://127.0.0.1:9";
+        AppModel.Init();
+        EngineLoop.Run(1f);
+        Assert.Equal(0, updated);
+
+        var served = File.ReadAllText("Resources/GameState.json").Replace("{\"name\":\"SettingsOpen\",\"time\":8}", "{\"name\":\"SettingsOpen\",\"time\":2}");
+        var server = new ConfigServer.ConfigHttpServer(served);
+        AppModel.GameState.OutGameConfig.ApiServer = server.Start();
+        SceneManager.RegisterScene("Next", () => { });
+        SceneManager.LoadScene("Next");
+        EngineLoop.Run(1f);
+        server.Stop();
+        Assert.Equal(1, updated);
+        Assert.True(File.Exists(Path.Combine(GameBoot.DataDir, "model")));
+
+        impressions.Clear();
+        for (var i = 0; i < 4; i++)
+        {
+            AppModel.AdController.ShowInterstitial(AdTags.SettingsOpen);
+        }
+        Assert.Equal(new[] { "interstitial", "interstitial" }, impressions.Where(x => x == "interstitial"));
+    }
+
+    [Fact]
+    public void AnalyticsEventsAreCleanedAndCutAndConsentSwitchesCollection()
+    {
+        GameBoot.Ensure();
+        FirebaseAnalytics.Events.Clear();
+        AppModel.AnController.Shop(true);
+        AppModel.AnController.CraftItem("Big Stone (old)-Hatchet with a very long name");
+        Assert.Equal(new[] { "shopOpen", "craft_BigStone_old__Hatchetwithaver" }, FirebaseAnalytics.Events.Select(e => e.Name));
+
+        RpgData.Consent.Set(false);
+        Assert.False(FirebaseAnalytics.CollectionEnabled);
+        RpgData.Consent.Set(true);
+        Assert.True(FirebaseAnalytics.CollectionEnabled);
+    }
+
+    [Fact]
+    public void PersistedValuesSurviveARestart()
+    {
+        GameBoot.Ensure();
+        Assert.Equal(100, RpgData.Coins.Get());
+        RpgData.Coins.Set(150);
+        EngineLoop.Reset(GameBoot.DataDir, false);
+        Assert.Equal(150, new PersistedValue<int>("velnotia_player_coins", 100).Get());
+    }
+
+    [Fact]
+    public void DevFeaturesFollowTheSettingsOnlyInADeveloperBuild()
+    {
+        Application.installMode = ApplicationInstallMode.Store;
+        Assert.False(DevModeController.IsFeatureEnabled(DevModeFeature.NoAds));
+        Assert.StartsWith("http://promo-server.example/crossPromo/android/", Api.CrossPromoUrl);
+
+        Application.installMode = ApplicationInstallMode.DeveloperBuild;
+        Assert.True(DevModeController.IsFeatureEnabled(DevModeFeature.NoAds));
+        Assert.False(DevModeController.IsFeatureEnabled(DevModeFeature.UseDevServer));
+        Application.installMode = ApplicationInstallMode.Store;
+    }
+}
