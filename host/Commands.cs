@@ -65,7 +65,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Prints every text and picture on screen: active, under no switched-off canvas or faded-out group.
+    /// Prints every text and picture on screen: active, under no switched-off canvas and no faded-out or closed group.
     /// </summary>
     private void Show()
     {
@@ -95,7 +95,7 @@ public class Commands
             var canvas = t.GetComponent<Canvas>();
             if (canvas != null && !canvas.enabled) return false;
             var group = t.GetComponent<CanvasGroup>();
-            if (group != null && group.alpha <= 0f) return false;
+            if (group != null && (group.alpha <= 0f || !group.blocksRaycasts)) return false;
         }
         return true;
     }

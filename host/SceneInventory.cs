@@ -112,6 +112,7 @@ public static class SceneInventory
     {
         var go = Go(name, parent, typeof(RectTransform), typeof(Animator), typeof(CanvasGroup));
         var window = go.AddComponent<T>();
+        go.GetComponent<CanvasGroup>().blocksRaycasts = false; // the animator's closed state
         Set(window, "_titleLabel", Label(name + "Title", go.transform));
         Set(window, "_descriptionLabel", Label(name + "Desc", go.transform));
         Set(window, "_okBtn", Btn(name + "Ok", go.transform, "OkKey"));
