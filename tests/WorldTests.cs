@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts;
+using UltimateSurvival;
+using UltimateSurvival.AI;
+using UltimateSurvival.AI.Goals;
+using UltimateSurvival.InputSystem;
+using UltimateSurvival.StandardAssets;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Velnotia.Config;
+using Velnotia.UI;
+using Xunit;
+
+public class WorldTests
+{
+    private static T Set<T>(T target, string field, object value)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) { f.SetValue(target, value); return target; }
+        }
+        throw new Exception("no field " + field);
+    }
+
+    /// <summary>A fresh engine; the scene built by build; console output captured into log.</summary>
+    private static StringWriter Scene(System.Action build)
+    {
+        EngineLoop.Reset(Directory.CreateTempSubdirectory("velnotia-world").FullName, false);
+        var log = new StringWriter();
+        Console.SetOut(log);
+        EngineLoop.Load(build);
+        EngineLoop.Frame();
+        return log;
+    }
+
+    private class Step : UltimateSurvival.AI.Action
+    {
+        public bool Startable = true;
+        public override bool CanActivate(AIBrain brain) { return Startable; }
+    }
+
+    private static Step Act(string name, string effect, object value, string precondition = null, bool startable = true)
+    {
+        var step = ScriptableObject.CreateInstance<Step>();
+        step.name = name;
+        step.Startable = startable;
+        step.Effects.Add(effect, value);
+        if (precondition != null) step.Preconditions.Add(precondition, true);
+        return step;
+    }
+
+    private static Goal GoalOf<T>(float priority) where T : Goal
+    {
+        var goal = ScriptableObject.CreateInstance<T>();
+        goal.OnStart();
+        return Set(goal, "m_Priority", priority);
+    }
+
+    [Fact]
+    public void AnimalsPlanForHungerAndForThePlayerByTheirSettings()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;goto Lookout;wait 12;goto TRex1;wait 1;goto Diplodocus2;wait 1");
+        var parts = shown.Split("> goto");
+        Assert.Contains("[AIBrain] TRex1: goal SatisfyHunger, plan GoToFood, Eat", parts[2]);
+        Assert.Contains("[AIBrain] Diplodocus2: goal SatisfyHunger, plan GoToFood, Eat", parts[2]);
+        // The config gives the TRex a bite, the Diplodocus none: one attacks, the other runs.
+        Assert.Contains("[AIBrain] TRex1: goal KillPlayer, plan ChasePlayer, AttackPlayer", parts[3]);
+        Assert.Contains("[AIBrain] Diplodocus2: goal AvoidPlayer, plan RunAway", parts[4]);
+    }
+
+    [Fact]
+    public void PlannerTakesTheFirstGoalWhosePlanCanStartWithPreconditionsFirst()
+    {
+        var planner = new Planner();
+        var goals = new List<Goal> { GoalOf<SatisfyHunger>(5), GoalOf<KillPlayer>(10) };
+        var actions = new List<UltimateSurvival.AI.Action>
+        {
+            Act("Attack", "Is Player Dead", true, "Player in range"), Act("Eat", "Is Hungry", false, "Near Food"),
+            Act("Chase", "Player in range", true, null, false), Act("GoToFood", "Near Food", true),
+        };
+        Assert.True(planner.Plan(goals, actions, null, out var plan, out var goal));
+        Assert.IsType<SatisfyHunger>(goal);
+        Assert.Equal(new[] { "GoToFood", "Eat" }, plan.Select(a => a.name));
+        Assert.Equal(4, actions.Count);
+
+        // No action brings about the goal's state: no plan.
+        Assert.False(planner.Plan(new List<Goal> { GoalOf<KillPlayer>(10) }, new List<UltimateSurvival.AI.Action> { actions[1] }, null, out plan, out goal));
+        Assert.Null(goal);
+        Assert.Empty(plan);
+    }
+
+    private static AIGroupCustomPolygon Group(Vector3 at, params Vector3[] points)
+    {
+        var area = new GameObject("Area");
+        area.transform.position = at;
+        area.AddComponent<CustomPolygon>().points = points.Select(p => new CustomPolygonPoint(p)).ToArray();
+        var group = area.AddComponent<AIGroupCustomPolygon>();
+        Set(group, "m_Prefabs", new[] { EngineLoop.Prefab("Animal") });
+        Set(group, "m_Count", 6);
+        return group;
+    }
+
+    [Fact]
+    public void GroupSpawnsInsideItsPolygonOnTheTerrain()
+    {
+        AIGroupCustomPolygon group = null;
+        Scene(() =>
+        {
+            var ground = new GameObject("Terrain");
+            ground.transform.position = new Vector3(0, 2, 0);
+            ground.AddComponent<TerrainCollider>();
+            ObjectLayers.Set(ground, LayerMask.NameToLayer("TerrainLayer"));
+            group = Group(new Vector3(50, 40, 50), new Vector3(-5, 0, -5), new Vector3(5, 0, -5), new Vector3(0, 0, 5));
+        });
+        Assert.Equal(6, group.Members.Count);
+        foreach (var p in group.Members.Select(m => m.transform.position))
+        {
+            Assert.Equal(2.1f, p.y, 3);
+            Assert.InRange(p.z, 45f, 55f);
+            // Inside the triangle: |x - 50| shrinks toward the apex at z = 55.
+            Assert.InRange(Math.Abs(p.x - 50), 0f, 5f * (55 - p.z) / 10f + 0.001f);
+        }
+    }
+
+    [Fact]
+    public void GroupWithoutTerrainOrWithTooFewPointsReportsAndSpawnsAtTheOrigin()
+    {
+        AIGroupCustomPolygon noGround = null;
+        var log = Scene(() => noGround = Group(new Vector3(50, 40, 50), new Vector3(-5, 0, -5), new Vector3(5, 0, -5), new Vector3(0, 0, 5)));
+        Assert.Contains("Can't find position", log.ToString());
+        Assert.All(noGround.Members, m => Assert.Equal(Vector3.zero, m.transform.position));
+
+        AIGroupCustomPolygon twoPoints = null;
+        log = Scene(() => twoPoints = Group(new Vector3(50, 40, 50), new Vector3(-5, 0, -5), new Vector3(5, 0, -5)));
+        Assert.Contains("Error!!", log.ToString());
+        Assert.All(twoPoints.Members, m => Assert.Equal(Vector3.zero, m.transform.position));
+    }
+
+    [Fact]
+    public void HeldButtonHoldsItsKeyUntilReleaseAndTheToggleLatches()
+    {
+        GameObject jump = null, run = null;
+        Scene(() =>
+        {
+            var gc = new GameObject("GameController").AddComponent<GameController>();
+            Set(gc, "m_Buttons", new List<InputManager.Button>
+            {
+                new InputManager.Button { Name = "Jump", Key = KeyCode.Space }, new InputManager.Button { Name = "Run", Key = KeyCode.LeftShift },
+            });
+            jump = new GameObject("Jump");
+            var button = jump.AddComponent<MobileButton>();
+            button.Name = "Jump";
+            button.IsAddKeyUp = true;
+            run = new GameObject("Run");
+            run.AddComponent<MobileToggleButton>().Name = "Run";
+        });
+        var input = GameController.InputManager;
+        var held = new List<bool>();
+        System.Action probe = () => held.Add(input.GetButton("Jump"));
+        EngineLoop.OnFrame += probe;
+        InputSimulator.Hold(jump, 0.5f);
+        EngineLoop.OnFrame -= probe;
+        Assert.True(held.Count >= 10 && held.All(h => h));
+        Assert.False(input.GetButton("Jump"));
+        Assert.True(input.GetButtonUp("Jump"));
+        Assert.False(input.GetButtonUp("Jump"));
+
+        InputSimulator.Tap(run);
+        EngineLoop.Run(1);
+        Assert.True(input.GetButton("Run"));
+        InputSimulator.Tap(run);
+        Assert.False(input.GetButton("Run"));
+    }
+
+    [Fact]
+    public void ClockToolButtonAndTipShowOnTheHud()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;show;wait 11;show").Split("> show");
+        Assert.Contains("Clock/ClockTime: 18", shown[1]);
+        Assert.Contains("Clock/ClockIcon: [Sun]", shown[1]);
+        Assert.Contains("Clock/ClockTime: 20", shown[2]);
+        Assert.Contains("Clock/ClockIcon: [Moon]", shown[2]);
+        // The main tool slot holds the start Cleaver (one, so no count), durability full.
+        Assert.Contains("ToolButton/ToolIcon: [Cleaver]", shown[1]);
+        Assert.Contains("ToolButton/ToolDurability: [DurabilityBar]\n", shown[1].Replace("\r", ""));
+        Assert.DoesNotContain("ToolButton/ToolCount", shown[1]);
+        Assert.Matches("LoadingScreen/TipName: \\S+", shown[1]);
+        Assert.Matches("LoadingScreen/TipDescription: \\S+", shown[1]);
+        Assert.DoesNotContain("DevBuildNote", shown[1]);
+    }
+
+    [Fact]
+    public void DevOnlyNoteShowsInADeveloperBuild()
+    {
+        using var host = new HostRun();
+        Assert.Contains("Hud/DevBuildNote: Developer build", host.Run("wait 1;show", "--dev"));
+    }
+
+    [Fact]
+    public void CloudsDriftAndAreReplaced()
+    {
+        Scene(() =>
+        {
+            var clouds = new GameObject("Clouds").AddComponent<CloudSpawner>();
+            var box = new GameObject("CloudBox").transform;
+            box.position = new Vector3(0, 60, 0);
+            box.localScale = new Vector3(200, 10, 40);
+            Set(clouds, "_cloudPrefabs", new[] { EngineLoop.Prefab("Cloud") });
+            Set(clouds, "_spawnInterval", 2f);
+            Set(clouds, "_spawnBox", box);
+            Set(clouds, "_initialCount", 3);
+            Set(clouds, "_minTime", 4f);
+            Set(clouds, "_maxTime", 8f);
+        });
+        List<GameObject> Clouds() => EngineLoop.Roots.Where(g => g.name == "Cloud(Clone)").ToList();
+        var first = Clouds();
+        Assert.Equal(3, first.Count);
+        var z = first[0].transform.position.z;
+        EngineLoop.Run(1);
+        Assert.True(first[0].transform.position.z > z);
+        EngineLoop.Run(9);
+        Assert.All(first, c => Assert.True(c == null));
+        Assert.NotEmpty(Clouds());
+    }
+
+    [Fact]
+    public void CameraTakesItsLayerCullDistancesAndEffectsFollowTheInventory()
+    {
+        Camera cam = null;
+        DOF dof = null;
+        ColorCorrection colour = null;
+        int animals = LayerMask.NameToLayer("Animals");
+        Scene(() =>
+        {
+            var config = ScriptableObject.CreateInstance<CameraConfigDataHolder>();
+            var layer = new SingleLayer();
+            layer.Set(animals);
+            config.LayerSettings = new List<LayerCullDistance> { new LayerCullDistance { Layer = layer, Distance = 80f } };
+            Set(new GameObject("GameController").AddComponent<GameController>(), "m_CameraConfigDataHolder", config);
+            cam = new GameObject("Camera").AddComponent<Camera>();
+            cam.gameObject.AddComponent<CameraConfigBehaviour>();
+            dof = cam.gameObject.AddComponent<DOF>();
+            colour = cam.gameObject.AddComponent<ColorCorrection>();
+            var pause = new GameObject("Pause").AddComponent<PlayerPauseHandler>();
+            Set(pause, "m_DOF", dof);
+            Set(pause, "m_ColorCorrectionCurves", colour);
+        });
+        Assert.Equal(80f, cam.layerCullDistances[animals]);
+        Assert.Equal(0f, cam.layerCullDistances[0]);
+
+        var state = InventoryController.Instance.State;
+        state.Set(InventoryState.Open);
+        Assert.True(dof.enabled && colour.enabled);
+        state.Set(InventoryState.Closed);
+        Assert.False(dof.enabled || colour.enabled);
+    }
+}
