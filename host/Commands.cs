@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, wait, show, quit.
+/// The typed commands: tap, hold, drag, type, wait, show, stats, give, xp, quit.
 /// </summary>
 public class Commands
 {
@@ -34,6 +34,19 @@ public class Commands
                 return true;
             case "show":
                 Show();
+                return true;
+            case "stats": // the player's values
+                var p = UltimateSurvival.GameController.LocalPlayer;
+                _out.WriteLine($"Level {p.Level.Get()}, XP {p.XP.Get()}/{p.XpForCurrentLevel}, LearnPoints {Velnotia.Storage.RpgData.LearnPoints.Get()}, Health {p.Health.Current:0.#}/{p.Health.MaxHealth:0.#}, Hunger {p.Hunger.Get():0.#}, Thirst {p.Thirst.Get():0.#}, Stamina {p.Stamina.Get():0.#}, Defense {p.Defense.Get()}, Tool {p.EquippedItem.Get()?.Name ?? "none"}");
+                return true;
+            case "give": // the player receives items (as from loot or a pack): give <item> [count]
+                Velnotia.UI.InventoryUIController.I.AddItem(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : 1, out var added);
+                _out.WriteLine($"Added {added} {parts[1]}");
+                EngineLoop.Frame();
+                return true;
+            case "xp": // the player gains XP, as from gathering or crafting
+                UltimateSurvival.GameController.LocalPlayer.IncreaseXp.Try(int.Parse(parts[1]));
+                EngineLoop.Frame();
                 return true;
         }
         var target = parts.Length > 1 ? EngineLoop.Find(parts[1]) : null;

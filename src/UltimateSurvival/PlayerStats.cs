@@ -93,12 +93,12 @@ namespace UltimateSurvival
             {
                 if (item.HasProperty("Thirst Change"))// set thirst value
                 {
-                    if (Player.Thirst.Get() < 100f && Player.Thirst.Get() > 0f)
+                    if (Player.Thirst.Get() < 100f && Player.Thirst.Get() >= 0f)
                         Player.Thirst.Set(Player.Thirst.Get() + item.GetPropertyValue("Thirst Change").RandomInt.RandomValue);
                 }
                 if (item.HasProperty("Hunger Change"))// set hunger value
                 {
-                    if (Player.Hunger.Get() < 100f && Player.Hunger.Get() > 0f)
+                    if (Player.Hunger.Get() < 100f && Player.Hunger.Get() >= 0f)
                         Player.Hunger.Set(Player.Hunger.Get() + item.GetPropertyValue("Hunger Change").RandomInt.RandomValue);
                 }
                 if (item.HasProperty("Health Change"))// set health value
@@ -170,7 +170,7 @@ namespace UltimateSurvival
             // Kept as a float so the boost factor can be fractional. For example, 7 XP with factor
             // 1.5 gives 10.5, which becomes 11 when added to 0 XP and rounded up.
             float xpValue = xpToAdd;
-            if (IsBoostOn())
+            if (IsBoostOn() && !m_CarryingOver)
             {
                 xpValue *= RpgData.BoostFactor.Get();
             }
@@ -181,9 +181,9 @@ namespace UltimateSurvival
 
             var xpRequired = Player.XpForCurrentLevel;
 
-            // XP beyond the requirement carries over by calling this method again, so one large
-            // gain can raise several levels. For example, 120 XP against 100 required resets XP to
-            // 0 and then adds 20.
+            // XP beyond the requirement carries over by calling this method again (unboosted, as it
+            // was boosted already), so one large gain can raise several levels. For example, 120 XP
+            // against 100 required resets XP to 0 and then adds 20.
             if (Player.XP.Get() > xpRequired)
             {
                 //Level UP!
@@ -197,7 +197,9 @@ namespace UltimateSurvival
                 int exceedingPoints = Player.XP.Get() - xpRequired;
                 Player.XP.Set(0);
 
+                m_CarryingOver = true;
                 Player.IncreaseXp.Try(exceedingPoints);
+                m_CarryingOver = false;
             }
 
             return true;
@@ -234,6 +236,7 @@ namespace UltimateSurvival
 
         #region [Fields]
         private System.Collections.Generic.List<ItemHolder> m_EquipmentHolders;
+        private bool m_CarryingOver;
         #endregion
 
         #region Consuming vars

@@ -25,6 +25,8 @@ namespace UltimateSurvival.GUISystem
         public Message<Slot> SlotUnderDragged = new Message<Slot>();
         /// <summary>Property names an item must all have to be put here.</summary>
         public ReorderableStringList RequiredProperties = new ReorderableStringList();
+        /// <summary>Item categories allowed here (none listed: any).</summary>
+        public ReorderableStringList RequiredCategories = new ReorderableStringList();
 
         [SerializeField] protected Image m_Icon;
         [SerializeField] protected TextMeshProUGUI m_StackDisplayer;
@@ -50,7 +52,8 @@ namespace UltimateSurvival.GUISystem
 
         public virtual bool AllowsItem(SavableItem item)
         {
-            return item != null && RequiredProperties.List.All(item.HasProperty);
+            return item != null && RequiredProperties.List.All(item.HasProperty)
+                && (RequiredCategories.Count == 0 || RequiredCategories.List.Contains(item.ItemData.Category));
         }
 
         /// <summary>Marks the slot as a valid drop target.</summary>

@@ -103,5 +103,11 @@ namespace UltimateSurvival.InputSystem
             var button = m_Buttons.Find(x => x.Name == buttonName);
             return button != null ? button.Key : default(KeyCode);
         }
+
+        /// <summary>This port has no pointing device: every axis rests at 0.</summary>
+        public float GetAxis(string axisName)
+        {
+            return 0f;
+        }
     }
 }

@@ -4,6 +4,7 @@ using UltimateSurvival.Building;
 using UltimateSurvival.GUISystem;
 using UnityEngine;
 using Velnotia.Core;
+using Velnotia.Storage;
 
 namespace UltimateSurvival
 {
@@ -15,12 +16,13 @@ namespace UltimateSurvival
     /// </summary>
     public partial class PlayerEventHandler : EntityEventHandler
     {
-        public Value<float> Hunger = new Value<float>(100f);
-        public Value<float> Thirst = new Value<float>(100f);
-        public Value<float> Stamina = new Value<float>(100f);
+        // The vitals, level and XP are the saved RpgData values themselves.
+        public PersistedValue<float> Hunger = RpgData.Hunger;
+        public PersistedValue<float> Thirst = RpgData.Thirst;
+        public PersistedValue<float> Stamina = RpgData.Stamina;
         public Value<int> Defense = new Value<int>(0);
-        public Value<int> Level = new Value<int>(1);
-        public Value<int> XP = new Value<int>(0);
+        public PersistedValue<int> Level = RpgData.PlayerLevel;
+        public PersistedValue<int> XP = RpgData.XP;
 
         public Attempt<int> IncreaseXp = new Attempt<int>();
         public Attempt<Slot> ConsumeItem = new Attempt<Slot>();
