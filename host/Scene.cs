@@ -15,6 +15,7 @@ public static class Scene
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneInventory.Build();
             SceneWorld.Build();
+            SceneCharacter.Build();
         });
         EngineLoop.Frame();
     }
