@@ -147,6 +147,7 @@ namespace UltimateSurvival
 
         public ItemData ItemData { get; private set; }
         public string Name { get { return ItemData.Name; } }
+        public Recipe Recipe { get { return ItemData.Recipe; } }
         public List<ItemProperty.Value> PropertyValues { get; private set; }
 
         public int CurrentInStack

@@ -6,7 +6,6 @@ namespace Velnotia.UI
     using TMPro;
     using UltimateSurvival;
     using UltimateSurvival.GUISystem;
-    using UltimateSurvival.Modules;
     using UnityEngine;
     using UnityEngine.UI;
     using UnityLogger;

@@ -1,4 +1,3 @@
-using Velnotia.Notifications;
 using Velnotia.Storage;
 using System.Collections;
 using UnityEngine;
