@@ -48,13 +48,12 @@ namespace Velnotia.UI
       private IEnumerator C_FillProgress(float fillTime)
       {
 	      var timePassed = 0f;
-	      // Step is worked out once from the first frame's deltaTime. For example, fillTime 1 at
-	      // 0.02s per frame adds 0.02 per frame. The loop ends after about 1 second of real time
-	      // whatever fillTime is.
-	      var step = fillTime * Time.deltaTime;
+	      // Step is worked out once from the first frame's deltaTime. For example, fillTime 5 at
+	      // 0.02s per frame adds 0.004 per frame, and the loop ends after fillTime seconds.
+	      var step = Time.deltaTime / fillTime;
 
 	      var t = 0f;
-	      while (timePassed <= 1f)
+	      while (timePassed < fillTime)
 	      {
 		      t += step;
 		      timePassed += Time.deltaTime;
