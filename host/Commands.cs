@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, wait, show, quit.
+/// The typed commands: tap, hold, drag, type, look, wait, show, quit.
 /// </summary>
 public class Commands
 {
@@ -53,6 +53,15 @@ public class Commands
             case "drag":
                 UnityEngine.EventSystems.InputSimulator.Drag(target, EngineLoop.Find(parts[2]));
                 break;
+            case "look":
+                // Points the player's view at the object; after a frame Player.RaycastData holds what it sees.
+                var view = UnityEngine.Object.FindObjectOfType<UltimateSurvival.InteractionHandler>().View;
+                var d = target.transform.position - view.position;
+                view.rotation = Quaternion.Euler(-(float)Math.Asin(d.y / d.magnitude) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
+                EngineLoop.Frame();
+                var seen = UltimateSurvival.GameController.LocalPlayer.RaycastData.Get();
+                _out.WriteLine("Looking at: " + (seen != null ? seen.GameObject.name : "nothing"));
+                return true;
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");
                 break;

@@ -18,6 +18,18 @@ public static class SceneCrafting
         var gui = SceneInventory.Gui;
         Crafting(gui);
 
+        // The player's view and interaction; the HUD's interact button holds the "Interact" key.
+        var player = EngineLoop.Find("Player");
+        var interaction = player.AddComponent<InteractionHandler>();
+        Set(interaction, "m_View", Go("PlayerView", player.transform).transform);
+        var buttons = (System.Collections.Generic.List<UltimateSurvival.InputSystem.InputManager.Button>)typeof(GameController)
+            .GetField("m_Buttons", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .GetValue(EngineLoop.Find("GameController").GetComponent<GameController>());
+        buttons.Add(new UltimateSurvival.InputSystem.InputManager.Button { Name = "Interact", Key = KeyCode.E });
+        var interact = Go("InteractButton", EngineLoop.Find("Hud").transform).AddComponent<MobileButton>();
+        interact.Name = "Interact";
+        interact.IsAddKeyUp = true;
+
         // The recipes list of the stations, a window of the dialog service.
         var recipes = Go("RecipesWindow", EngineLoop.Find("DialogsCanvas").transform, typeof(RectTransform), typeof(Animator), typeof(CanvasGroup)).AddComponent<ScrollableNotificationWindow>();
         Set(recipes, "_titleLabel", Label("RecipesTitle", recipes.transform));

@@ -205,6 +205,8 @@ namespace UltimateSurvival
 
         private bool TryStart_Processing()
         {
+            // No input, or too few left for one more product: the rest stays in the input.
+            if (!InputHolder.HasItem || InputHolder.CurrentItem.CurrentInStack < Recipe.RequiredItems[0].Amount) { Processing.ForceStop(); return false; }
             if (!CanAddOutput()) { return false; }
 
             StartCoroutine(C_Process());

@@ -5,8 +5,7 @@ namespace Velnotia.UI
 {
     /// <summary>
     /// Virtual key state fed by the touch buttons: a key added as down stays held until removed;
-    /// a key-up is a one-shot release. The reader of these
-    /// keys (the first-person input) is not part of this port.
+    /// a key-up is a one-shot release, reported once. The framework's InputManager reads them.
     /// </summary>
     public static class MobileInputUtils
     {
@@ -27,5 +26,17 @@ namespace Velnotia.UI
         {
             Up.Add(key);
         }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return Down.Contains(key);
+        }
+
+        /// <summary>True once after AddUp: reading it takes the release.</summary>
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return Up.Remove(key);
+        }
+
     }
 }
