@@ -99,6 +99,11 @@ public static class SceneCrafting
     private static void Crafting(Transform gui)
     {
         var crafting = Panel<CraftingUIController>("Crafting", gui, out var canvas);
+        // The HUD's crafting button shows how many recipes can be learned now.
+        var craftingButton = EngineLoop.Find("CraftingButton");
+        var badge = Go("CraftingBadge", craftingButton.transform).AddComponent<BadgeController>();
+        Set(badge, "_number", Label("Count", badge.transform));
+        Set(craftingButton.AddComponent<CraftingButtonController>(), "_badge", badge);
         foreach (var (name, categories) in new[] { ("Tools", "Tool Weapon"), ("Resources", "Resource"), ("Buildings", "Placeable Backpack"), ("Clothes", "Head Torso Legs Feet") })
         {
             var category = Go("Category" + name, canvas).AddComponent<CraftingCategory>();
