@@ -1,0 +1,172 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Xunit;
+
+public class CraftingTests
+{
+    /// <summary>
+    /// A player who has played before: the pocket holds "Name:count[:durability]" items (the scene's
+    /// startup items add 4 Stone at each launch), with the given kept values (learn points, coins).
+    /// </summary>
+    private static HostRun Player(string pocket, int learnPoints = 0, int coins = 100)
+    {
+        var host = new HostRun();
+        var items = pocket.Split(' ').Select(x => x.Split(':')).Select(p => new
+        {
+            itemName = p[0],
+            itemCount = int.Parse(p[1]),
+            propertyNames = p.Length > 2 ? new[] { "Durability" } : new string[0],
+            propertyValues = p.Length > 2 ? new[] { float.Parse(p[2]) } : new float[0],
+        });
+        var prefs = new Dictionary<string, string>
+        {
+            ["velnotia_is_first_time_in_game"] = "0",
+            ["velnotia_inventory"] = JsonConvert.SerializeObject(new { Pocket = items }),
+            ["velnotia_Learn_points"] = learnPoints.ToString(),
+            ["velnotia_player_coins"] = coins.ToString(),
+        };
+        File.WriteAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"), JsonConvert.SerializeObject(prefs));
+        return host;
+    }
+
+    /// <summary>What each show printed (up to the next command).</summary>
+    private static string[] Shows(string output) => output.Split("> show").Skip(1).Select(x => x.Split("\n> ")[0]).ToArray();
+
+    [Fact]
+    public void CraftingLocksLearnsAndCraftsOnItsTimer()
+    {
+        using var host = Player("Log:4", learnPoints: 1);
+        var shown = Shows(host.Run("wait 1;tap CraftingButton;tap BlueprintAxe;show;tap BlueprintStoneHatchet;tap LearnButton;" +
+            "tap BlueprintWoodenSpear;tap LearnButton;show;tap BlueprintStoneHatchet;tap CraftButton;tap InventoryButton;wait 1;show;" +
+            "wait 4.5;tap CraftButton;show"));
+        // Too low a level: the lock and the level required, neither button.
+        Assert.Contains("Details/LevelRequired: Level 3 required", shown[0]);
+        Assert.Contains("Details/Locked: [Locked]", shown[0]);
+        Assert.DoesNotContain("CraftButton", shown[0]);
+        Assert.DoesNotContain("LearnButton", shown[0]);
+        // The one learn point went to the hatchet: the spear can't be learned.
+        Assert.Contains("Details/Notification: Not enough learn points", shown[1]);
+        Assert.Contains("LearnButton/LearnPrice: 1", shown[1]);
+        // Crafting: the ingredients left at once, the hatchet is not there before its 5 s.
+        Assert.Contains("Ingredient0/Count: 2/2", shown[2]);
+        Assert.Contains("Ingredient1/Count: <color=\"red\">1</color>/3", shown[2]);
+        Assert.Contains("PocketSlot1/Icon: [Stone]", shown[2]);
+        Assert.DoesNotContain("PocketSlot2/Icon", shown[2]);
+        // It arrived; a second craft lacks stones and is refused.
+        Assert.Contains("PocketSlot2/Icon: [StoneHatchet]", shown[3]);
+        Assert.Contains("Details/Notification: Not enough resources", shown[3]);
+    }
+
+    [Fact]
+    public void SkippingACraftSpendsCoinsAndFinishesAtOnce()
+    {
+        using var host = Player("Log:4 Stone:2", learnPoints: 1, coins: 10);
+        var shown = Shows(host.Run("wait 1;tap CraftingButton;tap BlueprintStoneHatchet;tap LearnButton;tap CraftButton;show;tap CraftSkip;" +
+            "tap CraftButton;tap CraftSkip;tap InventoryButton;show"));
+        Assert.Contains("CraftSkip/CraftSkipPrice: 8", shown[0]);
+        Assert.Contains("PocketSlot2/Icon: [StoneHatchet]", shown[1]);
+        // Two coins left: the second skip opens the shop instead and the craft goes on.
+        Assert.DoesNotContain("PocketSlot3/Icon: [StoneHatchet]", shown[1]);
+        Assert.Contains("CraftSkip/CraftSkipPrice: 8", shown[1]);
+    }
+
+    [Fact]
+    public void CookingPotMakesOneProductPerRecipeAndRefusesOtherItems()
+    {
+        using var host = Player("Berry:7");
+        var shown = Shows(host.Run("wait 1;look CookingPot;tap InteractButton;drag PocketSlot1 PotInputSlot0;drag PocketSlot0 PotInputSlot0;" +
+            "wait 2;show;wait 10;show;wait 22;show"));
+        // The stone was refused; 3 berries make a tea every 8 s (ticks of 0.05 s, frames of 1/30 s) while the timer counts down.
+        Assert.Contains("PocketSlot1/Icon: [Stone]", shown[0]);
+        Assert.Contains("PotInputSlot0/Stack: 7", shown[0]);
+        Assert.Contains("CookingPotWindowCanvas/CookingPotWindowTimer: 00:06", shown[0]);
+        Assert.Contains("PotInputSlot0/Stack: 4", shown[1]);
+        Assert.Contains("PotResultSlot0/Icon: [BerryTea]", shown[1]);
+        // Two teas; the last berry is too few for a third and stays.
+        Assert.Contains("PotResultSlot0/Stack: 2", shown[2]);
+        Assert.Contains("PotInputSlot0/Icon: [Berry]", shown[2]);
+        Assert.DoesNotContain("Timer", shown[2]);
+    }
+
+    [Fact]
+    public void CampfireBurnsInputAndFuelUntilTheFuelIsGone()
+    {
+        using var host = Player("RawMeat:3 Log:1 Berry:1");
+        var shown = Shows(host.Run("wait 1;look Campfire;tap InteractButton;drag PocketSlot2 CampfireInputSlot0;drag PocketSlot0 CampfireInputSlot0;" +
+            "drag PocketSlot1 CampfireFuelSlot0;wait 11;show;wait 20;show"));
+        Assert.Contains("PocketSlot2/Icon: [Berry]", shown[0]);
+        Assert.Contains("CampfireOutputSlot0/Icon: [CookedMeat]", shown[0]);
+        Assert.Contains("CampfireInputSlot0/Stack: 2", shown[0]);
+        // The log burns 20 s: two pieces cooked, the third waits for fuel.
+        Assert.Contains("CampfireOutputSlot0/Stack: 2", shown[1]);
+        Assert.Contains("CampfireInputSlot0/Icon: [RawMeat]", shown[1]);
+        Assert.DoesNotContain("CampfireFuelSlot0/Icon", shown[1]);
+        Assert.DoesNotContain("Timer", shown[1]);
+    }
+
+    [Fact]
+    public void CampfireStopsOnAFullOutputAndSkipsForCoins()
+    {
+        using var full = Player("RawMeat:2 Log:1 CookedMeat:19");
+        var shown = Shows(full.Run("wait 1;look Campfire;tap InteractButton;drag PocketSlot2 CampfireOutputSlot0;drag PocketSlot0 CampfireInputSlot0;" +
+            "drag PocketSlot1 CampfireFuelSlot0;wait 15;show"))[0];
+        Assert.Contains("CampfireOutputSlot0/Stack: 20", shown);
+        Assert.Contains("CampfireInputSlot0/Icon: [RawMeat]", shown);
+        Assert.DoesNotContain("Timer", shown);
+
+        // The skip (8 of the 9 coins) finishes the piece at once; the next one burns on.
+        using var skip = Player("RawMeat:2 Log:1", coins: 9);
+        shown = Shows(skip.Run("wait 1;look Campfire;tap InteractButton;drag PocketSlot0 CampfireInputSlot0;drag PocketSlot1 CampfireFuelSlot0;" +
+            "wait 1;tap CampfireWindowSkip;wait 0.5;show"))[0];
+        Assert.Contains("CampfireOutputSlot0/Icon: [CookedMeat]", shown);
+        Assert.Contains("CampfireWindowCanvas/CampfireWindowTimer: 00:09", shown);
+    }
+
+    [Fact]
+    public void AnvilRepairsADamagedItemWithItsMaterials()
+    {
+        using var host = Player("StoneHatchet:1:40 Log:3 Torch:1:60");
+        var shown = Shows(host.Run("wait 1;look Anvil;tap InteractButton;show;drag PocketSlot2 AnvilInputSlot0;show;drag AnvilInputSlot0 PocketSlot2;" +
+            "drag PocketSlot0 AnvilInputSlot0;show;tap RepairButton;wait 6;show;drag AnvilResultSlot0 AnvilInputSlot0;show"));
+        Assert.Contains("AnvilWindowCanvas/AnvilRequired: Place an item to repair", shown[0]);
+        Assert.Contains("AnvilWindowCanvas/AnvilRequired: Repair not needed", shown[1]);
+        // 60 % worn: 60 % of the recipe (2 logs, 3 stones), rounded up.
+        Assert.Contains("<color=#FFEB04FF>Log x 2</color>", shown[2]);
+        Assert.Contains("<color=#FFEB04FF>Stone x 2</color>", shown[2]);
+        Assert.Contains("AnvilResultSlot0/Icon: [StoneHatchet]", shown[3]);
+        Assert.Contains("PocketSlot1/Icon: [Log]", shown[3]);
+        Assert.Contains("PocketSlot3/Stack: 2", shown[3]);
+        Assert.Contains("AnvilWindowCanvas/AnvilRequired: Repair not needed", shown[4]);
+    }
+
+    [Fact]
+    public void AnvilRefusesARepairWithoutEnoughMaterials()
+    {
+        using var host = Player("StoneHatchet:1:40 Log:1");
+        var shown = Shows(host.Run("wait 1;look Anvil;tap InteractButton;drag PocketSlot0 AnvilInputSlot0;tap RepairButton;wait 6;show"));
+        Assert.Contains("<color=#FF0000FF>Log x 2</color>", shown[0]);
+        Assert.Contains("AnvilInputSlot0/Icon: [StoneHatchet]", shown[0]);
+        Assert.DoesNotContain("AnvilResultSlot0/Icon", shown[0]);
+        Assert.Contains("PocketSlot2/Stack: 4", shown[0]);
+    }
+
+    [Fact]
+    public void ConstructionSiteTakesItsMaterialsUpToTheAmountAndIsBuilt()
+    {
+        using var host = Player("Log:7 Berry:2");
+        var output = host.Run("wait 1;look ConstructionSite;tap InteractButton;show;drag PocketSlot1 ConstructionSlot0;drag PocketSlot0 ConstructionSlot1;" +
+            "drag PocketSlot0 ConstructionSlot0;show;drag PocketSlot2 ConstructionSlot1;tap InventoryClose;look ConstructionSite");
+        var shown = Shows(output);
+        Assert.Contains("ConstructionSlot0/Count: 0/5", shown[0]);
+        Assert.Contains("ConstructionSlot1/Material: [Stone]", shown[0]);
+        // Berries and logs were refused where they don't belong; 5 of the 7 logs went in.
+        Assert.Contains("ConstructionSlot0/Count: 5/5", shown[1]);
+        Assert.Contains("ConstructionSlot1/Count: 0/3", shown[1]);
+        Assert.Contains("PocketSlot0/Stack: 2", shown[1]);
+        Assert.Contains("PocketSlot1/Stack: 2", shown[1]);
+        // Built: the site is no longer something to interact with.
+        Assert.EndsWith("Looking at: nothing", output.Split("\n> quit")[0].Trim());
+    }
+}
