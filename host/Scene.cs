@@ -16,6 +16,7 @@ public static class Scene
             SceneInventory.Build();
             SceneWorld.Build();
             SceneCharacter.Build();
+            SceneCrafting.Build();
         });
         EngineLoop.Frame();
     }
