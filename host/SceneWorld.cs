@@ -9,6 +9,7 @@ using UltimateSurvival.InputSystem;
 using UltimateSurvival.StandardAssets;
 using UnityEngine;
 using UnityEngine.UI;
+using Velnotia;
 using Velnotia.Config;
 using Velnotia.Core.DevMode;
 using Velnotia.UI;
@@ -95,6 +96,17 @@ public static class SceneWorld
         Set(clouds, "_minTime", 4f);
         Set(clouds, "_maxTime", 8f);
 
+        // The player's tool use and autocraft.
+        player.gameObject.AddComponent<PlayerToolUse>();
+        var autocraft = player.gameObject.AddComponent<AutocraftManager>();
+        Set(autocraft, "m_WorldCamera", cam);
+        Set(autocraft, "m_AutoAttackDistance", 3f);
+        Set(autocraft, "m_enemyLayer", (LayerMask)(1 << LayerMask.NameToLayer("Animals")));
+
+        // Resources: a palm tree ahead of the player's start, a rock farther away.
+        Resource("Tree", "PalmTree", new Vector3(0, 0, 10));
+        Resource("Rock", "RockSmall", new Vector3(-40, 0, 0));
+
         // A spot 60 m from the animals: near enough to keep them switched on, too far for them to notice the player.
         Go("Lookout").transform.position = new Vector3(60, 0, 0);
 
@@ -118,17 +130,38 @@ public static class SceneWorld
         return new LayerCullDistance { Layer = single, Distance = distance };
     }
 
+    /// <summary>A resource on the Resources layer: mined to death, then hidden until it respawns.</summary>
+    private static void Resource(string name, string config, Vector3 at)
+    {
+        var go = Go(name);
+        go.transform.position = at;
+        go.AddComponent<EntityEventHandler>();
+        go.AddComponent<GenericVitals>();
+        Set(go.AddComponent<RespawnableEntityDeathHandler>(), "m_RespawnTime", 20f);
+        Set(go.AddComponent<MineableObject>(), "m_ConfigName", config);
+        var box = go.AddComponent<BoxCollider>();
+        box.center = new Vector3(0, 2, 0);
+        box.size = new Vector3(1, 4, 1);
+        ObjectLayers.Set(go, LayerMask.NameToLayer("Resources"));
+    }
+
     /// <summary>An animal prefab: its AI (goals, actions, senses), its hit box on the Animals layer.</summary>
     private static GameObject Animal(string name)
     {
         var animal = EngineLoop.Prefab(name);
         animal.AddComponent<AIEventHandler>();
         Set(animal.AddComponent<AISettings>().Vitals, "m_HungerInterval", 10f);
+        animal.AddComponent<GenericVitals>();
+        Set(animal.AddComponent<AnimalStatsUpdater>(), "_name", name);
+        var loot = Go(name + "Loot", animal.transform).AddComponent<LootObject>();
+        loot.gameObject.SetActive(false);
         var brain = animal.AddComponent<AIBrain>();
         Set(brain, "m_Goals", new List<Goal> { Goal<SatisfyHunger>(2, 6), Goal<AvoidPlayer>(1, 8), Goal<KillPlayer>(1, 9) });
         Set(brain, "m_Actions", new List<Action> { Asset<GoToFood>(), Asset<Eat>(), Asset<RunAway>(), Asset<ChasePlayer>(), Asset<AttackPlayer>() });
         var hitBox = Go("HitBox", animal.transform);
-        hitBox.AddComponent<SphereCollider>().radius = 1.5f;
+        var body = hitBox.AddComponent<SphereCollider>();
+        body.center = new Vector3(0, 1.2f, 0);
+        body.radius = 1.5f;
         hitBox.AddComponent<HitBox>();
         ObjectLayers.Set(hitBox, LayerMask.NameToLayer("Animals"));
         return animal;

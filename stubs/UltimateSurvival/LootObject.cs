@@ -1,5 +1,6 @@
 // Stand-in for UltimateSurvival (survival framework): LootObject, a loot bag or storage box in the world
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Velnotia.Dto;
 using Velnotia.UI;
@@ -37,6 +38,13 @@ namespace UltimateSurvival
                 }
                 return m_ItemHolders;
             }
+        }
+
+        /// <summary>An animal's loot: each reward of its config, by its chance.</summary>
+        public void Init(Velnotia.Dto.Animal.AnimalDto dto)
+        {
+            m_Items = dto.Reward.Where(x => Random.value < x.Chance).ToList<SimpleItemDto>();
+            m_ItemHolders = null;
         }
 
         /// <summary>Localization key of the loot's name.</summary>

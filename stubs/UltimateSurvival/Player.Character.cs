@@ -20,6 +20,15 @@ namespace UltimateSurvival
     {
         /// <summary>The change actually applied by the last successful try.</summary>
         protected float _lastHealthDelta;
+        /// <summary>The share of damage taken off (0..1).</summary>
+        [SerializeField] protected float m_Resistance;
+
+        /// <summary>An animal's health and resistance from the animals config.</summary>
+        public void Init(Velnotia.Dto.Animal.AnimalDto dto)
+        {
+            Entity.Health.MaxHealth = dto.MaxHealth;
+            m_Resistance = dto.Resistance;
+        }
 
         protected virtual void Awake()
         {
@@ -33,7 +42,7 @@ namespace UltimateSurvival
             if (health.Current <= 0f)
                 return false;
             var before = health.Current;
-            health.Current = Mathf.Clamp(before + data.Delta, 0f, health.MaxHealth);
+            health.Current = Mathf.Clamp(before + (data.Delta < 0f ? data.Delta * (1f - m_Resistance) : data.Delta), 0f, health.MaxHealth);
             _lastHealthDelta = health.Current - before;
             if (health.Current <= 0f)
                 Entity.Death.Send();

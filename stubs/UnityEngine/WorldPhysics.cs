@@ -168,7 +168,7 @@ namespace UnityEngine
             float y = transform.position.y;
             normal = new Vector3(0, o.y >= y ? 1 : -1, 0);
             t = Math.Abs(d.y) < 1e-9f ? -1f : (y - o.y) / d.y;
-            return t >= 0;
+            return t > 0 || (t == 0 && d.y < 0);
         }
 
         internal override bool Overlaps(Vector3 p, float r) { return Math.Abs(p.y - transform.position.y) <= r; }
