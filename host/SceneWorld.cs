@@ -110,17 +110,9 @@ public static class SceneWorld
         // A spot 60 m from the animals: near enough to keep them switched on, too far for them to notice the player.
         Go("Lookout").transform.position = new Vector3(60, 0, 0);
 
-        // The animals' spawn area, away from the player's start.
-        var area = Go("AnimalArea");
-        area.transform.position = new Vector3(120, 30, 0);
-        area.AddComponent<CustomPolygon>().points = new[]
-        {
-            new CustomPolygonPoint(new Vector3(-10, 0, -10)), new CustomPolygonPoint(new Vector3(10, 0, -10)),
-            new CustomPolygonPoint(new Vector3(10, 0, 10)), new CustomPolygonPoint(new Vector3(-10, 0, 10)),
-        };
-        var group = area.AddComponent<AIGroupCustomPolygon>();
-        Set(group, "m_Prefabs", new[] { Animal("TRex"), Animal("Diplodocus") });
-        Set(group, "m_Count", 2);
+        // The animals' spawn areas, away from the player's start, 40 m apart.
+        Area("TRexArea", new Vector3(120, 30, -20), Animal("TRex"));
+        Area("DiplodocusArea", new Vector3(120, 30, 20), Animal("Diplodocus"));
     }
 
     private static LayerCullDistance Cull(string layer, float distance)
@@ -128,6 +120,19 @@ public static class SceneWorld
         var single = new SingleLayer();
         single.Set(LayerMask.NameToLayer(layer));
         return new LayerCullDistance { Layer = single, Distance = distance };
+    }
+
+    /// <summary>A square spawn polygon whose group spawns one animal.</summary>
+    private static void Area(string name, Vector3 at, GameObject animal)
+    {
+        var area = Go(name);
+        area.transform.position = at;
+        area.AddComponent<CustomPolygon>().points = new[]
+        {
+            new CustomPolygonPoint(new Vector3(-5, 0, -5)), new CustomPolygonPoint(new Vector3(5, 0, -5)),
+            new CustomPolygonPoint(new Vector3(5, 0, 5)), new CustomPolygonPoint(new Vector3(-5, 0, 5)),
+        };
+        Set(area.AddComponent<AIGroupCustomPolygon>(), "m_Prefabs", new[] { animal });
     }
 
     /// <summary>A resource on the Resources layer: mined to death, then hidden until it respawns.</summary>

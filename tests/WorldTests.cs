@@ -65,13 +65,12 @@ public class WorldTests
     public void AnimalsPlanForHungerAndForThePlayerByTheirSettings()
     {
         using var host = new HostRun();
-        var shown = host.Run("wait 1;goto Lookout;wait 12;goto TRex1;wait 1;goto Diplodocus2;wait 1");
-        var parts = shown.Split("> goto");
-        Assert.Contains("[AIBrain] TRex1: goal SatisfyHunger, plan GoToFood, Eat", parts[2]);
-        Assert.Contains("[AIBrain] Diplodocus2: goal SatisfyHunger, plan GoToFood, Eat", parts[2]);
+        var parts = host.Run("wait 1;goto Lookout;wait 12;goto TRex1;wait 1;goto Diplodocus1;wait 1").Split("> goto");
+        Assert.Contains("[AIBrain] TRex1: goal SatisfyHunger, plan GoToFood, Eat", parts[1]);
+        Assert.Contains("[AIBrain] Diplodocus1: goal SatisfyHunger, plan GoToFood, Eat", parts[1]);
         // The config gives the TRex a bite, the Diplodocus none: one attacks, the other runs.
-        Assert.Contains("[AIBrain] TRex1: goal KillPlayer, plan ChasePlayer, AttackPlayer", parts[3]);
-        Assert.Contains("[AIBrain] Diplodocus2: goal AvoidPlayer, plan RunAway", parts[4]);
+        Assert.Contains("[AIBrain] TRex1: goal KillPlayer, plan ChasePlayer, AttackPlayer", parts[2]);
+        Assert.Contains("[AIBrain] Diplodocus1: goal AvoidPlayer, plan RunAway", parts[3]);
     }
 
     [Fact]
@@ -260,5 +259,32 @@ public class WorldTests
         Assert.True(dof.enabled && colour.enabled);
         state.Set(InventoryState.Closed);
         Assert.False(dof.enabled || colour.enabled);
+    }
+
+    [Fact]
+    public void AutocraftMinesTheTreeUntilItBreaksWhichRespawnsLater()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;tap AutocraftButton;wait 6;show;goto Tree;look Tree;wait 20;look Tree").Split("> show");
+        // PalmTree: 64 health (mineableConfig); the Cleaver hits for 14 (meleesConfig), wearing 5 of 100 per hit.
+        Assert.Contains("[Mine] Tree hit for 14, health 50", shown[0]);
+        Assert.Contains("[Mine] Tree hit for 14, health 0\n[Autocraft] off", shown[0].Replace("\r", ""));
+        Assert.Contains("ToolButton/ToolDurability: [DurabilityBar] 0.75", shown[1]);
+        var looks = shown[1].Split("> look Tree");
+        Assert.Contains("Looking at: nothing", looks[1]);
+        Assert.Contains("Looking at: Tree", looks[2]);
+    }
+
+    [Fact]
+    public void AnimalStatsFollowTheConfigAndAutocraftAttacksANearAnimal()
+    {
+        using var host = new HostRun();
+        var path = Path.Combine(host.DataDir, "served.json");
+        File.WriteAllText(path, File.ReadAllText("Resources/GameState.json").Replace("\"name\":\"TRex\",\"maxHealth\":350.0", "\"name\":\"TRex\",\"maxHealth\":500.0"));
+        Assert.Contains("[Attack] TRex1 hit for 14, health 336", host.Run("wait 1;goto TRex1;wait 1;tap AutocraftButton;wait 1"));
+        // A fetched config applies at the next load.
+        host.Run("wait 2", "--serve-config", path);
+        var next = host.Run("wait 1;goto TRex1;wait 1;tap AutocraftButton;wait 1");
+        Assert.Contains("[Attack] TRex1 hit for 14, health 486", next);
     }
 }
