@@ -287,4 +287,22 @@ public class WorldTests
         var next = host.Run("wait 1;goto TRex1;wait 1;tap AutocraftButton;wait 1");
         Assert.Contains("[Attack] TRex1 hit for 14, health 486", next);
     }
+
+    [Fact]
+    public void CanvasDependantsFollowTheirCanvas()
+    {
+        Canvas canvas = null;
+        GameObject marker = null;
+        Scene(() =>
+        {
+            canvas = new GameObject("Panel").AddComponent<Canvas>();
+            marker = new GameObject("Marker");
+            marker.transform.SetParent(canvas.transform, false);
+            marker.AddComponent<CanvasDependantGameObject>();
+        });
+        AbstractUIController.Action(canvas, false);
+        Assert.False(marker.activeSelf);
+        AbstractUIController.Action(canvas, true);
+        Assert.True(marker.activeSelf);
+    }
 }
