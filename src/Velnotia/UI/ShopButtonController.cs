@@ -1,10 +1,6 @@
 using Velnotia.Shop;
 using Velnotia.UI.Shop;
-using Velnotia.UI.Utils;
-using Velnotia.View;
-using Grimoire.Inventory;
 using UltimateSurvival;
-using UnityAudio;
 using UnityEngine;
 
 

@@ -1,4 +1,3 @@
-using UnityAudio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

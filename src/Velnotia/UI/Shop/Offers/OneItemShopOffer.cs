@@ -55,7 +55,7 @@ namespace Velnotia.UI.Shop.Offers
                     AppModel.AnController.FailedBuyShopItem(itemName, "_Cancel", false);
                 },
                 Price,
-                Cancel: () =>
+                bgBackAction: () =>
                 {
                     AppModel.AnController.FailedBuyShopItem(itemName, "_Cancel", false);
                 }
