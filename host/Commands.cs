@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, wait, show, quit.
+/// The typed commands: tap, hold, drag, type, pick (a dropdown option by its text), slide (a slider to a value), wait, show, quit.
 /// </summary>
 public class Commands
 {
@@ -53,6 +53,12 @@ public class Commands
             case "drag":
                 UnityEngine.EventSystems.InputSimulator.Drag(target, EngineLoop.Find(parts[2]));
                 break;
+            case "pick":
+                if (UnityEngine.EventSystems.InputSimulator.CanReceive(target)) { var d = target.GetComponent<TMP_Dropdown>(); d.value = d.options.FindIndex(o => o.text == parts[2]); }
+                break;
+            case "slide":
+                if (UnityEngine.EventSystems.InputSimulator.CanReceive(target)) target.GetComponent<UnityEngine.UI.Slider>().value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                break;
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");
                 break;
@@ -87,6 +93,8 @@ public class Commands
         {
             var canvas = t.GetComponent<Canvas>();
             if (canvas != null && !canvas.enabled) return false;
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.enabled && group.alpha == 0f) return false;
         }
         return true;
     }

@@ -13,6 +13,7 @@ public static class Scene
         {
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
+            SceneShop.Build();
         });
         EngineLoop.Frame();
     }

@@ -71,6 +71,8 @@ namespace Velnotia.Shop
             var sku = e.purchasedProduct.definition.id;
             Log.InfoF("Purchased {0}", sku);
             _pending.Remove(sku, out var callbacks);
+            // The reward (coins, XP boost, items and packs to the inbox) is granted before the callers run.
+            StoreHelper.PurchaseProduct(sku, e.purchasedProduct.definition.type);
             OnProductPurchaseSuccess.TryInvoke();
             callbacks.onPurchased.TryInvoke();
             return PurchaseProcessingResult.Complete;

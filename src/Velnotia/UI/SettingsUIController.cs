@@ -189,9 +189,11 @@ namespace Velnotia.UI
 			}
 		}
 
+		private static readonly string[] Languages = { "English", "Russian", "Ukrainian", "Spanish", "German", "Portuguese", "Italian", "French" };
+
 		/// <summary>
-		/// Maps only the first three languages back to the dropdown. Any other current language
-		/// leaves the dropdown at its default index.
+		/// Maps the current language back to its dropdown index (the order of OnDropdownValueChanged).
+		/// Any other language leaves the dropdown at its default index.
 		/// </summary>
 		private void InitDropdownView(string language)
 		{
@@ -206,6 +208,10 @@ namespace Velnotia.UI
 			else if (language.Equals("Ukrainian"))
 			{
 				_language.value = 2;
+			}
+			else if (System.Array.IndexOf(Languages, language) > 2)
+			{
+				_language.value = System.Array.IndexOf(Languages, language);
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace Velnotia.UI.Shop
 	public class ShopMainUIContainerController : MonoBehaviour
 	{
 		private ScrollRect _scrollRect;
-		private List<CategoryContent> _categoryContents = new List<CategoryContent>();
+		private List<CategoryContent> _categoryContents;
 
 		public List<CategoryContent> CategoryContents
 		{
@@ -40,8 +40,6 @@ namespace Velnotia.UI.Shop
 
 		void Start()
 		{
-			// Replaces the empty list made at construction; before Start, CategoryContents returns
-			// that empty list because it is not null.
 			_categoryContents = GetComponentsInChildren<CategoryContent>(true).ToList();
 			_scrollRect = this.GetComponent<ScrollRect>();
 		}
@@ -60,15 +58,15 @@ namespace Velnotia.UI.Shop
 			}
 			// Throws if no panel has the category; viewing a category also resets its new-item
 			// badge to zero.
-			_scrollRect.content = categoryContent.RectTransform;
+			ScrollRect.content = categoryContent.RectTransform;
 			ShopController.I.SetNewItemsAmount(categoryContent.ShopCategory, 0);
 			return categoryContent;
 		}
 
         public CategoryContent GetContent(ShopCategory category)
         {
-            // Returns null when no panel matches, and an empty result before Start.
-            return _categoryContents.FirstOrDefault(x => x.ShopCategory == category);
+            // Returns null when no panel matches.
+            return CategoryContents.FirstOrDefault(x => x.ShopCategory == category);
         }
 	}
 }

@@ -20,9 +20,10 @@ namespace Velnotia.UI.Shop
 
         List<NavigationCategoryItem> _navigationButtons = new List<NavigationCategoryItem>();
 
-        private void Start()
+        private void Awake()
         {
-            // Includes inactive children, so tabs hidden at start still get click handlers.
+            // Collected in Awake, so other Starts (the shop button's badge) find the tabs. Includes
+            // inactive children, so tabs hidden at start still get click handlers.
             _navigationButtons = GetComponentsInChildren<NavigationCategoryItem>(true).ToList();
             _navigationButtons.ForEach(x => x.OnClick += OnNavigationBtnClicked);
         }
