@@ -13,8 +13,8 @@ public static class Scene
         {
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
-            SceneShop.Build();
             SceneInventory.Build();
+            SceneShop.Build();
         });
         EngineLoop.Frame();
     }
