@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UltimateSurvival;
+using Velnotia.Shop;
+using Velnotia.Storage;
+using Xunit;
+
+public class ShopTests
+{
+    [Fact]
+    public void ShopOpensFromTheCoinsLabelAndAnUnpaidPurchaseOffersRetryWhileCancelIsReported()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;tap CoinsLabel;show;tap TabInbox;tap TabBest;tap OfferMoney1;tap TabMoney;tap OfferMoney1;show;" +
+                             "tap OkCancelWindowOk;show;tap OkCancelWindowCancel;tap OfferMoney2;tap DialogBackground;show");
+        var parts = shown.Split("> show");
+        // The Money tab, with its active offers only; the inbox tab counts the three first-start entries.
+        Assert.Contains("OfferMoney1/OfferMoney1Title: 50 Coins", parts[1]);
+        Assert.Contains("OfferMoney4/OfferMoney4Count: 750", parts[1]);
+        Assert.DoesNotContain("OfferMoney5", parts[1]);
+        Assert.DoesNotContain("OfferBest1", parts[1]);
+        Assert.Contains("TabInboxBadge/TabInboxBadgeCount: 3", parts[1]);
+        Assert.Contains("OkCancelWindow/OkCancelWindowTitle: 50 Coins", parts[2]);
+        Assert.Contains("[FirebaseAnalytics] shopFailMoney1PaymentDeclined()", parts[2]);
+        Assert.Contains("OkCancelWindow/OkCancelWindowTitle: Purchase failed", parts[3]);
+        Assert.Contains("OkCancelWindowOk/OkCancelWindowOkText: Retry", parts[3]);
+        Assert.Contains("[FirebaseAnalytics] shopFailMoney2_Cancel()", parts[3]);
+        Assert.Contains("CoinsLabel/Coins: 100", parts[4]);
+        Assert.DoesNotContain("OkCancelWindow", parts[4]);
+    }
+
+    [Fact]
+    public void TheFreeVideoGrantsItsRewardThenCoolsDownFifteenMinutes()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;tap ShopButton;show;tap OfferVideo;tap OkCancelWindowOk;wait 1;show;tap OfferVideo;show");
+        var parts = shown.Split("> show");
+        Assert.Contains("OfferVideo/OfferVideoPrice: Free", parts[1]);
+        Assert.Contains("[StoreHelper] Reward of Money1", parts[1]);
+        Assert.Contains("CoinsLabel/Coins: 150", parts[2]);
+        Assert.Matches("OfferVideoTimerGroup/OfferVideoTimer: 00:14:5[0-9]", parts[2]);
+        Assert.DoesNotContain("OfferVideoPrice", parts[2]);
+        Assert.Contains("[FirebaseAnalytics] shopFailVideo_Timer()", parts[2]);
+        Assert.DoesNotContain("OkCancelWindow", parts[3]);
+    }
+
+    [Fact]
+    public void InboxEntriesGoToTheInventoryUntilItIsFullAndAPackRollsItsItemsIntoTheInbox()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;tap ShopButton;tap TabInbox;show;tap Inbox1Take;tap Inbox1Take;show;tap Inbox0Take;tap PackOpen;wait 8;show");
+        var parts = shown.Split("> show");
+        Assert.Contains("Inbox0/Inbox0Desc: Simple Pack", parts[1]);
+        Assert.Contains("Inbox0Take/Inbox0TakeText: Open", parts[1]);
+        Assert.Contains("Inbox1/Inbox1Count: 300", parts[1]);
+        // Four free pocket slots of 64 logs take 256; the rest stays, and the next take finds the inventory full.
+        Assert.Contains("Inbox1/Inbox1Count: 44", parts[2]);
+        Assert.Contains("[InboxItemView] OnTakeAction added false", parts[1]);
+        Assert.Contains("PackOpenerCanvas/PackTitle: Simple Pack", parts[3]);
+        Assert.Contains("PackOpenerCanvas/PackCount: 0", parts[3]);
+        Assert.Contains("PackBuy/PackBuyText: Buy more", parts[3]);
+        Assert.DoesNotContain("Inbox0", parts[3]);
+        Assert.Contains("Inbox3/Inbox3Count:", parts[3]);
+
+        var restarted = host.Run("wait 1;tap InventoryButton;tap ShopButton;tap TabInbox;show");
+        Assert.Equal(4, restarted.Split('\n').Count(l => l.Contains("/Icon: [Log]")));
+        Assert.Contains("Inbox1/Inbox1Count: 44", restarted);
+        Assert.Contains("Inbox3/Inbox3Count:", restarted);
+    }
+
+    [Fact]
+    public void SettingsSwitchLanguageKeepAMovedSensitivityDeclineConsentAndOpenTheLinks()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;tap SettingsButton;pick SettingsLanguage Русский;show;slide SettingsSensitivity 1.5;tap SettingsClose;" +
+                             "tap SettingsButton;tap SettingsConsent;tap OkCancelWindowCancel;show;tap OkCancelWindowOk;tap ShopButton;" +
+                             "tap SettingsFacebook;tap SettingsVk;tap SettingsEmail;tap SettingsPrivacy;tap OkCancelWindowOk");
+        var parts = shown.Split("> show");
+        Assert.Contains("SettingsCanvas/SettingsTitle: Настройки", parts[1]);
+        Assert.Contains("OkCancelWindow/OkCancelWindowTitle: No data collected", parts[2]);
+        Assert.Contains("OpenURL: " + UnityEngine.Analytics.DataPrivacy.PrivacyUrl, parts[2]);
+        Assert.DoesNotContain("[FirebaseAnalytics]", parts[2]);
+        Assert.Contains("OpenURL: https://studio.example/facebook", parts[2]);
+        Assert.Contains("OpenURL: https://studio.example/vk", parts[2]);
+        Assert.Contains("OpenURL: mailto:support@studio.example", parts[2]);
+        Assert.Contains("OpenURL: https://studio.example/policy/privacypolicy.htm", parts[2]);
+
+        // After a restart: the language stays; the moved sensitivity was kept, an unmoved one is not written over it.
+        var restarted = host.Run("wait 1;tap SettingsButton;tap SettingsClose;tap SettingsButton;show");
+        Assert.Contains("SettingsCanvas/SettingsTitle: Настройки", restarted);
+        var prefs = File.ReadAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"));
+        Assert.Matches("\"velnotia_player_controls_sens\": \"1.5\"", prefs);
+        Assert.Matches("\"velnotia_consent\": \"0\"", prefs);
+    }
+
+    [Fact]
+    public void APaidPurchaseGrantsTheCoinsBeforeTheSuccessText()
+    {
+        InScene(run =>
+        {
+            var before = RpgData.Coins.Get();
+            var coinsWhenPurchased = -1;
+            Velnotia.Core.AppModel.Store.OnProductPurchaseSuccess += () => coinsWhenPurchased = RpgData.Coins.Get();
+            StandardPurchasingModule.TestPays = true;
+            var shown = run("tap CoinsLabel;tap OfferMoney1;tap OkCancelWindowOk;show");
+            Assert.Equal(before + 50, coinsWhenPurchased);
+            Assert.Contains("OkWindow/OkWindowDesc: You got 50 coins.", shown);
+            Assert.Contains("CoinsLabel/Coins: " + (before + 50), shown);
+            Assert.Contains("[FirebaseAnalytics] shopPurchaseMoney1()", shown);
+            // A paid pack goes to the inbox.
+            StandardPurchasingModule.TestPays = true;
+            run("tap OkWindowOk;tap TabBest;tap OfferBest1;tap OkCancelWindowOk");
+            Assert.Equal("SimplePack", ShopController.I.GetLastItem().ItemName);
+            Assert.False(ShopController.I.Take(new InboxItemDto(999, "Log", 1, "")));
+        });
+    }
+
+    [Fact]
+    public void AFailedVideoShowsItsMessageAndGrantsNothing()
+    {
+        InScene(run =>
+        {
+            var before = RpgData.Coins.Get();
+            GoogleMobileAds.Api.MobileAds.FailNext = true;
+            var shown = run("tap ShopButton;tap OfferVideo;tap OkCancelWindowOk;wait 1;show");
+            Assert.Contains("OkWindow/OkWindowDesc: The video could not be shown. Try again later.", shown);
+            Assert.Contains("OfferVideo/OfferVideoPrice: Free", shown);
+            Assert.Equal(before, RpgData.Coins.Get());
+        });
+    }
+
+    [Fact]
+    public void RateUsShowsEveryFewLevelsOncePerRunAndRatingOpensTheStorePage()
+    {
+        InScene(run =>
+        {
+            var player = GameController.LocalPlayer;
+            player.Level.Set(4);
+            Assert.DoesNotContain("RateUsTitle", run("show"));
+            player.Level.Set(5);
+            Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", run("show"));
+            Assert.Contains("rateUsCancel", run("tap RateUsCancel"));
+            player.Level.Set(10);
+            Assert.DoesNotContain("RateUsTitle", run("show"));
+        });
+        InScene(run =>
+        {
+            // Placing a building, then closing the plan.
+            var player = GameController.LocalPlayer;
+            player.PlaceObject.Send();
+            player.OpenBuildingPlan.SetTryer(_ => true);
+            player.OpenBuildingPlan.Try(false);
+            var shown = run("show;tap RateUsRate;show");
+            Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", shown.Split("> tap")[0]);
+            shown = shown.Split("> tap")[1];
+            Assert.Contains("OpenURL: market://details?id=com.velnotia.game", shown);
+            Assert.DoesNotContain("RateUsTitle", shown);
+            Assert.True(RpgData.IsGameRated);
+        });
+        RpgData.IsGameRated = false;
+    }
+
+    /// <summary>
+    /// In the test process: the scene's inventory and shop parts built on the booted game (a new run of the
+    /// game's scene), typed commands run on it; afterwards its objects are gone and the coins are as before.
+    /// </summary>
+    private static void InScene(Action<Func<string, string>> body)
+    {
+        GameBoot.Ensure();
+        var coins = RpgData.Coins.Get();
+        var before = EngineLoop.Roots.ToList();
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            EngineLoop.Load(() => { SceneInventory.Build(); SceneShop.Build(); });
+            EngineLoop.Run(0.2f);
+            var commands = new Commands(output);
+            body(script =>
+            {
+                output.GetStringBuilder().Clear();
+                foreach (var line in script.Split(';')) commands.Run(line);
+                return output.ToString();
+            });
+        }
+        finally
+        {
+            Console.SetOut(console);
+            foreach (var go in EngineLoop.Roots.Except(before)) UnityEngine.Object.Destroy(go);
+            EngineLoop.Frame();
+            RpgData.Coins.Set(coins);
+        }
+    }
+}
