@@ -97,7 +97,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void APaidPurchaseGrantsTheCoinsBeforeTheSuccessText()
+    public void APaidPurchaseGrantsItsRewardBeforeTheSuccessText()
     {
         InScene(run =>
         {
@@ -114,6 +114,15 @@ public class ShopTests
             StandardPurchasingModule.TestPays = true;
             run("tap OkWindowOk;tap TabBest;tap OfferBest1;tap OkCancelWindowOk");
             Assert.Equal("SimplePack", ShopController.I.GetLastItem().ItemName);
+            // A paid XP boost sets its factor and expiry.
+            var (factor, expiry) = (RpgData.BoostFactor.Get(), RpgData.XpBoostExpiredDate);
+            StandardPurchasingModule.TestPays = true;
+            shown = run("tap OkWindowOk;tap TabExperience;tap OfferExperience1;tap OkCancelWindowOk;show");
+            Assert.Contains("OkWindow/OkWindowDesc: Experience x2 for 1 d 0 h 0 min.", shown);
+            Assert.Equal(2f, RpgData.BoostFactor.Get());
+            Assert.InRange(RpgData.XpBoostExpiredDate, DateTime.UtcNow.AddHours(23.9), DateTime.UtcNow.AddDays(1));
+            RpgData.BoostFactor.Set(factor);
+            RpgData.XpBoostExpiredDate = expiry;
             Assert.False(ShopController.I.Take(new InboxItemDto(999, "Log", 1, "")));
         });
     }
