@@ -15,6 +15,7 @@ public static class Scene
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneInventory.Build();
             SceneShop.Build();
+            SceneCharacter.Build();
         });
         EngineLoop.Frame();
     }
