@@ -144,32 +144,41 @@ public class ShopTests
     [Fact]
     public void RateUsShowsEveryFewLevelsOncePerRunAndRatingOpensTheStorePage()
     {
+        using var host = new HostRun();
+        // Level 3, then 5 (the config's RateUsLevel), then past 10 in the first run; past 15, then 20 after restarts.
+        var shown = host.Run("wait 1;xp 300;show;xp 600;show;tap RateUsCancel;xp 2500;stats;show");
+        var parts = shown.Split("> show");
+        Assert.DoesNotContain("RateUsTitle", parts[1]);
+        Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", parts[2]);
+        Assert.Contains("[FirebaseAnalytics] rateUsCancel()", parts[2]);
+        Assert.Contains("Level 10,", parts[2]);
+        Assert.DoesNotContain("RateUsTitle", parts[3]);
+
+        var rated = host.Run("wait 1;xp 2700;show;tap RateUsRate;show");
+        Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", rated.Split("> show")[1]);
+        Assert.Contains("OpenURL: market://details?id=com.velnotia.game", rated);
+        Assert.DoesNotContain("RateUsTitle", rated.Split("> show")[2]);
+        var third = host.Run("wait 1;xp 2500;stats;show");
+        Assert.Contains("Level 20,", third);
+        Assert.DoesNotContain("RateUsTitle", third);
+    }
+
+    [Fact]
+    public void RateUsShowsAfterABuildingIsPlacedAndThePlanClosed()
+    {
         InScene(run =>
         {
-            var player = GameController.LocalPlayer;
-            player.Level.Set(4);
-            Assert.DoesNotContain("RateUsTitle", run("show"));
-            player.Level.Set(5);
-            Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", run("show"));
-            Assert.Contains("rateUsCancel", run("tap RateUsCancel"));
-            player.Level.Set(10);
-            Assert.DoesNotContain("RateUsTitle", run("show"));
-        });
-        InScene(run =>
-        {
-            // Placing a building, then closing the plan.
             var player = GameController.LocalPlayer;
             player.PlaceObject.Send();
             player.OpenBuildingPlan.SetTryer(_ => true);
+            player.OpenBuildingPlan.Try(true);
+            Assert.DoesNotContain("RateUsTitle", run("show"));
             player.OpenBuildingPlan.Try(false);
-            var shown = run("show;tap RateUsRate;show");
-            Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", shown.Split("> tap")[0]);
-            shown = shown.Split("> tap")[1];
-            Assert.Contains("OpenURL: market://details?id=com.velnotia.game", shown);
-            Assert.DoesNotContain("RateUsTitle", shown);
-            Assert.True(RpgData.IsGameRated);
+            Assert.DoesNotContain("RateUsTitle", run("show"));
+            player.PlaceObject.Send();
+            player.OpenBuildingPlan.Try(false);
+            Assert.Contains("RateUsCanvas/RateUsTitle: Enjoying the game?", run("show"));
         });
-        RpgData.IsGameRated = false;
     }
 
     /// <summary>
