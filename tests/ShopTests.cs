@@ -75,11 +75,11 @@ public class ShopTests
     public void SettingsSwitchLanguageKeepAMovedSensitivityDeclineConsentAndOpenTheLinks()
     {
         using var host = new HostRun();
-        var shown = host.Run("wait 1;tap SettingsButton;pick SettingsLanguage Русский;show;slide SettingsSensitivity 1.5;tap SettingsClose;" +
+        var shown = host.Run("wait 1;tap SettingsButton;pick SettingsLanguage Deutsch;show;slide SettingsSensitivity 1.5;tap SettingsClose;" +
                              "tap SettingsButton;tap SettingsConsent;tap OkCancelWindowCancel;show;tap OkCancelWindowOk;tap ShopButton;" +
                              "tap SettingsFacebook;tap SettingsVk;tap SettingsEmail;tap SettingsPrivacy;tap OkCancelWindowOk");
         var parts = shown.Split("> show");
-        Assert.Contains("SettingsCanvas/SettingsTitle: Настройки", parts[1]);
+        Assert.Contains("SettingsCanvas/SettingsTitle: Einstellungen", parts[1]);
         Assert.Contains("OkCancelWindow/OkCancelWindowTitle: No data collected", parts[2]);
         Assert.Contains("OpenURL: " + UnityEngine.Analytics.DataPrivacy.PrivacyUrl, parts[2]);
         Assert.DoesNotContain("[FirebaseAnalytics]", parts[2]);
@@ -88,9 +88,11 @@ public class ShopTests
         Assert.Contains("OpenURL: mailto:support@studio.example", parts[2]);
         Assert.Contains("OpenURL: https://studio.example/policy/privacypolicy.htm", parts[2]);
 
-        // After a restart: the language stays; the moved sensitivity was kept, an unmoved one is not written over it.
-        var restarted = host.Run("wait 1;tap SettingsButton;tap SettingsClose;tap SettingsButton;show");
-        Assert.Contains("SettingsCanvas/SettingsTitle: Настройки", restarted);
+        // After a restart: the language stays and the dropdown shows it, so English can be picked again; the moved
+        // sensitivity was kept, an unmoved one is not written over it.
+        var restarted = host.Run("wait 1;tap SettingsButton;tap SettingsClose;tap SettingsButton;show;pick SettingsLanguage English;show");
+        Assert.Contains("SettingsCanvas/SettingsTitle: Einstellungen", restarted.Split("> show")[1]);
+        Assert.Contains("SettingsCanvas/SettingsTitle: Settings", restarted.Split("> show")[2]);
         var prefs = File.ReadAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"));
         Assert.Matches("\"velnotia_player_controls_sens\": \"1.5\"", prefs);
         Assert.Matches("\"velnotia_consent\": \"0\"", prefs);
