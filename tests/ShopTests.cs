@@ -14,7 +14,7 @@ public class ShopTests
     public void ShopOpensFromTheCoinsLabelAndAnUnpaidPurchaseOffersRetryWhileCancelIsReported()
     {
         using var host = new HostRun();
-        var shown = host.Run("wait 1;tap CoinsLabel;show;tap TabInbox;tap TabBest;tap OfferMoney1;tap TabMoney;tap OfferMoney1;show;" +
+        var shown = host.Run("wait 1;tap CoinsLabel;show;tap TabInbox;tap TabMoney;tap OfferMoney1;show;" +
                              "tap OkCancelWindowOk;show;tap OkCancelWindowCancel;tap OfferMoney2;tap DialogBackground;show");
         var parts = shown.Split("> show");
         // The Money tab, with its active offers only; the inbox tab counts the three first-start entries.
@@ -23,6 +23,8 @@ public class ShopTests
         Assert.DoesNotContain("OfferMoney5", parts[1]);
         Assert.DoesNotContain("OfferBest1", parts[1]);
         Assert.Contains("TabInboxBadge/TabInboxBadgeCount: 3", parts[1]);
+        // Seen, the inbox's entries are no longer new; an offer asks first.
+        Assert.DoesNotContain("TabInboxBadge", parts[2]);
         Assert.Contains("OkCancelWindow/OkCancelWindowTitle: 50 Coins", parts[2]);
         Assert.Contains("[FirebaseAnalytics] shopFailMoney1PaymentDeclined()", parts[2]);
         Assert.Contains("OkCancelWindow/OkCancelWindowTitle: Purchase failed", parts[3]);
@@ -105,9 +107,11 @@ public class ShopTests
         {
             var before = RpgData.Coins.Get();
             var coinsWhenPurchased = -1;
-            Velnotia.Core.AppModel.Store.OnProductPurchaseSuccess += () => coinsWhenPurchased = RpgData.Coins.Get();
+            Action purchased = () => coinsWhenPurchased = RpgData.Coins.Get();
+            Velnotia.Core.AppModel.Store.OnProductPurchaseSuccess += purchased;
             StandardPurchasingModule.TestPays = true;
             var shown = run("tap CoinsLabel;tap OfferMoney1;tap OkCancelWindowOk;show");
+            Velnotia.Core.AppModel.Store.OnProductPurchaseSuccess -= purchased;
             Assert.Equal(before + 50, coinsWhenPurchased);
             Assert.Contains("OkWindow/OkWindowDesc: You got 50 coins.", shown);
             Assert.Contains("CoinsLabel/Coins: " + (before + 50), shown);
