@@ -6,7 +6,8 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, look, goto, wait, show, stats, give, xp, quit.
+/// The typed commands: tap, hold, drag, type, pick (a dropdown option by its text), slide (a slider to a value), look,
+/// goto, wait, show, stats, give, xp, quit.
 /// </summary>
 public class Commands
 {
@@ -75,6 +76,12 @@ public class Commands
                 var seen = UltimateSurvival.GameController.LocalPlayer.RaycastData.Get();
                 _out.WriteLine("Looking at: " + (seen != null ? seen.GameObject.name : "nothing"));
                 return true;
+            case "pick":
+                if (UnityEngine.EventSystems.InputSimulator.CanReceive(target)) { var dropdown = target.GetComponent<TMP_Dropdown>(); dropdown.value = dropdown.options.FindIndex(o => o.text == parts[2]); }
+                break;
+            case "slide":
+                if (UnityEngine.EventSystems.InputSimulator.CanReceive(target)) target.GetComponent<UnityEngine.UI.Slider>().value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                break;
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");
                 break;
