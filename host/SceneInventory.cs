@@ -64,10 +64,10 @@ public static class SceneInventory
         Set(character, "_character", Go("CharacterModel", chCanvas).AddComponent<CharacterModelUIHolder>());
 
         // Loot panel.
-        var loot = Panel<LootUIController>("LootPanel", Gui, out var lootCanvas);
-        Set(loot, "_itemContainer", Container("Loot", lootCanvas));
-        Set(loot, "_name", Label("LootName", lootCanvas));
-        Set(loot, "_takeAllBtn", Btn("TakeAll", lootCanvas, "TakeKey"));
+        var lootPanel = Panel<LootUIController>("LootPanel", Gui, out var lootCanvas);
+        Set(lootPanel, "_itemContainer", Container("Loot", lootCanvas));
+        Set(lootPanel, "_name", Label("LootName", lootCanvas));
+        Set(lootPanel, "_takeAllBtn", Btn("TakeAll", lootCanvas, "TakeKey"));
 
         // Dialog service: the background button and one window of each kind.
         var dialogs = Panel<NotificationWindowUIController>("Dialogs", Gui, out var dlgCanvas);
@@ -100,12 +100,14 @@ public static class SceneInventory
         list.List.Add(item);
         Set(startup, "m_InventoryItems", list);
 
-        var lootBox = Go("LootBox").AddComponent<LootObject>();
+        var lootBox = Go("LootBox", null, typeof(BoxCollider)).AddComponent<LootObject>();
+        lootBox.transform.position = new Vector3(-2, 0, 0);
         Set(lootBox, "m_Name", "Loot");
-        Set(lootBox, "m_Capacity", 4);
-        Set(lootBox, "m_Items", new System.Collections.Generic.List<Velnotia.Dto.SimpleItemDto> {
-            new Velnotia.Dto.SimpleItemDto { ItemName = "Log", ItemCount = 30 },
-            new Velnotia.Dto.SimpleItemDto { ItemName = "Rope", ItemCount = 2 } });
+        Set(lootBox, "m_Capacity", 6);
+        var loot = new System.Collections.Generic.List<Velnotia.Dto.SimpleItemDto>();
+        foreach (var (name, count) in new[] { ("Log", 30), ("Rope", 2), ("Plank", 64), ("Cloth", 64), ("Stone", 64) })
+            loot.Add(new Velnotia.Dto.SimpleItemDto { ItemName = name, ItemCount = count });
+        Set(lootBox, "m_Items", loot);
     }
 
     private static T Window<T>(string name, Transform parent) where T : OkNotificationWindow

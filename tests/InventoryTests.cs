@@ -53,4 +53,19 @@ public class InventoryTests
         Assert.DoesNotContain("OkCancelWindow", parts[2]);
         Assert.Contains("PocketSlot2/Icon: [RawMeat]", parts[2]);
     }
+
+    [Fact]
+    public void LootShowsBesideTheInventoryAndTakeAllTakesOnlyWhatFits()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;look LootBox;tap InteractButton;wait 0.2;show;drag LootSlot1 PocketSlot4;tap TakeAll;show");
+        var parts = shown.Split("> show");
+        Assert.Contains("LootSlot1/Icon: [Rope]", parts[1]);
+        Assert.Contains("PocketSlot1/Icon: [StoneHatchet]", parts[1]);
+        Assert.Contains("PocketSlot4/Icon: [Rope]", parts[2]);
+        Assert.Contains("PocketSlot7/Icon: [Cloth]", parts[2]);
+        Assert.Contains("PocketSlot0/Stack: 64", parts[2]);
+        Assert.Contains("LootSlot4/Stack: 4", parts[2]);
+        Assert.DoesNotContain("LootSlot0/Icon", parts[2]);
+    }
 }
