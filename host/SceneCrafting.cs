@@ -18,13 +18,12 @@ public static class SceneCrafting
         var gui = SceneInventory.Gui;
         Crafting(gui);
 
-        // The player's view and interaction; the HUD's interact button holds the "Interact" key.
-        var player = EngineLoop.Find("Player");
-        var interaction = player.AddComponent<InteractionHandler>();
-        Set(interaction, "m_View", Go("PlayerView", player.transform).transform);
+        // The player's interaction, looking through the world camera (the player's eyes); the HUD's interact
+        // button holds the "Interact" key.
+        var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
+        Set(EngineLoop.Find("Player").AddComponent<InteractionHandler>(), "m_View", gc.WorldCamera.transform);
         var buttons = (System.Collections.Generic.List<UltimateSurvival.InputSystem.InputManager.Button>)typeof(GameController)
-            .GetField("m_Buttons", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .GetValue(EngineLoop.Find("GameController").GetComponent<GameController>());
+            .GetField("m_Buttons", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(gc);
         buttons.Add(new UltimateSurvival.InputSystem.InputManager.Button { Name = "Interact", Key = KeyCode.E });
         var interact = Go("InteractButton", EngineLoop.Find("Hud").transform).AddComponent<MobileButton>();
         interact.Name = "Interact";
@@ -71,7 +70,7 @@ public static class SceneCrafting
         Btn("CampfireRecipes", fireCanvas, null, fireUi.OnBtnAction);
 
         // The anvil and its screen.
-        Station<Anvil>("Anvil", new Vector3(-2, 0, 0));
+        Station<Anvil>("Anvil", new Vector3(-2, 0, 2));
         var anvilUi = Progress<AnvilUIController>("AnvilWindow", gui, out var anvilCanvas);
         Container("AnvilInput", anvilCanvas).name = "Input";
         Container("AnvilResult", anvilCanvas).name = "Result";

@@ -60,16 +60,20 @@ public class CraftingTests
     }
 
     [Fact]
-    public void SkippingACraftSpendsCoinsAndFinishesAtOnce()
+    public void SkippingACraftSpendsCoinsAndFinishesAtOnceOrOpensTheShop()
     {
         using var host = Player("Log:4 Stone:2", learnPoints: 1, coins: 10);
         var shown = Shows(host.Run("wait 1;tap CraftingButton;tap BlueprintStoneHatchet;tap LearnButton;tap CraftButton;show;tap CraftSkip;" +
-            "tap CraftButton;tap CraftSkip;tap InventoryButton;show"));
+            "tap InventoryButton;show;tap CraftButton;tap CraftSkip;show"));
         Assert.Contains("CraftSkip/CraftSkipPrice: 8", shown[0]);
         Assert.Contains("PocketSlot2/Icon: [StoneHatchet]", shown[1]);
-        // Two coins left: the second skip opens the shop instead and the craft goes on.
-        Assert.DoesNotContain("PocketSlot3/Icon: [StoneHatchet]", shown[1]);
-        Assert.Contains("CraftSkip/CraftSkipPrice: 8", shown[1]);
+        Assert.Contains("CoinsLabel/Coins: 2", shown[1]);
+        Assert.DoesNotContain("CraftSkip", shown[1]);
+        // Two coins are too few: the shop opens on its coins page and the craft goes on.
+        Assert.Contains("OfferMoney1/OfferMoney1Title: 50 Coins", shown[2]);
+        Assert.Contains("ShopCanvas/ShopCoins: 2", shown[2]);
+        Assert.Contains("CraftSkip/CraftSkipPrice: 8", shown[2]);
+        Assert.DoesNotContain("PocketSlot3/Icon: [StoneHatchet]", shown[2]);
     }
 
     [Fact]
