@@ -144,8 +144,8 @@ namespace UltimateSurvival
             var duration = _resultItemData.MadableRecipe.Duration;
 
             // Input time still left after the simulated span. Whole durations become the remaining
-            // count, and a partial one is rounded up. For example, 12 left with duration 5 gives
-            // div 2, mod 2, a count of 3, and restored progress of (1 - 0.4) * 5 = 3.
+            // products, and a partial one is rounded up. For example, 12 left with duration 5 gives
+            // div 2, mod 2, 3 products' inputs, and restored progress of (1 - 0.4) * 5 = 3.
             var expected = slotTime - simulationTime;
 
             // Both values are truncated to int before dividing, so fractional seconds do not count
@@ -153,12 +153,14 @@ namespace UltimateSurvival
             var div = (int)expected / (int)duration;
             var mod = (int)expected % (int)duration;
 
-            itemDto.ItemCount = div;
+            // Each product takes amount inputs; inputs too few for a product stay.
+            var amount = _resultItemData.MadableRecipe.RequiredItems[0].Amount;
+            itemDto.ItemCount = div * amount + itemDto.ItemCount % amount;
 
             float remainedProgress = 0;
             if (mod != 0)
             {
-                itemDto.ItemCount++;
+                itemDto.ItemCount += amount;
                 remainedProgress = (1 - (expected / duration - div)) * duration;
             }
 
