@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, wait, show, quit.
+/// The typed commands: tap, hold, drag, type, wait, show, quit; online (the sign-in service answers again), ad-fail (the next video fails).
 /// </summary>
 public class Commands
 {
@@ -34,6 +34,12 @@ public class Commands
                 return true;
             case "show":
                 Show();
+                return true;
+            case "online":
+                Firebase.Auth.FirebaseAuth.Offline = false;
+                return true;
+            case "ad-fail":
+                GoogleMobileAds.Api.MobileAds.FailNext = true;
                 return true;
         }
         var target = parts.Length > 1 ? EngineLoop.Find(parts[1]) : null;

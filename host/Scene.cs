@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Velnotia.Core;
 
 /// <summary>
@@ -9,11 +10,21 @@ public static class Scene
 {
     public static void Build()
     {
+        // The start scene: the boot objects and the device sign-in gate, which loads the game scene.
         EngineLoop.Load(() =>
         {
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
+            SceneDaily.BuildSignIn();
+        });
+        // The game scene: each area's objects.
+        SceneManager.RegisterScene(SceneDaily.GameScene, () =>
+        {
+            new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
+            new GameObject("AppModelInit").AddComponent<AppModelInit>();
+            SceneDaily.Build();
         });
         EngineLoop.Frame();
+        SceneDaily.AwaitSignIn();
     }
 }

@@ -61,6 +61,8 @@ namespace Velnotia.Shop
             }
 
             I = this;
+            // The daily reward's claims arrive in the inbox, as the store's rewards do.
+            Assets.Scripts.MVVM.Contexts.DailyRewardContext.OnDailyRewardClaimed = (id, count) => AddToInbox(id, count, string.Empty);
         }
 
         /// <summary>

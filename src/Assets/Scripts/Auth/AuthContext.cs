@@ -3,6 +3,7 @@ namespace Assets.Scripts.Auth
     using Slash.Unity.DataBind.Core.Data;
     using Firebase.Auth;
     using Firebase;
+    using Firebase.Extensions;
     using System.Security.Cryptography;
     using System.Text;
     using System;
@@ -69,18 +70,18 @@ namespace Assets.Scripts.Auth
             string email = DeviceId + "@player-accounts.example";
             string pass = GetMD5Hash(DeviceId);
 
-            FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(task =>
+            FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(task =>
             {
                 var dependencyStatus = task.Result;
 
                 if (dependencyStatus == DependencyStatus.Available)
                 {
                     var auth = FirebaseAuth.DefaultInstance;
-                    auth.SignInWithEmailAndPasswordAsync(email, pass).ContinueWith(t =>
+                    auth.SignInWithEmailAndPasswordAsync(email, pass).ContinueWithOnMainThread(t =>
                     {
                         if (t.IsCanceled || t.IsFaulted)
                         {
-                            auth.CreateUserWithEmailAndPasswordAsync(email, pass).ContinueWith(tt => {
+                            auth.CreateUserWithEmailAndPasswordAsync(email, pass).ContinueWithOnMainThread(tt => {
                                 if (tt.IsCanceled || tt.IsFaulted)
                                 {
                                     Log.Info("Failed to auth");

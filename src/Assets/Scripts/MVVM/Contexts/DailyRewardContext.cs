@@ -195,7 +195,7 @@ namespace Assets.Scripts.MVVM.Contexts
         {
             // Any failure from the video shows the error banner; the failure argument itself is
             // ignored.
-            AdController.ShowRewardedVideo(AdTags.DailyReward, OnDoubleClaimed, (s)=>
+            Velnotia.Core.AppModel.AdController.ShowRewardedVideo(AdTags.DailyReward, OnDoubleClaimed, (s)=>
             {
                 NoVideo();
             });

@@ -1,0 +1,131 @@
+using System;
+using System.Reflection;
+using Assets.Scripts.Auth;
+using Assets.Scripts.MVVM.Contexts;
+using Slash.Unity.DataBind.Core.Data;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Velnotia.Localization;
+
+/// <summary>
+/// The start scene's device sign-in gate, and the game scene's daily reward window. Context holders create the
+/// contexts as Data Bind's ContextHolder does; views follow their properties and buttons call their commands,
+/// as Data Bind's setters and command components would.
+/// </summary>
+public static class SceneDaily
+{
+    public const string GameScene = "LoadScene";
+
+    /// <summary>Start scene: the sign-in context, its status, its error view with the retry button.</summary>
+    public static void BuildSignIn()
+    {
+        var screen = new GameObject("SignInScreen", typeof(Canvas));
+        var status = Text("AuthStatus", screen, "AuthSigningInKey".Localize());
+        var error = new GameObject("AuthError");
+        error.transform.SetParent(screen.transform);
+        Text("AuthErrorText", error, "AuthErrorKey".Localize());
+        var retry = Button("AuthRetry", error, "RetryKey");
+        Holder<AuthContext>(screen, auth =>
+        {
+            Bind<bool>(auth, "ShowError", v => { error.SetActive(v); status.SetActive(!v); });
+            Command(retry, auth, "AuthCmd");
+        });
+    }
+
+    /// <summary>Frames until the sign-in has loaded the game scene or shows its error (at most 2 s).</summary>
+    public static void AwaitSignIn()
+    {
+        for (var i = 0; i < 60 && SceneManager.GetActiveScene().name != GameScene; i++)
+        {
+            var error = EngineLoop.Find("AuthError");
+            if (error != null && error.activeSelf) return;
+            EngineLoop.Frame();
+        }
+    }
+
+    /// <summary>Game scene: the daily reward window, one tile per day, claim and double buttons, the error banner.</summary>
+    public static void Build()
+    {
+        var window = new GameObject("DailyRewardWindow", typeof(Canvas));
+        var canvas = window.GetComponent<Canvas>();
+        Text("DailyTitle", window, "DailyRewardKey".Localize());
+        var error = Text("DailyError", window, "NoVideoKey".Localize());
+        var claim = Button("DailyClaim", window, "ClaimKey");
+        var twice = Button("DailyDouble", window, "DoubleKey");
+        Holder<DailyRewardContext>(window, daily =>
+        {
+            Bind<bool>(daily, "IsEnabled", v => canvas.enabled = v);
+            // The window's close animation ends by calling OnAnimOver; here it ends at once.
+            Bind<bool>(daily, "IsOpened", v => { if (!v) daily.OnAnimOver(); });
+            Bind<bool>(daily, "ShowError", error.SetActive);
+            Command(claim, daily, "ClaimCmd");
+            Command(twice, daily, "DoubleCmd");
+            var n = 0;
+            foreach (var item in daily.RewardItems)
+            {
+                var tile = Text("DailyDay" + ++n, window, item.DayKey.Localize());
+                var reward = Text("DailyDay" + n + "Reward", tile, "");
+                var state = Text("DailyDay" + n + "State", tile, "");
+                Bind<string>(item, "Count", v => reward.GetComponent<TextMeshProUGUI>().text = item.Id.Localize() + " " + v);
+                Action states = () => state.GetComponent<TextMeshProUGUI>().text =
+                    (item.WasClaimed ? "DailyReceivedKey" : item.IsClaimed ? "DailyClaimedKey" : item.IsCurrent ? "DailyTodayKey" : "").Localize();
+                Bind<bool>(item, "IsClaimed", v => states());
+                Bind<bool>(item, "IsCurrent", v => states());
+                Bind<bool>(item, "WasClaimed", v => states());
+            }
+        });
+    }
+
+    /// <summary>Creates the context when the holder wakes, then lets the views bind to it.</summary>
+    private class ContextHolder : MonoBehaviour
+    {
+        public Func<Context> Create;
+        public Action<Context> Views;
+        public Context Context;
+
+        private void Awake()
+        {
+            Context = Create();
+            Views(Context);
+        }
+    }
+
+    private static void Holder<T>(GameObject go, Action<T> views) where T : Context, new()
+    {
+        var holder = go.AddComponent<ContextHolder>();
+        holder.Create = () => new T();
+        holder.Views = c => views((T)c);
+    }
+
+    /// <summary>Follows the context's property Path (field pathProperty), starting with its current value.</summary>
+    private static void Bind<T>(Context context, string path, Action<T> apply)
+    {
+        var field = context.GetType().GetField(char.ToLowerInvariant(path[0]) + path.Substring(1) + "Property",
+            BindingFlags.Instance | BindingFlags.NonPublic);
+        var property = (Property<T>)field.GetValue(context);
+        property.ValueChanged += apply;
+        apply(property.Value);
+    }
+
+    private static void Command(GameObject button, Context context, string method)
+    {
+        button.GetComponent<Button>().onClick.AddListener(() => context.GetType().GetMethod(method).Invoke(context, null));
+    }
+
+    private static GameObject Text(string name, GameObject parent, string text)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        go.AddComponent<TextMeshProUGUI>().text = text;
+        return go;
+    }
+
+    private static GameObject Button(string name, GameObject parent, string key)
+    {
+        var go = Text(name, parent, key.Localize());
+        go.AddComponent<Button>();
+        return go;
+    }
+}
