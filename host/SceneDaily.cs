@@ -48,6 +48,8 @@ public static class SceneDaily
     /// <summary>Game scene: the daily reward window, one tile per day, claim and double buttons, the error banner.</summary>
     public static void Build()
     {
+        // Where the claims go (the shop's inbox keeper; a second one in the scene removes itself).
+        new GameObject("ShopController").AddComponent<Velnotia.Shop.ShopController>();
         var window = new GameObject("DailyRewardWindow", typeof(Canvas));
         var canvas = window.GetComponent<Canvas>();
         Text("DailyTitle", window, "DailyRewardKey".Localize());
@@ -69,8 +71,12 @@ public static class SceneDaily
                 var reward = Text("DailyDay" + n + "Reward", tile, "");
                 var state = Text("DailyDay" + n + "State", tile, "");
                 Bind<string>(item, "Count", v => reward.GetComponent<TextMeshProUGUI>().text = item.Id.Localize() + " " + v);
-                Action states = () => state.GetComponent<TextMeshProUGUI>().text =
-                    (item.WasClaimed ? "DailyReceivedKey" : item.IsClaimed ? "DailyClaimedKey" : item.IsCurrent ? "DailyTodayKey" : "").Localize();
+                Action states = () =>
+                {
+                    var key = item.WasClaimed ? "DailyReceivedKey" : item.IsClaimed ? "DailyClaimedKey" : item.IsCurrent ? "DailyTodayKey" : null;
+                    state.SetActive(key != null);
+                    state.GetComponent<TextMeshProUGUI>().text = key?.Localize();
+                };
                 Bind<bool>(item, "IsClaimed", v => states());
                 Bind<bool>(item, "IsCurrent", v => states());
                 Bind<bool>(item, "WasClaimed", v => states());
