@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, wait, show, quit; online (the sign-in service answers again), ad-fail (the next video fails).
+/// The typed commands: tap, hold, drag, type, wait, show, quit; look (the player's view on an object), online (the sign-in service answers again), ad-fail (the next video fails).
 /// </summary>
 public class Commands
 {
@@ -58,6 +58,10 @@ public class Commands
                 break;
             case "drag":
                 UnityEngine.EventSystems.InputSimulator.Drag(target, EngineLoop.Find(parts[2]));
+                break;
+            case "look":
+                var seen = target.GetComponent<UltimateSurvival.IOverlappedObject>();
+                UltimateSurvival.GameController.LocalPlayer.RaycastData.Set(seen != null ? new UltimateSurvival.RaycastData(seen, default) : null);
                 break;
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");

@@ -23,6 +23,7 @@ public static class Scene
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneDaily.Build();
+            SceneDaily.BuildTutorial();
             SceneInventory.Build();
         });
         EngineLoop.Frame();

@@ -7,10 +7,15 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial;
+using UltimateSurvival;
 using Velnotia.Localization;
+using Velnotia.UI;
+using static SceneKit;
+using static Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial.TutorialManager;
 
 /// <summary>
-/// The start scene's device sign-in gate, and the game scene's daily reward window. Context holders create the
+/// The start scene's device sign-in gate; the game scene's daily reward window and tutorial. Context holders create the
 /// contexts as Data Bind's ContextHolder does; views follow their properties and buttons call their commands,
 /// as Data Bind's setters and command components would.
 /// </summary>
@@ -23,10 +28,9 @@ public static class SceneDaily
     {
         var screen = new GameObject("SignInScreen", typeof(Canvas));
         var status = Text("AuthStatus", screen, "AuthSigningInKey".Localize());
-        var error = new GameObject("AuthError");
-        error.transform.SetParent(screen.transform);
-        Text("AuthErrorText", error, "AuthErrorKey".Localize());
-        var retry = Button("AuthRetry", error, "RetryKey");
+        var error = Go("AuthError", screen.transform);
+        Label("AuthErrorText", error.transform, "AuthErrorKey".Localize());
+        var retry = Btn("AuthRetry", error.transform, "RetryKey").gameObject;
         Holder<AuthContext>(screen, auth =>
         {
             Bind<bool>(auth, "ShowError", v => { error.SetActive(v); status.SetActive(!v); });
@@ -54,8 +58,8 @@ public static class SceneDaily
         var canvas = window.GetComponent<Canvas>();
         Text("DailyTitle", window, "DailyRewardKey".Localize());
         var error = Text("DailyError", window, "NoVideoKey".Localize());
-        var claim = Button("DailyClaim", window, "ClaimKey");
-        var twice = Button("DailyDouble", window, "DoubleKey");
+        var claim = Btn("DailyClaim", window.transform, "ClaimKey").gameObject;
+        var twice = Btn("DailyDouble", window.transform, "DoubleKey").gameObject;
         Holder<DailyRewardContext>(window, daily =>
         {
             Bind<bool>(daily, "IsEnabled", v => canvas.enabled = v);
@@ -82,6 +86,55 @@ public static class SceneDaily
                 Bind<bool>(item, "WasClaimed", v => states());
             }
         });
+    }
+
+    /// <summary>
+    /// Game scene: the tutorial. Block 0 is the intro (start or skip); block 1 asks to look at a tree, then walks two
+    /// events, each passed by holding a HUD button; block 2 says it is done.
+    /// </summary>
+    public static void BuildTutorial()
+    {
+        // The tutorial's windows are children of the manager, so ending the tutorial removes them with it.
+        var manager = Go("Tutorial", null, typeof(Canvas)).AddComponent<TutorialManager>();
+        var ui = manager.transform;
+        var intro = Window<IntroTutorialWindow>("TutorialIntro", ui);
+        Btn("TutorialStart", intro.transform, "TutorialStartKey", () => intro.OnClick(true));
+        Btn("TutorialSkip", intro.transform, "TutorialSkipKey", () => intro.OnClick(false));
+        var ok = Window<OkTutorialWindow>("TutorialOkWindow", ui);
+        Btn("TutorialOk", ok.transform, "OkKey");
+        var hint = Go("TutorialHint", ui).AddComponent<ButtonTutorialWindow>();
+        Set(hint, "m_Text", Label("TutorialHintText", hint.transform));
+        var hud = Go("TutorialHud", null, typeof(Canvas)).transform;
+        var attack = Go("AttackButton", hud).AddComponent<MobileButton>();
+        attack.Name = "Attack";
+        var gather = Go("GatherButton", hud).AddComponent<MobileButton>();
+        gather.Name = "Interact";
+        var tree = Go("TutorialTree");
+        tree.AddComponent<InteractableObject>();
+        tree.SetActive(false);
+        Set(manager, "m_Blocks", new[]
+        {
+            Block("TutorialIntroKey", intro),
+            Block("TutorialTreeKey", ok, tree, Event("TutorialChopKey", attack, hint), Event("TutorialGatherKey", gather, hint)),
+            Block("TutorialDoneKey", ok),
+        });
+    }
+
+    private static T Window<T>(string name, Transform parent) where T : TutorialWindow
+    {
+        var window = Go(name, parent).AddComponent<T>();
+        Set(window, "m_Text", Label(name + "Text", window.transform));
+        return window;
+    }
+
+    private static TutorialBlock Block(string key, TutorialWindow window, GameObject obj = null, params TutorialEvent[] events)
+    {
+        return new TutorialBlock { m_Key = key, m_Window = window, m_Objects = obj != null ? new[] { obj } : new GameObject[0], m_Events = events };
+    }
+
+    private static TutorialEvent Event(string key, MobileButton button, TutorialEventWindow window)
+    {
+        return new TutorialEvent { m_EventKey = key, m_EventDuration = 1f, m_Button = button, m_EventWindow = window };
     }
 
     /// <summary>Creates the context when the holder wakes, then lets the views bind to it.</summary>
@@ -122,16 +175,6 @@ public static class SceneDaily
 
     private static GameObject Text(string name, GameObject parent, string text)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        go.AddComponent<TextMeshProUGUI>().text = text;
-        return go;
-    }
-
-    private static GameObject Button(string name, GameObject parent, string key)
-    {
-        var go = Text(name, parent, key.Localize());
-        go.AddComponent<Button>();
-        return go;
+        return Label(name, parent.transform, text).gameObject;
     }
 }

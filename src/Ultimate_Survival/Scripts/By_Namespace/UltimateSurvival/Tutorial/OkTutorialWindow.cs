@@ -10,7 +10,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
         protected override void Awake()
         {
             base.Awake();
-            m_okButton = GetComponentInChildren<Button>();
+            m_okButton = GetComponentInChildren<Button>(true);
             // The listener is added once, in Awake, so repeated opens do not stack handlers.
             m_okButton.onClick.AddListener(On_Click);
         }

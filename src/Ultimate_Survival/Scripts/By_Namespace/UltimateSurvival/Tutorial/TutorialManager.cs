@@ -72,7 +72,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
           m_CurrentEventIndex++;
           if (m_CurrentEventIndex < m_Blocks[m_TutorialStep].m_Events.Length)
           {
-              Log.ErrF("Block #{0} do not have event {1}", m_TutorialStep, m_CurrentEventIndex);
+              On_TutorialEventShow();
               return;
           }
           On_Next();
