@@ -23,8 +23,12 @@ public static class Scene
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneDaily.Build();
-            SceneDaily.BuildTutorial();
             SceneInventory.Build();
+            SceneWorld.Build();
+            SceneShop.Build();
+            SceneCharacter.Build();
+            SceneCrafting.Build();
+            SceneDaily.BuildTutorial(); // after the HUD's buttons and the player's view
         });
         EngineLoop.Frame();
         SceneDaily.AwaitSignIn();

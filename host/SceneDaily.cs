@@ -52,8 +52,6 @@ public static class SceneDaily
     /// <summary>Game scene: the daily reward window, one tile per day, claim and double buttons, the error banner.</summary>
     public static void Build()
     {
-        // Where the claims go (the shop's inbox keeper; a second one in the scene removes itself).
-        new GameObject("ShopController").AddComponent<Velnotia.Shop.ShopController>();
         var window = new GameObject("DailyRewardWindow", typeof(Canvas));
         var canvas = window.GetComponent<Canvas>();
         Text("DailyTitle", window, "DailyRewardKey".Localize());
@@ -90,7 +88,7 @@ public static class SceneDaily
 
     /// <summary>
     /// Game scene: the tutorial. Block 0 is the intro (start or skip); block 1 asks to look at a tree, then walks two
-    /// events, each passed by holding a HUD button; block 2 says it is done.
+    /// events, each passed by holding a HUD button (the tool's, the interact one); block 2 says it is done.
     /// </summary>
     public static void BuildTutorial()
     {
@@ -104,12 +102,10 @@ public static class SceneDaily
         Btn("TutorialOk", ok.transform, "OkKey");
         var hint = Go("TutorialHint", ui).AddComponent<ButtonTutorialWindow>();
         Set(hint, "m_Text", Label("TutorialHintText", hint.transform));
-        var hud = Go("TutorialHud", null, typeof(Canvas)).transform;
-        var attack = Go("AttackButton", hud).AddComponent<MobileButton>();
-        attack.Name = "Attack";
-        var gather = Go("GatherButton", hud).AddComponent<MobileButton>();
-        gather.Name = "Interact";
-        var tree = Go("TutorialTree");
+        var attack = EngineLoop.Find("ToolButton").GetComponent<MobileButton>();
+        var gather = EngineLoop.Find("InteractButton").GetComponent<MobileButton>();
+        var tree = Go("TutorialTree", null, typeof(BoxCollider));
+        tree.transform.position = new Vector3(2, 0, 2);
         tree.AddComponent<InteractableObject>();
         tree.SetActive(false);
         Set(manager, "m_Blocks", new[]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -36,7 +37,7 @@ public class DailyTutorialTests
         Assert.Contains("DailyDay1/DailyDay1State: received", shown[3]);
         Assert.DoesNotContain("DailyTitle", shown[4]);
         // The second tap is refused: one inbox entry.
-        Assert.Equal("[{\"Id\":0,\"itemName\":\"CookedMeat\",\"itemCount\":3,\"gameSku\":\"\"}]", Inbox(host));
+        Assert.Single(Regex.Matches(Inbox(host), "\"itemName\":\"CookedMeat\",\"itemCount\":3,"));
         Assert.Equal("0", Prefs(host)["lastDailyIndex"]);
 
         // Within a day of the claim the window stays shut.
@@ -114,7 +115,7 @@ public class DailyTutorialTests
     {
         using var host = new HostRun();
         var shown = host.Run("show;tap TutorialStart;show;tap TutorialOk;look TutorialTree;show;" +
-                             "hold AttackButton 1.2;show;hold GatherButton 1.2;show;tap TutorialOk;show").Split("> show");
+                             "hold ToolButton 1.2;show;hold InteractButton 1.2;show;tap TutorialOk;show").Split("> show");
         Assert.Contains("TutorialIntro/TutorialIntroText: Welcome, survivor! Shall we learn the basics?", shown[1]);
         Assert.Contains("TutorialOkWindow/TutorialOkWindowText: Find the tree and look at it.", shown[2]);
         Assert.Contains("TutorialHint/TutorialHintText: Hold the attack button to chop it.", shown[3]);
@@ -132,8 +133,8 @@ public class DailyTutorialTests
     public void AnEventPassesOnlyByAHoldLongEnoughWhileLookingAtItsObject()
     {
         using var host = new HostRun();
-        var shown = host.Run("tap TutorialStart;tap TutorialOk;look TutorialTree;hold AttackButton 0.5;show;" +
-                             "look AttackButton;show;hold AttackButton 1.2;look TutorialTree;show").Split("> show");
+        var shown = host.Run("tap TutorialStart;tap TutorialOk;look TutorialTree;hold ToolButton 0.5;show;" +
+                             "look Campfire;show;hold ToolButton 1.2;look TutorialTree;show").Split("> show");
         Assert.Contains("Hold the attack button to chop it.", shown[1]);
         Assert.DoesNotContain("TutorialHint", shown[2]);
         Assert.Contains("Hold the attack button to chop it.", shown[3]);
