@@ -101,7 +101,7 @@ public static class SceneInventory
         Set(startup, "m_InventoryItems", list);
 
         var lootBox = Go("LootBox", null, typeof(BoxCollider)).AddComponent<LootObject>();
-        lootBox.transform.position = new Vector3(-2, 0, 0);
+        lootBox.transform.position = new Vector3(-3, 0, -3);
         Set(lootBox, "m_Name", "Loot");
         Set(lootBox, "m_Capacity", 6);
         var loot = new System.Collections.Generic.List<Velnotia.Dto.SimpleItemDto>();
