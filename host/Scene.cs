@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Velnotia.Core;
 
 /// <summary>
@@ -9,16 +10,27 @@ public static class Scene
 {
     public static void Build()
     {
+        // The start scene: the boot objects and the device sign-in gate, which loads the game scene.
         EngineLoop.Load(() =>
         {
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
+            SceneDaily.BuildSignIn();
+        });
+        // The game scene: each area's objects.
+        SceneManager.RegisterScene(SceneDaily.GameScene, () =>
+        {
+            new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
+            new GameObject("AppModelInit").AddComponent<AppModelInit>();
+            SceneDaily.Build();
             SceneInventory.Build();
             SceneWorld.Build();
             SceneShop.Build();
             SceneCharacter.Build();
             SceneCrafting.Build();
+            SceneDaily.BuildTutorial(); // after the HUD's buttons and the player's view
         });
         EngineLoop.Frame();
+        SceneDaily.AwaitSignIn();
     }
 }
