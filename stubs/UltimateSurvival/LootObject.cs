@@ -2,6 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Velnotia.Dto;
+using Velnotia.SaveStateSystem;
+using Velnotia.SaveStateSystem.Dto;
 using Velnotia.UI;
 
 namespace UltimateSurvival
@@ -9,7 +11,7 @@ namespace UltimateSurvival
     /// <summary>
     /// Holds items the player can take; interacting opens the loot panel beside the inventory.
     /// </summary>
-    public class LootObject : InteractableObject
+    public class LootObject : InteractableObject, IRestorableItem<StorageBoxDto>
     {
         [SerializeField] private string m_Name = "Loot";
         [SerializeField] private int m_Capacity = 8;
@@ -18,6 +20,7 @@ namespace UltimateSurvival
         [SerializeField] private bool m_DestroyWhenEmpty;
 
         private List<ItemHolder> m_ItemHolders;
+        private StorageBoxDto m_Restored;
 
         /// <summary>Created on first use and filled with the configured items.</summary>
         public List<ItemHolder> ItemHolders
@@ -27,6 +30,12 @@ namespace UltimateSurvival
                 if (m_ItemHolders == null)
                 {
                     m_ItemHolders = InventoryUtils.CreateListOfHolders(m_Capacity);
+                    if (m_Restored != null)
+                    {
+                        for (int i = 0; i < m_Restored.storedItems.Count && i < m_Capacity; i++)
+                            GameController.Instance.ItemDatabase.TryRestoreSlot(m_Restored.storedItems[i], m_ItemHolders[i]);
+                        return m_ItemHolders;
+                    }
                     foreach (var item in m_Items)
                     {
                         ItemData data;
@@ -48,6 +57,18 @@ namespace UltimateSurvival
         public override void OnInteract(PlayerEventHandler player, FPManager fpManager)
         {
             WindowsUIConroller.I.OpenLootObject(this);
+        }
+
+        /// <summary>A saved box gets its saved contents instead of the configured items.</summary>
+        public void RestoreData(StorageBoxDto data)
+        {
+            m_Restored = data;
+        }
+
+        public StorageBoxDto GetStorageData(BuildablePieceDto buildable)
+        {
+            return new StorageBoxDto(buildable.objName, buildable.position, buildable.rotation,
+                ItemHolders.ConvertAll(x => x.HasItem ? ItemDto.CreateFromItemHolder(x) : null));
         }
 
         /// <summary>Called when the loot panel closes.</summary>

@@ -4,6 +4,7 @@ using Velnotia.SaveStateSystem.Dto;
 using UnityEngine;
 using Newtonsoft.Json;
 using Velnotia.Core.Utils;
+using UltimateSurvival;
 using UltimateSurvival.Building;
 
 namespace Velnotia.SaveStateSystem

@@ -1,0 +1,31 @@
+// Stand-in for UltimateSurvival (survival framework): Building.BuildingHolder, one building's placed pieces
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UltimateSurvival.Building
+{
+    /// <summary>A building: its pieces are its children. Changed is sent when a piece is added or removed.</summary>
+    public class BuildingHolder : MonoBehaviour
+    {
+        public readonly Message Changed = new Message();
+
+        public IEnumerable<BuildingPiece> Pieces { get { return GetComponentsInChildren<BuildingPiece>(true); } }
+
+        /// <summary>A copy of the prefab at this position and rotation, named as the piece, now part of the building.</summary>
+        public BuildingPiece Add(BuildingPiece prefab, Vector3 position, Quaternion rotation)
+        {
+            var piece = Instantiate(prefab, position, rotation);
+            piece.name = prefab.Name;
+            piece.transform.SetParent(transform, true);
+            Changed.Send();
+            return piece;
+        }
+
+        public void Remove(BuildingPiece piece)
+        {
+            piece.transform.SetParent(null, true);
+            Destroy(piece.gameObject);
+            Changed.Send();
+        }
+    }
+}
