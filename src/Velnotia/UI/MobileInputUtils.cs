@@ -5,8 +5,7 @@ namespace Velnotia.UI
 {
     /// <summary>
     /// Virtual key state fed by the touch buttons: a key added as down stays held until removed;
-    /// a key-up is a one-shot release. The reader of these
-    /// keys (the first-person input) is not part of this port.
+    /// a key-up is a one-shot release, used up by the reader that sees it (GetKeyUp).
     /// </summary>
     public static class MobileInputUtils
     {
@@ -26,6 +25,12 @@ namespace Velnotia.UI
         public static void AddUp(KeyCode key)
         {
             Up.Add(key);
+        }
+
+        /// <summary>True once for each release of the key.</summary>
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return Up.Remove(key);
         }
 
     }
