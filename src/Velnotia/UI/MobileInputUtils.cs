@@ -32,6 +32,5 @@ namespace Velnotia.UI
         {
             return Up.Remove(key);
         }
-
     }
 }
