@@ -65,7 +65,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Prints every text and picture on screen: active, under no switched-off canvas and no faded-out or closed group.
+    /// Prints every text and picture (with its colour unless white) on screen: active, under no switched-off canvas and no faded-out or closed group.
     /// </summary>
     private void Show()
     {
@@ -82,7 +82,7 @@ public class Commands
             {
                 if (image.enabled && image.sprite != null && OnScreen(image.transform))
                 {
-                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]");
+                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]{(image.color != Color.white ? " " + image.color : "")}");
                 }
             }
         }

@@ -14,6 +14,7 @@ public static class Scene
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneInventory.Build();
+            SceneBuilding.Build();
         });
         EngineLoop.Frame();
     }

@@ -103,5 +103,11 @@ namespace UltimateSurvival.InputSystem
             var button = m_Buttons.Find(x => x.Name == buttonName);
             return button != null ? button.Key : default(KeyCode);
         }
+
+        /// <summary>Held: the touch button's key is down.</summary>
+        public bool GetButton(string buttonName) { return Velnotia.UI.MobileInputUtils.GetKey(GetButtonKeyCode(buttonName)); }
+
+        /// <summary>Released: true once per release.</summary>
+        public bool GetButtonUp(string buttonName) { return Velnotia.UI.MobileInputUtils.GetKeyUp(GetButtonKeyCode(buttonName)); }
     }
 }

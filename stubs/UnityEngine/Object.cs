@@ -290,6 +290,7 @@ namespace UnityEngine
                 {
                     var cc = (Component)Activator.CreateInstance(c.GetType(), true);
                     go.Attach(cc); map[c] = cc;
+                    if (cc is MonoBehaviour mb) EngineLoop.Wake(go, mb);
                 }
             foreach (var ch in src.transform.eChildren)
             {

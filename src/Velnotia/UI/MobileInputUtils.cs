@@ -5,7 +5,7 @@ namespace Velnotia.UI
 {
     /// <summary>
     /// Virtual key state fed by the touch buttons: a key added as down stays held until removed;
-    /// a key-up is a one-shot release, used up by the reader that sees it (GetKeyUp).
+    /// a key-up is a one-shot release, reported once. The framework's InputManager reads them.
     /// </summary>
     public static class MobileInputUtils
     {
@@ -27,10 +27,16 @@ namespace Velnotia.UI
             Up.Add(key);
         }
 
-        /// <summary>True once for each release of the key.</summary>
+        public static bool GetKey(KeyCode key)
+        {
+            return Down.Contains(key);
+        }
+
+        /// <summary>True once after AddUp: reading it takes the release.</summary>
         public static bool GetKeyUp(KeyCode key)
         {
             return Up.Remove(key);
         }
+
     }
 }

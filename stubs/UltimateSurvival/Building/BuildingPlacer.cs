@@ -7,7 +7,7 @@ using Velnotia.UI;
 namespace UltimateSurvival.Building
 {
     /// <summary>
-    /// On the player. Opening the building plan starts building selection. While selecting, the place button puts
+    /// On the player. While building selection is active, the place button puts
     /// the selected piece where the view ray meets the world, once its materials have left the inventory (short of
     /// one, placing is refused). While demolishing, the piece under the view ray is the target and the demolish
     /// button removes it.
@@ -19,15 +19,10 @@ namespace UltimateSurvival.Building
         [SerializeField] private string m_PlaceButton = "Place";
         [SerializeField] private string m_DemolishButton = "Demolish";
 
-        private void Awake()
-        {
-            Player.OpenBuildingPlan.SetTryer(open => open ? Player.SelectBuildable.TryStart() : !Player.SelectBuildable.Active || Player.SelectBuildable.TryStop());
-        }
-
         private void Update()
         {
-            var place = MobileInputUtils.GetKeyUp(GameController.InputManager.GetButtonKeyCode(m_PlaceButton));
-            var demolish = MobileInputUtils.GetKeyUp(GameController.InputManager.GetButtonKeyCode(m_DemolishButton));
+            var place = GameController.InputManager.GetButtonUp(m_PlaceButton);
+            var demolish = GameController.InputManager.GetButtonUp(m_DemolishButton);
             RaycastHit hit;
             var looking = Physics.Raycast(m_View.position, m_View.forward, out hit, m_Range);
             if (Player.DemolishBuildable.Active)

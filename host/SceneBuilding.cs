@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UltimateSurvival;
+using UltimateSurvival.Building;
+using UltimateSurvival.InputSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Velnotia.SaveStateSystem;
+using Velnotia.UI;
+using Velnotia.UI.Building;
+using static SceneKit;
+
+/// <summary>
+/// Building: the ground, the player's view and building placer, the building plan screen (tabs, piece lists,
+/// place and demolish buttons, demolish target panel), the in-game action buttons, the navigation buttons (the
+/// HUD's), the buildable database with its piece prefabs, and the buildings' keeper.
+/// </summary>
+public static class SceneBuilding
+{
+    public static void Build()
+    {
+        var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
+        var buttons = (List<InputManager.Button>)typeof(GameController).GetField("m_Buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gc);
+        buttons.Add(new InputManager.Button { Name = "Place", Key = KeyCode.Mouse0 });
+        buttons.Add(new InputManager.Button { Name = "Demolish", Key = KeyCode.Mouse1 });
+
+        // The ground, and the player's view: eye height, looking at the ground 5 m ahead.
+        Go("Ground").AddComponent<TerrainCollider>();
+        var player = EngineLoop.Find("Player");
+        var view = Go("PlayerView", player.transform).transform;
+        view.localPosition = new Vector3(0, 1.6f, 0);
+        view.localRotation = Quaternion.Euler(17.7f, 0, 0);
+        Set(player.AddComponent<BuildingPlacer>(), "m_View", view);
+
+        Set(gc, "m_BuildableDatabase", Database());
+        Go("BuildingsStorage").AddComponent<BuildingsStorage>();
+
+        // The in-game action buttons, and the HUD's buttons as the navigation buttons.
+        var actions = Go("GameActions", SceneInventory.Gui).AddComponent<GameActionsUIController>();
+        Touch("JumpButton", actions.transform, "Jump");
+        Touch("AttackButton", actions.transform, "Attack");
+        EngineLoop.Find("Hud").AddComponent<NavigationButtonsUIController>();
+
+        // The building plan screen.
+        var plan = Panel<BuildingPlanUIController>("BuildingPlan", SceneInventory.Gui, out var canvas);
+        Set(plan, "_closeBtn", Btn("BuildingPlanClose", canvas, null, plan.Close));
+        Set(plan, "_buildingTab", Go("BuildingTab", canvas, typeof(Button), typeof(BuildingTabView)).GetComponent<BuildingTabView>());
+        Set(plan, "_funitureTab", Go("FurnitureTab", canvas, typeof(Button), typeof(BuildingTabView)).GetComponent<BuildingTabView>());
+        Set(plan, "_destroyTab", Go("DestroyTab", canvas, typeof(Button), typeof(BuildingTabView)).GetComponent<BuildingTabView>());
+        Set(plan, "_Build", Touch("PlaceButton", canvas, "Place"));
+        var demolish = Touch("DemolishButton", canvas, "Demolish");
+        demolish.gameObject.SetActive(false);
+        Set(plan, "_Demolish", demolish);
+
+        Content<BuildingContentController, BuildingItemView>("BuildingContent", canvas);
+        var furniture = Content<FurnitureContentController, FurnitureItemView>("FurnitureContent", canvas);
+        var empty = Go("NoFurniture", furniture.transform);
+        Label("NoFurnitureText", empty.transform, "Nothing to place");
+        Set(furniture, "_emptyContent", empty);
+
+        var destroy = Go("DestroyContent", canvas).AddComponent<DestroyBuildingContentController>();
+        destroy.gameObject.SetActive(false);
+        var target = Go("DemolishTarget", destroy.transform);
+        target.SetActive(false);
+        Set(destroy, "_content", target);
+        Set(destroy, "_BuildingContentImg", Go("DemolishTargetIcon", target.transform).AddComponent<Image>());
+        Set(destroy, "_BuildingContentLbl", Label("DemolishTargetName", target.transform));
+        var noTarget = Go("NoDemolishTarget", destroy.transform);
+        Label("NoDemolishTargetText", noTarget.transform, "Look at a building");
+        Set(destroy, "_emptyContent", noTarget);
+    }
+
+    /// <summary>A list of pieces: its grid, and the prefab of one entry.</summary>
+    private static T Content<T, TView>(string name, Transform canvas) where T : AbstractBuildableContentController where TView : BuildableItemView
+    {
+        var content = Go(name, canvas).AddComponent<T>();
+        content.gameObject.SetActive(false);
+        Set(content, "_content", Go(name + "Grid", content.transform));
+        var view = EngineLoop.Prefab(typeof(TView).Name, typeof(Button), typeof(TView), typeof(ItemViewButton));
+        Set(view.GetComponent<TView>(), "_name", Label("Name", view.transform));
+        Set(view.GetComponent<TView>(), "_image", Go("Picture", view.transform).AddComponent<Image>());
+        if (view.GetComponent<TView>() is BuildingItemView)
+        {
+            var required = view.AddComponent<RequiredBuildingItem>();
+            Set(required, "_image", Go("MaterialIcon", view.transform).AddComponent<Image>());
+            var frame = Go("MaterialFrame", view.transform).AddComponent<Image>();
+            frame.sprite = new Sprite { name = "Frame" };
+            Set(required, "_frame", frame);
+            Set(required, "_count", Label("MaterialCount", view.transform));
+            Set(view.GetComponent<TView>(), "_requiredItem", required);
+        }
+        Set(content, "_itemViewPrefab", view);
+        return content;
+    }
+
+    /// <summary>A touch button that holds a named input button while pressed and reports its release.</summary>
+    private static MobileButton Touch(string name, Transform parent, string input)
+    {
+        var button = Go(name, parent).AddComponent<MobileButton>();
+        button.Name = input;
+        button.IsAddKeyUp = true;
+        return button;
+    }
+
+    /// <summary>
+    /// The buildable database: building pieces (foundation, wall, a cooking pot, a shelter's construction site)
+    /// and furniture placed from the item of the same name (storage box, furnace).
+    /// </summary>
+    private static BuildableDatabase Database()
+    {
+        var pieces = new List<BuildableDatabase.BuildableDto>
+        {
+            Piece("Foundation", false, ("Stone", 4)),
+            Piece("Wall", false, ("Log", 4)),
+            Piece("ClayPot", false, ("Stone", 2)),
+            Piece("Shelter", false, ("Log", 2)),
+            Piece("StorageBox", true, ("StorageBox", 1)),
+            Piece("Furnace", true, ("Furnace", 1)),
+        };
+        var pot = pieces[2].BuildableObject.gameObject.AddComponent<OneItemInteractable>();
+        Set(pot, "m_WorkstationName", "CookingPot");
+        var site = pieces[3].BuildableObject.gameObject.AddComponent<ConstructableItem>();
+        Set(site, "m_sprite", new Sprite { name = "Shelter" });
+        Set(site, "m_requiredItems", new[] { Slot("Log", 5), Slot("Stone", 3) });
+        var box = pieces[4].BuildableObject.gameObject.AddComponent<LootObject>();
+        Set(box, "m_Name", "StorageBox");
+        var furnace = pieces[5].BuildableObject.gameObject.AddComponent<BurnableItemInteractable>();
+        Set(furnace, "m_WorkstationName", "Furnace");
+        Set(furnace, "m_Fire", Go("FurnaceFlames", furnace.transform).AddComponent<ParticleSystem>());
+        Set(furnace, "m_FireSource", furnace.gameObject.AddComponent<AudioSource>());
+        Set(furnace, "m_FireLight", Go("FurnaceLight", furnace.transform).AddComponent<Firelight>());
+        Set(furnace, "m_DamageArea", Go("FurnaceDamage", furnace.transform).AddComponent<DamageArea>());
+
+        var database = ScriptableObject.CreateInstance<BuildableDatabase>();
+        Set(database, "m_buildableDtos", pieces.ToArray());
+        return database;
+    }
+
+    /// <summary>A piece prefab (collider, entity, demolish overlap) and its database entry.</summary>
+    private static BuildableDatabase.BuildableDto Piece(string name, bool furniture, (string name, int amount) required)
+    {
+        var prefab = EngineLoop.Prefab(name, typeof(BoxCollider), typeof(EntityEventHandler));
+        var piece = prefab.AddComponent<BuildingPiece>();
+        Set(piece, "m_Name", name);
+        Set(piece, "m_RequiredItems", new[] { Set(Set(new RequiredItem(), "m_Name", required.name), "m_Amount", required.amount) });
+        Set(prefab.AddComponent<BuildableOverlap>(), "m_EnableOutline", false);
+        var dto = new BuildableDatabase.BuildableDto();
+        Set(dto, "m_isCraftable", furniture);
+        Set(dto, "m_name", name);
+        Set(dto, "m_icon", new Sprite { name = name });
+        return Set(dto, "m_buildableObject", piece);
+    }
+
+    private static ConstructableSlotInfo Slot(string name, int amount)
+    {
+        return Set(Set(new ConstructableSlotInfo(), "m_name", name), "m_amount", amount);
+    }
+
+    /// <summary>
+    /// On the entry prefab: its button calls the entry (the listener the prefab sets on itself), and each copy is
+    /// named after the piece it shows (e.g. WallItem), for the host's taps.
+    /// </summary>
+    private class ItemViewButton : MonoBehaviour
+    {
+        private void Awake()
+        {
+            GetComponent<Button>().onClick.AddPersistentListener(GetComponent<BuildableItemView>().OnItemClicked);
+        }
+
+        private void Update()
+        {
+            var view = GetComponent<BuildableItemView>();
+            if (view.ItemDto != null) name = view.ItemDto.Name + "Item";
+        }
+    }
+}
