@@ -11,11 +11,17 @@ namespace UltimateSurvival.Building
 
         public IEnumerable<BuildingPiece> Pieces { get { return GetComponentsInChildren<BuildingPiece>(true); } }
 
-        /// <summary>A copy of the prefab at this position and rotation, named as the piece, now part of the building.</summary>
+        /// <summary>
+        /// A copy of the prefab at this position and rotation, now part of the building; named as the piece, with a
+        /// number from the second of a kind on (Wall, Wall2 ...).
+        /// </summary>
         public BuildingPiece Add(BuildingPiece prefab, Vector3 position, Quaternion rotation)
         {
+            var count = 0;
+            foreach (var other in Pieces)
+                if (other.Name == prefab.Name) count++;
             var piece = Instantiate(prefab, position, rotation);
-            piece.name = prefab.Name;
+            piece.name = count == 0 ? prefab.Name : prefab.Name + (count + 1);
             piece.transform.SetParent(transform, true);
             Changed.Send();
             return piece;
