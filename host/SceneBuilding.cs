@@ -98,6 +98,7 @@ public static class SceneBuilding
     private static MobileButton Touch(string name, Transform parent, string input)
     {
         var button = Go(name, parent).AddComponent<MobileButton>();
+        Label(name + "Text", button.transform, input);
         button.Name = input;
         button.IsAddKeyUp = true;
         return button;
