@@ -41,7 +41,7 @@ public static class SceneCharacter
         }
 
         // Level label, "+N XP" popup and progress bar; the message toast.
-        var level = Go("LevelProgress", gui).AddComponent<LevelProgressUIController>();
+        var level = Go("LevelProgress", gui, typeof(Canvas)).AddComponent<LevelProgressUIController>();
         var levelLabel = Go("LevelLabel", level.transform, typeof(Animator)).AddComponent<TMPro.TextMeshProUGUI>();
         Set(level, "_levelLocalize", levelLabel.gameObject.AddComponent<Localize>());
         var xpPopup = StatView("XpPopup", level.transform);

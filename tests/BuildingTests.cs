@@ -9,26 +9,32 @@ public class BuildingTests
     public void BuildingPlanPlacesWhatIsPaidForRefusesWhatIsShortAndDemolishes()
     {
         using var host = new HostRun();
-        var parts = host.Run("wait 1;tap BuildButton;show;tap PlaceButton;wait 0.2;tap PlaceButton;show;" +
-                             "tap DestroyTab;wait 0.2;show;tap DemolishButton;wait 0.2;show;tap BuildingPlanClose;show").Split("> show");
+        var parts = host.Run("wait 1;give StorageBox;tap BuildButton;show;tap PlaceButton;wait 0.2;tap PlaceButton;show;" +
+                             "tap FurnitureTab;show;tap StorageBoxItem;tap PlaceButton;wait 0.2;show;tap DestroyTab;wait 0.2;show;" +
+                             "tap DemolishButton;wait 0.2;show;tap BuildingPlanClose;tap InventoryButton;show").Split("> show");
         // The start's 4 stones pay for a foundation; no logs for a wall.
         Assert.Contains("FoundationItem/MaterialFrame: " + Green, parts[1]);
         Assert.Contains("WallItem/MaterialFrame: " + Red, parts[1]);
         Assert.DoesNotContain("Not enough materials", parts[1]);
-        // The action and navigation buttons are off while the plan is open, and on again after.
+        // The action and navigation buttons are off while the plan is open.
         Assert.DoesNotContain("JumpButton", parts[1]);
         Assert.DoesNotContain("InventoryButton", parts[1]);
-        Assert.Contains("JumpButton/JumpButtonText: Jump", parts[5]);
-        Assert.Contains("InventoryButton", parts[5]);
-        Assert.DoesNotContain("PlaceButton", parts[5]);
-        // The stones are spent on the first; the second is refused.
+        // The stones are spent on the first foundation; the second is refused.
         Assert.Contains("FoundationItem/MaterialFrame: " + Red, parts[2]);
         Assert.Contains("Not enough materials", parts[2]);
-        Assert.Contains("DemolishTarget/DemolishTargetName: Foundation", parts[3]);
-        Assert.Contains("DemolishButton/DemolishButtonText: Demolish", parts[3]);
-        Assert.DoesNotContain("PlaceButton", parts[3]);
-        Assert.DoesNotContain("DemolishTargetName", parts[4]);
-        Assert.Contains("Look at a building", parts[4]);
+        // Furniture lists the placeable items held; the storage box placed, none is left.
+        Assert.Contains("StorageBoxItem/Name: Storage Box", parts[3]);
+        Assert.Contains("NoFurniture/NoFurnitureText: Nothing to place", parts[4]);
+        // Demolish shows the piece looked at (the box, placed in front of the foundation) and removes it.
+        Assert.Contains("DemolishTarget/DemolishTargetName: Storage Box", parts[5]);
+        Assert.Contains("DemolishButton/DemolishButtonText: Demolish", parts[5]);
+        Assert.DoesNotContain("PlaceButton", parts[5]);
+        Assert.Contains("DemolishTarget/DemolishTargetName: Foundation", parts[6]);
+        // Closed: the buttons are back; the stones and the box left the inventory.
+        Assert.Contains("JumpButton/JumpButtonText: Jump", parts[7]);
+        Assert.DoesNotContain("[Stone]", parts[7]);
+        Assert.DoesNotContain("[StorageBox]", parts[7]);
+        Assert.Contains("PocketSlot1/Icon: [StoneHatchet]", parts[7]);
     }
 
     [Fact]
