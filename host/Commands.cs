@@ -6,7 +6,8 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: tap, hold, drag, type, wait, show, stats, give, xp, quit.
+/// The typed commands: tap, hold, drag, type, pick (a dropdown option by its text), slide (a slider to a value), look,
+/// goto, wait, show, stats, give, xp, quit.
 /// </summary>
 public class Commands
 {
@@ -66,8 +67,32 @@ public class Commands
             case "drag":
                 UnityEngine.EventSystems.InputSimulator.Drag(target, EngineLoop.Find(parts[2]));
                 break;
+            case "look":
+                // Points the player's view at the object; after a frame Player.RaycastData holds what it sees.
+                var view = UnityEngine.Object.FindObjectOfType<UltimateSurvival.InteractionHandler>().View;
+                var d = target.transform.position - view.position;
+                view.rotation = Quaternion.Euler(-(float)Math.Asin(d.y / d.magnitude) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
+                EngineLoop.Frame();
+                var seen = UltimateSurvival.GameController.LocalPlayer.RaycastData.Get();
+                _out.WriteLine("Looking at: " + (seen != null ? seen.GameObject.name : "nothing"));
+                return true;
+            case "pick":
+                if (UnityEngine.EventSystems.InputSimulator.CanReceive(target)) { var dropdown = target.GetComponent<TMP_Dropdown>(); dropdown.value = dropdown.options.FindIndex(o => o.text == parts[2]); }
+                break;
+            case "slide":
+                if (UnityEngine.EventSystems.InputSimulator.CanReceive(target)) target.GetComponent<UnityEngine.UI.Slider>().value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                break;
             case "type":
                 UnityEngine.EventSystems.InputSimulator.EnterText(target, parts.Length > 2 ? parts[2] : "");
+                break;
+            case "goto":
+                // Puts the player on the ground 3 m before the object, facing it.
+                var player = UltimateSurvival.GameController.LocalPlayer.transform;
+                var to = target.transform.position;
+                var back = new Vector3(player.position.x - to.x, 0, player.position.z - to.z);
+                back = back.magnitude > 0.01f ? back.normalized : new Vector3(0, 0, -1);
+                player.position = new Vector3(to.x + back.x * 3f, 0, to.z + back.z * 3f);
+                player.rotation = Quaternion.Euler(0, Mathf.Atan2(-back.x, -back.z) * Mathf.Rad2Deg, 0);
                 break;
             default:
                 _out.WriteLine("Unknown command: " + parts[0]);
@@ -78,7 +103,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Prints every text and picture (with its colour unless white) on screen: active, under no switched-off canvas and no faded-out or closed group.
+    /// Prints every text and picture (with its fill if partial and its colour unless white) on screen: active, under no switched-off canvas and no faded-out or closed group.
     /// </summary>
     private void Show()
     {
@@ -95,7 +120,8 @@ public class Commands
             {
                 if (image.enabled && image.sprite != null && OnScreen(image.transform))
                 {
-                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]{(image.color != Color.white ? " " + image.color : "")}");
+                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]" + (image.fillAmount < 1f ? $" {image.fillAmount:0.##}" : "")
+                        + (image.color != Color.white ? " " + image.color : ""));
                 }
             }
         }

@@ -15,7 +15,10 @@ public static class Scene
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneInventory.Build();
             SceneBuilding.Build();
+            SceneWorld.Build();
+            SceneShop.Build();
             SceneCharacter.Build();
+            SceneCrafting.Build();
         });
         EngineLoop.Frame();
     }
