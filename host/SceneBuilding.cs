@@ -12,9 +12,9 @@ using Velnotia.UI.Building;
 using static SceneKit;
 
 /// <summary>
-/// Building: the ground, the player's view and building placer, the building plan screen (tabs, piece lists,
-/// place and demolish buttons, demolish target panel), the in-game action buttons, the navigation buttons (the
-/// HUD's), the buildable database with its piece prefabs, and the buildings' keeper.
+/// Building: the player's building placer, the building plan screen (tabs, piece lists, place and demolish
+/// buttons, demolish target panel), the HUD's navigation and action buttons, the buildable database with its
+/// piece prefabs, and the buildings' keeper.
 /// </summary>
 public static class SceneBuilding
 {
@@ -25,22 +25,17 @@ public static class SceneBuilding
         buttons.Add(new InputManager.Button { Name = "Place", Key = KeyCode.Mouse0 });
         buttons.Add(new InputManager.Button { Name = "Demolish", Key = KeyCode.Mouse1 });
 
-        // The ground, and the player's view: eye height, looking at the ground 5 m ahead.
-        Go("Ground").AddComponent<TerrainCollider>();
-        var player = EngineLoop.Find("Player");
-        var view = Go("PlayerView", player.transform).transform;
-        view.localPosition = new Vector3(0, 1.6f, 0);
-        view.localRotation = Quaternion.Euler(17.7f, 0, 0);
-        Set(player.AddComponent<BuildingPlacer>(), "m_View", view);
+        // The player's building, and free spots in reach to build at (the player looks toward one).
+        EngineLoop.Find("Player").AddComponent<BuildingPlacer>();
+        foreach (var (spot, x, z) in new[] { ("BuildSpotNE", 2.1f, 2.1f), ("BuildSpotNW", -2.1f, 2.1f), ("BuildSpotSE", 2.1f, -2.1f) })
+            Go(spot).transform.position = new Vector3(x, 0, z);
 
         Set(gc, "m_BuildableDatabase", Database());
         Go("BuildingsStorage").AddComponent<BuildingsStorage>();
 
-        // The in-game action buttons, and the HUD's buttons as the navigation buttons.
-        var actions = Go("GameActions", SceneInventory.Gui).AddComponent<GameActionsUIController>();
-        Touch("JumpButton", actions.transform, "Jump");
-        Touch("AttackButton", actions.transform, "Attack");
+        // The HUD: its buttons are the navigation buttons, its touch buttons the in-game action buttons.
         EngineLoop.Find("Hud").AddComponent<NavigationButtonsUIController>();
+        EngineLoop.Find("Hud").AddComponent<GameActionsUIController>();
 
         // The building plan screen.
         var plan = Panel<BuildingPlanUIController>("BuildingPlan", SceneInventory.Gui, out var canvas);

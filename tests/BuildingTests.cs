@@ -17,7 +17,7 @@ public class BuildingTests
         Assert.Contains("WallItem/MaterialFrame: " + Red, parts[1]);
         Assert.DoesNotContain("Not enough materials", parts[1]);
         // The action and navigation buttons are off while the plan is open.
-        Assert.DoesNotContain("JumpButton", parts[1]);
+        Assert.DoesNotContain("ToolButton", parts[1]);
         Assert.DoesNotContain("InventoryButton", parts[1]);
         // The stones are spent on the first foundation; the second is refused.
         Assert.Contains("FoundationItem/MaterialFrame: " + Red, parts[2]);
@@ -31,10 +31,35 @@ public class BuildingTests
         Assert.DoesNotContain("PlaceButton", parts[5]);
         Assert.Contains("DemolishTarget/DemolishTargetName: Foundation", parts[6]);
         // Closed: the buttons are back; the stones and the box left the inventory.
-        Assert.Contains("JumpButton/JumpButtonText: Jump", parts[7]);
+        Assert.Contains("ToolButton/ToolIcon: [Cleaver]", parts[7]);
         Assert.DoesNotContain("[Stone]", parts[7]);
         Assert.DoesNotContain("[StorageBox]", parts[7]);
         Assert.Contains("PocketSlot1/Icon: [StoneHatchet]", parts[7]);
+    }
+
+    [Fact]
+    public void PlacedPiecesAndTheContentsOfBoxStationsAndSiteAreBackAfterARestart()
+    {
+        using var host = new HostRun();
+        host.Run("wait 1;give StorageBox;give Furnace;give Stone 2;tap BuildButton;tap ClayPotItem;look BuildSpotNE;tap PlaceButton;wait 0.2;" +
+                 "tap FurnitureTab;tap StorageBoxItem;look BuildSpotNW;tap PlaceButton;wait 0.2;tap FurnaceItem;look BuildSpotSE;tap PlaceButton;" +
+                 "wait 0.2;tap BuildingPlanClose;give Berry 3;give MetalOre 2;give Coal;give Log 5;" +
+                 "look StorageBox;tap InteractButton;drag PocketSlot2 LootSlot0;tap InventoryClose;" +
+                 "look ClayPot;tap InteractButton;drag PocketSlot4 PotInputSlot0;tap InventoryClose;" +
+                 "look Furnace;tap InteractButton;drag PocketSlot5 CampfireInputSlot0;drag PocketSlot6 CampfireFuelSlot0;tap InventoryClose;" +
+                 "look Shelter;tap InteractButton;drag PocketSlot7 ConstructionSlot0;tap InventoryClose");
+        var output = host.Run("wait 1;look StorageBox;tap InteractButton;show;tap InventoryClose;look ClayPot;tap InteractButton;show;tap InventoryClose;" +
+                              "look Furnace;tap InteractButton;show;tap InventoryClose;look Shelter;tap InteractButton;show");
+        Assert.Contains("Buildings restored: StorageBox ClayPot Furnace Shelter", output);
+        var parts = output.Split("> show");
+        Assert.Contains("LootSlot0/Icon: [RawMeat]", parts[1]);
+        Assert.Contains("LootSlot0/Stack: 5", parts[1]);
+        // The pot's three berries make one tea: all three are still there, not one per tea.
+        Assert.Contains("PotInputSlot0/Stack: 3", parts[2]);
+        Assert.Contains("CampfireWindowCanvas/CampfireTitle: Furnace", parts[3]);
+        Assert.Contains("CampfireInputSlot0/Stack: 2", parts[3]);
+        Assert.Contains("CampfireFuelSlot0/Icon: [Coal]", parts[3]);
+        Assert.Contains("ConstructionSlot0/Count: 5/5", parts[4]);
     }
 
     [Fact]

@@ -143,9 +143,10 @@ namespace UltimateSurvival
         {
             var duration = _resultItemData.MadableRecipe.Duration;
 
-            // Input time still left after the simulated span. Whole durations become the remaining
-            // count, and a partial one is rounded up. For example, 12 left with duration 5 gives
-            // div 2, mod 2, a count of 3, and restored progress of (1 - 0.4) * 5 = 3.
+            // Input time still left after the simulated span. Whole durations are the products still
+            // to make, and a partial one is rounded up; each takes the recipe's amount of input, and
+            // input too short for a product stays. For example, 12 left with duration 5 gives div 2,
+            // mod 2, 3 products to make, and restored progress of (1 - 0.4) * 5 = 3.
             var expected = slotTime - simulationTime;
 
             // Both values are truncated to int before dividing, so fractional seconds do not count
@@ -153,12 +154,13 @@ namespace UltimateSurvival
             var div = (int)expected / (int)duration;
             var mod = (int)expected % (int)duration;
 
-            itemDto.ItemCount = div;
+            var amount = _resultItemData.MadableRecipe.RequiredItems[0].Amount;
+            itemDto.ItemCount = div * amount + itemDto.ItemCount % amount;
 
             float remainedProgress = 0;
             if (mod != 0)
             {
-                itemDto.ItemCount++;
+                itemDto.ItemCount += amount;
                 remainedProgress = (1 - (expected / duration - div)) * duration;
             }
 

@@ -5,6 +5,7 @@ using UltimateSurvival.Building;
 using UnityEngine;
 using UnityLogger;
 using Velnotia.SaveStateSystem.Dto;
+using Velnotia.UI;
 
 namespace Velnotia.SaveStateSystem
 {
@@ -12,7 +13,7 @@ namespace Velnotia.SaveStateSystem
     /// Keeps the placed buildings between launches through BuildableSaveSystem. At start the saved buildings (on a
     /// first start, the InitialBuildings resource) are rebuilt: each piece comes from the buildable database by name,
     /// at its position and rotation, and its box or station gets its contents back before its Start. They are saved
-    /// again when a building changes, when an inventory-side window (box or station) closes, and on pause or quit.
+    /// again when a building changes, when the inventory closes (with a box or station beside it), and on pause or quit.
     /// </summary>
     public class BuildingsStorage : MonoBehaviour
     {
@@ -40,11 +41,11 @@ namespace Velnotia.SaveStateSystem
             Log.InfoF("Buildings restored: {0}", string.Join(", ", _holders.ConvertAll(x => string.Join(" ", new List<BuildingPiece>(x.Pieces).ConvertAll(p => p.Name)))));
 
             _holders.ForEach(x => x.Changed.AddListener(SaveNextFrame));
-            InventoryController.Instance.State.AddChangeListener(() =>
+            AbstractUIController.Action += (root, opened) =>
             {
-                if (InventoryController.Instance.IsClosed)
+                if (!opened && root.GetComponentInParent<InventoryUIController>() != null)
                     _saveSystem.SaveState();
-            });
+            };
             SaveNextFrame();
         }
 

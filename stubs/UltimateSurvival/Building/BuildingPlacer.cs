@@ -7,17 +7,23 @@ using Velnotia.UI;
 namespace UltimateSurvival.Building
 {
     /// <summary>
-    /// On the player. While building selection is active, the place button puts
-    /// the selected piece where the view ray meets the world, once its materials have left the inventory (short of
-    /// one, placing is refused). While demolishing, the piece under the view ray is the target and the demolish
-    /// button removes it.
+    /// On the player, looking along the view of the player's interaction. While building selection is active, the
+    /// place button puts the selected piece where the view ray meets the world within reach (else at the end of
+    /// reach), once its materials have left the inventory (short of one, placing is refused). While demolishing,
+    /// the piece under the view ray is the target and the demolish button removes it.
     /// </summary>
     public class BuildingPlacer : PlayerBehaviour
     {
-        [SerializeField] private Transform m_View;
-        [SerializeField] private float m_Range = 6f;
+        [SerializeField] private float m_Range = 3f;
         [SerializeField] private string m_PlaceButton = "Place";
         [SerializeField] private string m_DemolishButton = "Demolish";
+
+        private Transform m_View;
+
+        private void Start()
+        {
+            m_View = GetComponent<InteractionHandler>().View;
+        }
 
         private void Update()
         {
