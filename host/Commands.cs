@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// The typed commands: tap, hold, drag, type, pick (a dropdown option by its text), slide (a slider to a value), look,
-/// goto, wait, show, stats, give, xp, quit.
+/// goto, wait, show, stats, give, xp, online (the sign-in service answers again), ad-fail (the next video fails), quit.
 /// </summary>
 public class Commands
 {
@@ -35,6 +35,12 @@ public class Commands
                 return true;
             case "show":
                 Show();
+                return true;
+            case "online":
+                Firebase.Auth.FirebaseAuth.Offline = false;
+                return true;
+            case "ad-fail":
+                GoogleMobileAds.Api.MobileAds.FailNext = true;
                 return true;
             case "stats": // the player's values
                 var p = UltimateSurvival.GameController.LocalPlayer;
