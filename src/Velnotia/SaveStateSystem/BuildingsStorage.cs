@@ -41,12 +41,19 @@ namespace Velnotia.SaveStateSystem
             Log.InfoF("Buildings restored: {0}", string.Join(", ", _holders.ConvertAll(x => string.Join(" ", new List<BuildingPiece>(x.Pieces).ConvertAll(p => p.Name)))));
 
             _holders.ForEach(x => x.Changed.AddListener(SaveNextFrame));
-            AbstractUIController.Action += (root, opened) =>
-            {
-                if (!opened && root.GetComponentInParent<InventoryUIController>() != null)
-                    _saveSystem.SaveState();
-            };
+            AbstractUIController.Action += OnPanelToggled;
             SaveNextFrame();
+        }
+
+        private void OnDestroy()
+        {
+            AbstractUIController.Action -= OnPanelToggled;
+        }
+
+        private void OnPanelToggled(Canvas root, bool opened)
+        {
+            if (!opened && root.GetComponentInParent<InventoryUIController>() != null)
+                _saveSystem.SaveState();
         }
 
         private BuildingHolder AddHolder()
