@@ -109,7 +109,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Prints every text and picture on screen: active, under no switched-off canvas and no faded-out or closed group.
+    /// Prints every text and picture (with its fill if partial and its colour unless white) on screen: active, under no switched-off canvas and no faded-out or closed group.
     /// </summary>
     private void Show()
     {
@@ -126,7 +126,8 @@ public class Commands
             {
                 if (image.enabled && image.sprite != null && OnScreen(image.transform))
                 {
-                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]" + (image.fillAmount < 1f ? $" {image.fillAmount:0.##}" : ""));
+                    _out.WriteLine($"{image.transform.parent?.name}/{image.gameObject.name}: [{image.sprite.name}]" + (image.fillAmount < 1f ? $" {image.fillAmount:0.##}" : "")
+                        + (image.color != Color.white ? " " + image.color : ""));
                 }
             }
         }

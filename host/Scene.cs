@@ -24,6 +24,7 @@ public static class Scene
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneDaily.Build();
             SceneInventory.Build();
+            SceneBuilding.Build();
             SceneWorld.Build();
             SceneShop.Build();
             SceneCharacter.Build();

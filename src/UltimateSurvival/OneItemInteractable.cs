@@ -143,9 +143,10 @@ namespace UltimateSurvival
         {
             var duration = _resultItemData.MadableRecipe.Duration;
 
-            // Input time still left after the simulated span. Whole durations become the remaining
-            // products, and a partial one is rounded up. For example, 12 left with duration 5 gives
-            // div 2, mod 2, 3 products' inputs, and restored progress of (1 - 0.4) * 5 = 3.
+            // Input time still left after the simulated span. Whole durations are the products still
+            // to make, and a partial one is rounded up; each takes the recipe's amount of input, and
+            // input too short for a product stays. For example, 12 left with duration 5 gives div 2,
+            // mod 2, 3 products to make, and restored progress of (1 - 0.4) * 5 = 3.
             var expected = slotTime - simulationTime;
 
             // Both values are truncated to int before dividing, so fractional seconds do not count
@@ -153,7 +154,6 @@ namespace UltimateSurvival
             var div = (int)expected / (int)duration;
             var mod = (int)expected % (int)duration;
 
-            // Each product takes amount inputs; inputs too few for a product stay.
             var amount = _resultItemData.MadableRecipe.RequiredItems[0].Amount;
             itemDto.ItemCount = div * amount + itemDto.ItemCount % amount;
 
