@@ -95,6 +95,31 @@ public class CraftingTests
     }
 
     [Fact]
+    public void CookingPotCatchesUpTheTimeSpentAway()
+    {
+        // A clay pot (a cooking pot built earlier) saved 10 s ago with 6 berries in it.
+        using var host = Player("Log:1");
+        var pot = new
+        {
+            objName = "ClayPot", position = new { X = 2, Y = 0, Z = 2 }, rotation = new { X = 0, Y = 0, Z = 0 },
+            InputItem = new { itemName = "Berry", itemCount = 6, propertyNames = new string[0], propertyValues = new float[0] },
+            elapsedTime = 0f, BackupTime = System.DateTime.UtcNow.AddSeconds(-10).Ticks,
+        };
+        var none = new { dataList = new object[0] };
+        File.WriteAllText(Path.Combine(host.DataDir, "buildings.json"), JsonConvert.SerializeObject(new { dataList = new[] { new
+        {
+            BuildingsHolder = none, StorageBoxesHolder = none, OneItemInteractableHolder = new { dataList = new[] { pot } },
+            BurnableItemInteractableHolder = none, ConstructableItemInteractableHolder = none,
+        } } }));
+        var shown = Shows(host.Run("wait 0.5;look ClayPot;tap InteractButton;show"))[0];
+        // One tea (8 s) was made while away; the next 3 berries are under way.
+        Assert.Contains("PotResultSlot0/Icon: [BerryTea]", shown);
+        Assert.DoesNotContain("PotResultSlot0/Stack", shown);
+        Assert.Contains("PotInputSlot0/Stack: 3", shown);
+        Assert.Contains("CookingPotWindowCanvas/CookingPotWindowTimer: 00:0", shown);
+    }
+
+    [Fact]
     public void CampfireBurnsInputAndFuelUntilTheFuelIsGone()
     {
         using var host = Player("RawMeat:3 Log:1 Berry:1");
