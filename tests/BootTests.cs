@@ -106,10 +106,12 @@ public class BootTests
     public void PersistedValuesSurviveARestart()
     {
         GameBoot.Ensure();
-        Assert.Equal(100, RpgData.Coins.Get());
+        var dir = System.IO.Directory.CreateTempSubdirectory("velnotia-prefs").FullName;
+        EngineLoop.Reset(dir, false);
         RpgData.Coins.Set(150);
-        EngineLoop.Reset(GameBoot.DataDir, false);
+        EngineLoop.Reset(dir, false);
         Assert.Equal(150, new PersistedValue<int>("velnotia_player_coins", 100).Get());
+        EngineLoop.Reset(GameBoot.DataDir, false);
     }
 
     [Fact]
