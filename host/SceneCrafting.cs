@@ -31,6 +31,7 @@ public static class SceneCrafting
 
         // The recipes list of the stations, a window of the dialog service.
         var recipes = Go("RecipesWindow", EngineLoop.Find("DialogsCanvas").transform, typeof(RectTransform), typeof(Animator), typeof(CanvasGroup)).AddComponent<ScrollableNotificationWindow>();
+        recipes.GetComponent<CanvasGroup>().blocksRaycasts = false; // the animator's closed state
         Set(recipes, "_titleLabel", Label("RecipesTitle", recipes.transform));
         Set(recipes, "_descriptionLabel", Label("RecipesDesc", recipes.transform));
         Set(recipes, "_okBtn", Btn("RecipesOk", recipes.transform, "OkKey"));

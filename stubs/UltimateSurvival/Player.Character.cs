@@ -54,7 +54,8 @@ namespace UltimateSurvival
 
     /// <summary>
     /// The player's vitals as the config says: health regeneration, and hunger and thirst falling at their
-    /// rates per second. An empty one hurts by its damage every period and shows its stat message.
+    /// rates per second, each kept within 0..100. An empty one hurts by its damage every period and shows its stat
+    /// message.
     /// </summary>
     public class PlayerVitals : RegenerativeVitals
     {
@@ -87,7 +88,7 @@ namespace UltimateSurvival
         {
             if (stat.Get() > 0f)
             {
-                stat.Set(Mathf.Max(0f, stat.Get() - depletion.DepletionRate * Time.deltaTime));
+                stat.Set(Mathf.Clamp(stat.Get() - depletion.DepletionRate * Time.deltaTime, 0f, 100f));
                 nextDamage = Time.time + depletion.DamagePeriod;
                 return;
             }
