@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.Reflection;
 using TMPro;
 using UltimateSurvival;
 using UltimateSurvival.Building;
-using UltimateSurvival.InputSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Velnotia.SaveStateSystem;
@@ -21,9 +19,8 @@ public static class SceneBuilding
     public static void Build()
     {
         var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
-        var buttons = (List<InputManager.Button>)typeof(GameController).GetField("m_Buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gc);
-        buttons.Add(new InputManager.Button { Name = "Place", Key = KeyCode.Mouse0 });
-        buttons.Add(new InputManager.Button { Name = "Demolish", Key = KeyCode.Mouse1 });
+        InputButton("Place", KeyCode.Mouse0);
+        InputButton("Demolish", KeyCode.Mouse1);
 
         // The player's building, and free spots in reach to build at (the player looks toward one).
         EngineLoop.Find("Player").AddComponent<BuildingPlacer>();

@@ -22,9 +22,7 @@ public static class SceneCrafting
         // button holds the "Interact" key.
         var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
         Set(EngineLoop.Find("Player").AddComponent<InteractionHandler>(), "m_View", gc.WorldCamera.transform);
-        var buttons = (System.Collections.Generic.List<UltimateSurvival.InputSystem.InputManager.Button>)typeof(GameController)
-            .GetField("m_Buttons", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(gc);
-        buttons.Add(new UltimateSurvival.InputSystem.InputManager.Button { Name = "Interact", Key = KeyCode.E });
+        InputButton("Interact", KeyCode.E);
         var interact = Go("InteractButton", EngineLoop.Find("Hud").transform).AddComponent<MobileButton>();
         interact.Name = "Interact";
         interact.IsAddKeyUp = true;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Assets.Scripts;
 using UltimateSurvival;
 using UltimateSurvival.AI;
 using UltimateSurvival.AI.Actions;
 using UltimateSurvival.AI.Goals;
-using UltimateSurvival.InputSystem;
 using UltimateSurvival.StandardAssets;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,10 +26,9 @@ public static class SceneWorld
 
         // The game controller's input buttons and camera config; the world camera at the player's eyes.
         var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
-        var buttons = (List<InputManager.Button>)typeof(GameController).GetField("m_Buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gc);
-        buttons.Add(new InputManager.Button { Name = "Jump", Key = KeyCode.Space });
-        buttons.Add(new InputManager.Button { Name = "Autocraft", Key = KeyCode.F });
-        buttons.Add(new InputManager.Button { Name = "Attack", Key = KeyCode.Mouse0 });
+        InputButton("Jump", KeyCode.Space);
+        InputButton("Autocraft", KeyCode.F);
+        InputButton("Attack", KeyCode.Mouse0);
         var config = ScriptableObject.CreateInstance<CameraConfigDataHolder>();
         config.LayerSettings = new List<LayerCullDistance> { Cull("Animals", 80f), Cull("Resources", 60f) };
         Set(gc, "m_CameraConfigDataHolder", config);
