@@ -92,13 +92,16 @@ public static class SceneInventory
 
         Go("InventoryStorage").AddComponent<InventoryStorage>();
         Go("StartConfig").AddComponent<StartConfigController>();
-        var startup = Go("StartupItems").AddComponent<StartupItems>();
-        var list = new ReorderableItemToAddList();
-        var item = new StartupItems.ItemToAdd();
-        Set(item, "m_Name", "Stone");
-        Set(item, "m_Count", 4);
-        list.List.Add(item);
-        Set(startup, "m_InventoryItems", list);
+        if (Application.installMode == ApplicationInstallMode.DeveloperBuild) // a debugging aid: developer builds only
+        {
+            var startup = Go("StartupItems").AddComponent<StartupItems>();
+            var list = new ReorderableItemToAddList();
+            var item = new StartupItems.ItemToAdd();
+            Set(item, "m_Name", "Stone");
+            Set(item, "m_Count", 4);
+            list.List.Add(item);
+            Set(startup, "m_InventoryItems", list);
+        }
 
         var lootBox = Go("LootBox", null, typeof(BoxCollider)).AddComponent<LootObject>();
         lootBox.transform.position = new Vector3(-3, 0, -3);

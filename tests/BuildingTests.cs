@@ -9,10 +9,10 @@ public class BuildingTests
     public void BuildingPlanPlacesWhatIsPaidForRefusesWhatIsShortAndDemolishes()
     {
         using var host = new HostRun();
-        var parts = host.Run("wait 1;give StorageBox;tap BuildButton;show;tap PlaceButton;wait 0.2;tap PlaceButton;show;" +
+        var parts = host.Run("wait 1;give Stone 4;give StorageBox;tap BuildButton;show;tap PlaceButton;wait 0.2;tap PlaceButton;show;" +
                              "tap FurnitureTab;show;tap StorageBoxItem;tap PlaceButton;wait 0.2;show;tap DestroyTab;wait 0.2;show;" +
                              "tap DemolishButton;wait 0.2;show;tap BuildingPlanClose;tap InventoryButton;show").Split("> show");
-        // The start's 4 stones pay for a foundation; no logs for a wall.
+        // The 4 stones given pay for a foundation; no logs for a wall.
         Assert.Contains("FoundationItem/MaterialFrame: " + Green, parts[1]);
         Assert.Contains("WallItem/MaterialFrame: " + Red, parts[1]);
         Assert.DoesNotContain("Not enough materials", parts[1]);
@@ -34,7 +34,7 @@ public class BuildingTests
         Assert.Contains("ToolButton/ToolIcon: [Cleaver]", parts[7]);
         Assert.DoesNotContain("[Stone]", parts[7]);
         Assert.DoesNotContain("[StorageBox]", parts[7]);
-        Assert.Contains("PocketSlot1/Icon: [StoneHatchet]", parts[7]);
+        Assert.Contains("PocketSlot0/Icon: [StoneHatchet]", parts[7]);
     }
 
     [Fact]
@@ -44,10 +44,10 @@ public class BuildingTests
         host.Run("wait 1;give StorageBox;give Furnace;give Stone 2;tap BuildButton;tap ClayPotItem;look BuildSpotNE;tap PlaceButton;wait 0.2;" +
                  "tap FurnitureTab;tap StorageBoxItem;look BuildSpotNW;tap PlaceButton;wait 0.2;tap FurnaceItem;look BuildSpotSE;tap PlaceButton;" +
                  "wait 0.2;tap BuildingPlanClose;give Berry 3;give MetalOre 2;give Coal;give Log 5;" +
-                 "look StorageBox;tap InteractButton;drag PocketSlot2 LootSlot0;tap InventoryClose;" +
-                 "look ClayPot;tap InteractButton;drag PocketSlot4 PotInputSlot0;tap InventoryClose;" +
-                 "look Furnace;tap InteractButton;drag PocketSlot5 CampfireInputSlot0;drag PocketSlot6 CampfireFuelSlot0;tap InventoryClose;" +
-                 "look Shelter;tap InteractButton;drag PocketSlot7 ConstructionSlot0;tap InventoryClose");
+                 "look StorageBox;tap InteractButton;drag PocketSlot1 LootSlot0;tap InventoryClose;" +
+                 "look ClayPot;tap InteractButton;drag PocketSlot3 PotInputSlot0;tap InventoryClose;" +
+                 "look Furnace;tap InteractButton;drag PocketSlot4 CampfireInputSlot0;drag PocketSlot5 CampfireFuelSlot0;tap InventoryClose;" +
+                 "look Shelter;tap InteractButton;drag PocketSlot6 ConstructionSlot0;tap InventoryClose");
         var output = host.Run("wait 1;look StorageBox;tap InteractButton;show;tap InventoryClose;look ClayPot;tap InteractButton;show;tap InventoryClose;" +
                               "look Furnace;tap InteractButton;show;tap InventoryClose;look Shelter;tap InteractButton;show");
         Assert.Contains("Buildings restored: StorageBox ClayPot Furnace Shelter", output);
@@ -66,7 +66,7 @@ public class BuildingTests
     public void AFirstStartBuildsTheInitialBuildingsAndARestartWhatWasPlaced()
     {
         using var host = new HostRun();
-        Assert.Contains("Buildings restored: Shelter", host.Run("wait 1;tap BuildButton;tap PlaceButton;wait 0.5"));
+        Assert.Contains("Buildings restored: Shelter", host.Run("wait 1;give Stone 4;tap BuildButton;tap PlaceButton;wait 0.5"));
         Assert.Contains("Buildings restored: Foundation Shelter", host.Run("wait 1"));
     }
 }

@@ -35,15 +35,15 @@ public class CharacterTests
     public void EquipmentWearsHelmetOpensBagEquipsToolAndRefusesWhatASlotDoesNotTake()
     {
         using var host = new HostRun();
-        var output = host.Run("give LeatherHelmet;give Backpack;tap InventoryButton;stats;" +
-            "drag PocketSlot2 HeadEquipmentSlot0;drag PocketSlot0 BagSlot0;show;" +
-            "drag PocketSlot4 HeadEquipmentSlot0;drag PocketSlot5 BagToolSlot0;drag PocketSlot0 BagSlot0;drag PocketSlot1 MainToolSlot0;stats;show");
+        var output = host.Run("give Stone 4;give LeatherHelmet;give Backpack;tap InventoryButton;stats;" +
+            "drag PocketSlot1 HeadEquipmentSlot0;drag PocketSlot3 BagSlot0;show;" +
+            "drag PocketSlot4 HeadEquipmentSlot0;drag PocketSlot5 BagToolSlot0;drag PocketSlot3 BagSlot0;drag PocketSlot0 MainToolSlot0;stats;show");
         var before = output.Substring(0, output.IndexOf("> drag PocketSlot4"));
         var after = output.Substring(output.IndexOf("> drag PocketSlot4"));
         Assert.Contains("Defense 0, Tool Cleaver", before);
         Assert.DoesNotContain("HeadEquipmentSlot0/Icon", before);
         Assert.DoesNotContain("BagSlot0/Icon", before);
-        Assert.Contains("PocketSlot2/Icon: [RawMeat]", before);
+        Assert.Contains("PocketSlot1/Icon: [RawMeat]", before);
         Assert.DoesNotContain("HeadPreview/LeatherHelmet", before);
 
         Assert.Contains("HeadEquipmentSlot0/Icon: [LeatherHelmet]", after);
@@ -52,7 +52,7 @@ public class CharacterTests
         Assert.Contains("BagSlot0/Icon: [Stone]", after);
         Assert.Contains("Defense 3, Tool StoneHatchet", after);
         Assert.Contains("ToolPreview/StoneHatchet", after);
-        Assert.Contains("PocketSlot1/Icon: [Cleaver]", after);
+        Assert.Contains("PocketSlot0/Icon: [Cleaver]", after);
     }
 
     [Fact]
@@ -89,7 +89,7 @@ public class CharacterTests
         Assert.Equal(99.3f, Stat(fresh, "Thirst"), 1);
 
         Save(host, new Dictionary<string, string> { ["velnotia_player_hunger"] = "0.3", ["velnotia_player_thirst"] = "5" });
-        var starving = host.Run("wait 9;stats;show;tap InventoryButton;tap PocketSlot2;tap Use;wait 1;tap PocketSlot3;tap Use;stats");
+        var starving = host.Run("wait 9;stats;show;tap InventoryButton;tap PocketSlot1;tap Use;wait 1;tap PocketSlot2;tap Use;stats");
         Assert.Equal(0f, Stat(starving, "Hunger"));
         Assert.True(Stat(starving, "Health") < 100f);
         Assert.Contains("StatsMessage/StatsMessageText: You are starving!", starving);

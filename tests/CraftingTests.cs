@@ -7,8 +7,8 @@ using Xunit;
 public class CraftingTests
 {
     /// <summary>
-    /// A player who has played before: the pocket holds "Name:count[:durability]" items (the scene's
-    /// startup items add 4 Stone at each launch), with the given kept values (learn points, coins).
+    /// A player who has played before: the pocket holds "Name:count[:durability]" items, with the given kept
+    /// values (learn points, coins).
     /// </summary>
     private static HostRun Player(string pocket, int learnPoints = 0, int coins = 100)
     {
@@ -37,7 +37,7 @@ public class CraftingTests
     [Fact]
     public void CraftingLocksLearnsAndCraftsOnItsTimer()
     {
-        using var host = Player("Log:4", learnPoints: 1);
+        using var host = Player("Log:4 Stone:4", learnPoints: 1);
         var shown = Shows(host.Run("wait 1;tap CraftingButton;tap BlueprintAxe;show;tap BlueprintStoneHatchet;tap LearnButton;" +
             "tap BlueprintWoodenSpear;tap LearnButton;show;tap BlueprintStoneHatchet;tap CraftButton;tap InventoryButton;wait 1;show;" +
             "wait 4.5;tap CraftButton;show"));
@@ -62,7 +62,7 @@ public class CraftingTests
     [Fact]
     public void SkippingACraftSpendsCoinsAndFinishesAtOnceOrOpensTheShop()
     {
-        using var host = Player("Log:4 Stone:2", learnPoints: 1, coins: 10);
+        using var host = Player("Log:4 Stone:6", learnPoints: 1, coins: 10);
         var shown = Shows(host.Run("wait 1;tap CraftingButton;tap BlueprintStoneHatchet;tap LearnButton;tap CraftButton;show;tap CraftSkip;" +
             "tap InventoryButton;show;tap CraftButton;tap CraftSkip;show"));
         Assert.Contains("CraftSkip/CraftSkipPrice: 8", shown[0]);
@@ -79,7 +79,7 @@ public class CraftingTests
     [Fact]
     public void CookingPotMakesOneProductPerRecipeAndRefusesOtherItems()
     {
-        using var host = Player("Berry:7");
+        using var host = Player("Berry:7 Stone:4");
         var shown = Shows(host.Run("wait 1;look CookingPot;tap InteractButton;drag PocketSlot1 PotInputSlot0;drag PocketSlot0 PotInputSlot0;" +
             "wait 2;show;wait 10;show;wait 22;show"));
         // The stone was refused; 3 berries make a tea every 8 s (ticks of 0.05 s, frames of 1/30 s) while the timer counts down.
@@ -156,7 +156,7 @@ public class CraftingTests
     [Fact]
     public void AnvilRepairsADamagedItemWithItsMaterials()
     {
-        using var host = Player("StoneHatchet:1:40 Log:3 Torch:1:60");
+        using var host = Player("StoneHatchet:1:40 Log:3 Torch:1:60 Stone:4");
         var shown = Shows(host.Run("wait 1;look Anvil;tap InteractButton;show;drag PocketSlot2 AnvilInputSlot0;show;drag AnvilInputSlot0 PocketSlot2;" +
             "drag PocketSlot0 AnvilInputSlot0;show;tap RepairButton;wait 6;show;drag AnvilResultSlot0 AnvilInputSlot0;show"));
         Assert.Contains("AnvilWindowCanvas/AnvilRequired: Place an item to repair", shown[0]);
@@ -173,7 +173,7 @@ public class CraftingTests
     [Fact]
     public void AnvilRefusesARepairWithoutEnoughMaterials()
     {
-        using var host = Player("StoneHatchet:1:40 Log:1");
+        using var host = Player("StoneHatchet:1:40 Log:1 Stone:4");
         var shown = Shows(host.Run("wait 1;look Anvil;tap InteractButton;drag PocketSlot0 AnvilInputSlot0;tap RepairButton;wait 6;show"));
         Assert.Contains("<color=#FF0000FF>Log x 2</color>", shown[0]);
         Assert.Contains("AnvilInputSlot0/Icon: [StoneHatchet]", shown[0]);
@@ -184,7 +184,7 @@ public class CraftingTests
     [Fact]
     public void ConstructionSiteTakesItsMaterialsUpToTheAmountAndIsBuilt()
     {
-        using var host = Player("Log:7 Berry:2");
+        using var host = Player("Log:7 Berry:2 Stone:4");
         var output = host.Run("wait 1;look ConstructionSite;tap InteractButton;show;drag PocketSlot1 ConstructionSlot0;drag PocketSlot0 ConstructionSlot1;" +
             "drag PocketSlot0 ConstructionSlot0;show;drag PocketSlot2 ConstructionSlot1;tap InventoryClose;look ConstructionSite");
         var shown = Shows(output);

@@ -53,12 +53,12 @@ public class ShopTests
     public void InboxEntriesGoToTheInventoryUntilItIsFullAndAPackRollsItsItemsIntoTheInbox()
     {
         using var host = new HostRun();
-        var shown = host.Run("wait 1;tap ShopButton;tap TabInbox;show;tap Inbox1Take;tap Inbox1Take;show;tap Inbox0Take;tap PackOpen;wait 8;show");
+        var shown = host.Run("wait 1;give Stone 4;tap ShopButton;tap TabInbox;show;tap Inbox1Take;tap Inbox1Take;show;tap Inbox0Take;tap PackOpen;wait 8;show");
         var parts = shown.Split("> show");
         Assert.Contains("Inbox0/Inbox0Desc: Simple Pack", parts[1]);
         Assert.Contains("Inbox0Take/Inbox0TakeText: Open", parts[1]);
         Assert.Contains("Inbox1/Inbox1Count: 300", parts[1]);
-        // Four free pocket slots of 64 logs take 256; the rest stays, and the next take finds the inventory full.
+        // The start items and the given stones leave four free pocket slots: 64 logs each take 256; the rest stays, and the next take finds the inventory full.
         Assert.Contains("Inbox1/Inbox1Count: 44", parts[2]);
         Assert.Contains("[InboxItemView] OnTakeAction added false", parts[1]);
         Assert.Contains("PackOpenerCanvas/PackTitle: Simple Pack", parts[3]);
