@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts;
 using UltimateSurvival;
 using UltimateSurvival.AI;
@@ -14,19 +13,10 @@ using UnityEngine.EventSystems;
 using Velnotia.Config;
 using Velnotia.UI;
 using Xunit;
+using static SceneKit;
 
 public class WorldTests
 {
-    private static T Set<T>(T target, string field, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return target; }
-        }
-        throw new Exception("no field " + field);
-    }
-
     /// <summary>A fresh engine; the scene built by build; console output captured into log.</summary>
     private static StringWriter Scene(System.Action build)
     {
