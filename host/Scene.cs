@@ -16,6 +16,7 @@ public static class Scene
             new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>();
             new GameObject("AppModelInit").AddComponent<AppModelInit>();
             SceneDaily.BuildSignIn();
+            SceneWorld.BuildLoadingScreen();
         });
         // The game scene: each area's objects.
         SceneManager.RegisterScene(SceneDaily.GameScene, () =>

@@ -19,6 +19,15 @@ using static SceneKit;
 /// </summary>
 public static class SceneWorld
 {
+    /// <summary>The start scene's loading screen with an item's tip; it goes when the game scene loads.</summary>
+    public static void BuildLoadingScreen()
+    {
+        var tips = Go("LoadingScreen", null, typeof(RectTransform), typeof(Canvas)).AddComponent<TipsController>();
+        Set(tips, "_image", Go("TipIcon", tips.transform).AddComponent<Image>());
+        Set(tips, "_name", Label("TipName", tips.transform));
+        Set(tips, "_description", Label("TipDescription", tips.transform));
+    }
+
     public static void Build()
     {
         var terrain = Go("Terrain").AddComponent<TerrainCollider>();
@@ -70,11 +79,6 @@ public static class SceneWorld
         Set(tool, "m_observableContainerName", "Main Tool");
         Set(tool, "m_floatPropertyName", "Durability");
 
-        // The loading screen's tip.
-        var tips = Go("LoadingScreen", null, typeof(RectTransform), typeof(Canvas)).AddComponent<TipsController>();
-        Set(tips, "_image", Go("TipIcon", tips.transform).AddComponent<Image>());
-        Set(tips, "_name", Label("TipName", tips.transform));
-        Set(tips, "_description", Label("TipDescription", tips.transform));
 
         // A label only a developer build shows.
         var dev = Label("DevBuildNote", hud, "Developer build").gameObject.AddComponent<DevModeElementEnabler>();

@@ -20,7 +20,7 @@ public class InventoryTests
         Assert.Contains("PocketSlot2/Icon: [WaterBottle]", first);
         Assert.Contains("MainToolSlot0/Icon: [Cleaver]", first);
         // A store build has no debugging startup items.
-        Assert.DoesNotContain("[Stone]", first);
+        Assert.DoesNotContain(Slots(first), l => l.EndsWith("[Stone]"));
         Assert.DoesNotContain("PocketSlot3", first);
 
         // The second launch adds nothing: the same slots, the same counts.

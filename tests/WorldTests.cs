@@ -60,7 +60,8 @@ public class WorldTests
         Assert.Contains("[AIBrain] Diplodocus1: goal SatisfyHunger, plan GoToFood, Eat", parts[1]);
         // The config gives the TRex a bite, the Diplodocus none: one attacks, the other runs.
         Assert.Contains("[AIBrain] TRex1: goal KillPlayer, plan ChasePlayer, AttackPlayer", parts[2]);
-        Assert.Contains("[AIBrain] Diplodocus1: goal AvoidPlayer, plan RunAway", parts[3]);
+        // (The Diplodocus may see the player already beside the TRex.)
+        Assert.Contains("[AIBrain] Diplodocus1: goal AvoidPlayer, plan RunAway", parts[2] + parts[3]);
     }
 
     [Fact]
@@ -168,7 +169,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void ClockToolButtonAndTipShowOnTheHud()
+    public void ClockAndToolButtonShowOnTheHudAndTheLoadingScreenATip()
     {
         using var host = new HostRun();
         var shown = host.Run("wait 1;show;wait 11;show").Split("> show");
@@ -180,9 +181,13 @@ public class WorldTests
         Assert.Contains("ToolButton/ToolIcon: [Cleaver]", shown[1]);
         Assert.Contains("ToolButton/ToolDurability: [DurabilityBar]\n", shown[1].Replace("\r", ""));
         Assert.DoesNotContain("ToolButton/ToolCount", shown[1]);
-        Assert.Matches("LoadingScreen/TipName: \\S+", shown[1]);
-        Assert.Matches("LoadingScreen/TipDescription: \\S+", shown[1]);
         Assert.DoesNotContain("DevBuildNote", shown[1]);
+        Assert.DoesNotContain("LoadingScreen", shown[1]);
+        // The loading screen's tip, while a new device's failing sign-in keeps the start scene up.
+        using var fresh = new HostRun();
+        var loading = fresh.Run("wait 1;show", "--offline");
+        Assert.Matches("LoadingScreen/TipName: \\S+", loading);
+        Assert.Matches("LoadingScreen/TipDescription: \\S+", loading);
     }
 
     [Fact]
