@@ -50,10 +50,12 @@ public class InventoryTests
     public void SplitUseDropAndRemoveActOnTheSelectedSlot()
     {
         using var host = new HostRun();
-        var shown = host.Run("wait 1;tap InventoryButton;tap PocketSlot0;tap Split;tap PocketSlot2;tap Use;show;" +
+        var shown = host.Run("wait 30;tap InventoryButton;tap PocketSlot0;tap Split;stats;tap PocketSlot2;tap Use;stats;show;" +
                              "tap PocketSlot1;tap Drop;show;tap OkCancelWindowCancel;tap PocketSlot1;tap Remove;tap OkCancelWindowOk;show");
         var parts = shown.Split("> show");
-        // A stack of one does not split; the water bottle drops by one when used.
+        // A stack of one does not split; the water bottle drops by one when used and quenches the thirst.
+        var thirst = System.Text.RegularExpressions.Regex.Matches(parts[0], "Thirst ([0-9.]+)").Select(m => float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+        Assert.True(thirst[0] < 98.5f && thirst[1] > thirst[0] + 1f, string.Join(" ", thirst));
         Assert.DoesNotContain("PocketSlot3", parts[1]);
         Assert.Contains("PocketSlot2/Stack: 2", parts[1]);
         Assert.Contains("OkCancelWindow/OkCancelWindowDesc: Drop this item?", parts[2]);
@@ -86,5 +88,15 @@ public class InventoryTests
         Assert.Contains("PocketSlot3/Stack: 64", parts[2]);
         Assert.Contains("LootSlot4/Stack: 4", parts[2]);
         Assert.DoesNotContain("LootSlot0/Icon", parts[2]);
+    }
+
+    [Fact]
+    public void BuildingFromAPlaceableItemHandsOverToTheBuildingPlan()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;give StorageBox;tap InventoryButton;tap PocketSlot3;tap Build;wait 0.2;show");
+        Assert.Contains("StorageBoxItem/Name: Storage Box", shown);
+        Assert.Contains("PlaceButton/PlaceButtonText: Place", shown);
+        Assert.DoesNotContain("PocketSlot", shown.Split("> show")[1]);
     }
 }
