@@ -159,8 +159,11 @@ public static class SceneWorld
         Set(animal.AddComponent<AISettings>().Vitals, "m_HungerInterval", 10f);
         animal.AddComponent<GenericVitals>();
         Set(animal.AddComponent<AnimalStatsUpdater>(), "_name", name);
-        var loot = Go(name + "Loot", animal.transform).AddComponent<LootObject>();
+        // The body's loot, shown when the animal dies; its box encloses the hit box.
+        var loot = Go(name + "Loot", animal.transform, typeof(BoxCollider)).AddComponent<LootObject>();
+        loot.GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
         loot.gameObject.SetActive(false);
+        Set(animal.AddComponent<EntityDeathHandler>(), "m_EnableOnDeath", loot.gameObject);
         var brain = animal.AddComponent<AIBrain>();
         Set(brain, "m_Goals", new List<Goal> { Goal<SatisfyHunger>(2, 6), Goal<AvoidPlayer>(1, 8), Goal<KillPlayer>(1, 9) });
         Set(brain, "m_Actions", new List<Action> { Asset<GoToFood>(), Asset<Eat>(), Asset<RunAway>(), Asset<ChasePlayer>(), Asset<AttackPlayer>() });

@@ -284,6 +284,20 @@ public class WorldTests
     }
 
     [Fact]
+    public void ADeadAnimalLeavesTheLootOfItsConfig()
+    {
+        using var host = new HostRun();
+        var path = Path.Combine(host.DataDir, "served.json");
+        File.WriteAllText(path, File.ReadAllText("Resources/GameState.json").Replace("\"name\":\"TRex\",\"maxHealth\":350.0", "\"name\":\"TRex\",\"maxHealth\":10.0"));
+        host.Run("wait 2", "--serve-config", path);
+        var shown = host.Run("wait 1;goto TRex1;wait 1;tap AutocraftButton;wait 2;look TRexLoot;tap InteractButton;wait 0.2;show");
+        Assert.Contains("[Attack] TRex1 hit for 14, health 0", shown);
+        // RawMeat ×6 comes with chance 1 in the TRex's reward list.
+        Assert.Contains("LootSlot0/Icon: [RawMeat]", shown);
+        Assert.Contains("LootSlot0/Stack: 6", shown);
+    }
+
+    [Fact]
     public void CanvasDependantsFollowTheirCanvas()
     {
         Canvas canvas = null;

@@ -100,10 +100,11 @@ namespace UltimateSurvival
         }
     }
 
-    /// <summary>Subscribes to the entity's Death; destroys the object on death when so set.</summary>
+    /// <summary>Subscribes to the entity's Death: shows what the entity leaves (e.g. a body's loot), destroys the object when so set.</summary>
     public class EntityDeathHandler : EntityBehaviour
     {
         [SerializeField] protected bool m_destroyOnDeath;
+        [SerializeField] private GameObject m_EnableOnDeath;
 
         protected virtual void Awake()
         {
@@ -112,6 +113,8 @@ namespace UltimateSurvival
 
         protected virtual void On_Death()
         {
+            if (m_EnableOnDeath != null)
+                m_EnableOnDeath.SetActive(true);
             if (m_destroyOnDeath)
                 Destroy(gameObject);
         }
