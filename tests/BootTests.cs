@@ -25,7 +25,7 @@ public class BootTests
         using var host = new HostRun();
         var builtIn = File.ReadAllText("Resources/GameState.json");
 
-        var first = host.Run("wait 2", "--serve-config", Config(Path.GetTempPath(), builtIn));
+        var first = host.Run("wait 2", "--serve-config", Config(Directory.CreateTempSubdirectory("velnotia-served").FullName, builtIn));
         Assert.DoesNotContain("Load from", first.Split("Path:")[0]);
         Assert.Contains("Path: " + host.DataDir, first);
         var model = Path.Combine(host.DataDir, "model");
@@ -65,9 +65,14 @@ public class BootTests
         var updated = 0;
         AppModel.OnModelUpdated += () => updated++;
         AppModel.GameState.OutGameConfig.ApiServer = "http://127.0.0.1:9";
+        var log = new StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
         AppModel.Init();
         EngineLoop.Run(1f);
+        System.Console.SetOut(console);
         Assert.Equal(0, updated);
+        Assert.Contains("Server [http://127.0.0.1:9] error", log.ToString());
 
         var served = File.ReadAllText("Resources/GameState.json").Replace("{\"name\":\"SettingsOpen\",\"time\":8}", "{\"name\":\"SettingsOpen\",\"time\":2}");
         var server = new ConfigServer.ConfigHttpServer(served);

@@ -16,6 +16,8 @@ public static class GameBoot
         EngineLoop.Reset(DataDir, false);
         EngineLoop.Load(() => new GameObject("CoroutineLauncher").AddComponent<CoroutineLauncher>());
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AppModel).TypeHandle);
+        // The remote config comes from this machine only.
+        AppModel.GameState.OutGameConfig.ApiServer = "http://127.0.0.1:9";
         EngineLoop.Frame();
     }
 }
