@@ -109,7 +109,7 @@ public class Commands
     }
 
     /// <summary>
-    /// Prints every text and picture (with its fill if partial and its colour unless white) on screen: active, under no switched-off canvas and no faded-out or closed group.
+    /// Prints every text (a disabled button's label marked) and picture (with its fill if partial and its colour unless white) on screen: active, under no switched-off canvas and no faded-out or closed group.
     /// </summary>
     private void Show()
     {
@@ -119,7 +119,8 @@ public class Commands
             {
                 if (label.enabled && OnScreen(label.transform))
                 {
-                    _out.WriteLine($"{label.transform.parent?.name}/{label.gameObject.name}: {label.text}");
+                    var button = label.transform.parent?.GetComponent<UnityEngine.UI.Button>();
+                    _out.WriteLine($"{label.transform.parent?.name}/{label.gameObject.name}: {label.text}" + (button != null && !button.interactable ? " (disabled)" : ""));
                 }
             }
             foreach (var image in root.GetComponentsInChildren<UnityEngine.UI.Image>())

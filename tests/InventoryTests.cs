@@ -1,4 +1,6 @@
 using System.Linq;
+using UnityEngine;
+using Velnotia.UI.Notification;
 using Xunit;
 
 public class InventoryTests
@@ -98,5 +100,57 @@ public class InventoryTests
         Assert.Contains("StorageBoxItem/Name: Storage Box", shown);
         Assert.Contains("PlaceButton/PlaceButtonText: Place", shown);
         Assert.DoesNotContain("PocketSlot", shown.Split("> show")[1]);
+    }
+
+    [Fact]
+    public void TakeAllIsDisabledOnAnEmptyLootAndAFullPocketLeavesTheRestToTheBag()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("wait 1;give Backpack;tap InventoryButton;drag PocketSlot3 BagToolSlot0;tap InventoryClose;" +
+                             "look LootBox;tap InteractButton;wait 0.2;show;tap TakeAll;give Log 1000;give Log 1;show");
+        var parts = shown.Split("> show");
+        Assert.Contains("TakeAll/TakeAllText: Take\n", parts[1].Replace("\r", ""));
+        Assert.Contains("TakeAll/TakeAllText: Take (disabled)", parts[2]);
+        Assert.DoesNotContain("LootSlot0/Icon", parts[2]);
+        // The loot's logs (30) grow to a full stack, the bag takes eight more; the full inventory then takes none.
+        Assert.Contains("Added 546 Log", shown);
+        Assert.Contains("Added 0 Log", shown);
+        Assert.Contains("BagSlot7/Stack: 64", parts[2]);
+    }
+
+    [Fact]
+    public void TheNicknameInputCancelsOrCutsTheNameAndTheRestrictionDialogClosesOnOk()
+    {
+        using var host = new HostRun();
+        var shown = host.Run("tap InventoryButton;tap ChangeNameButton;type TextInputField Bob;tap TextInputWindowCancel;show;" +
+                             "tap ChangeNameButton;type TextInputField Bartholomew_the_Great;tap TextInputWindowOk;tap ChangeNameButton;tap OkWindowOk;show");
+        var parts = shown.Split("> show");
+        Assert.DoesNotContain("TextInputWindow/", parts[1]);
+        Assert.DoesNotContain("PlayerName: Bob", parts[1]);
+        Assert.Contains("Stats/PlayerName: Bartholomew_the\n", parts[2].Replace("\r", ""));
+        Assert.DoesNotContain("OkWindow/", parts[2]);
+    }
+
+    /// <summary>No screen of the game opens the icon or the image dialog yet: they are opened as a caller would, in the test's scene.</summary>
+    [Fact]
+    public void IconAndImageDialogsShowTheirPictureAnswerTheirCallbacksAndClose()
+    {
+        ShopTests.InScene(run =>
+        {
+            var answers = "";
+            var dialogs = NotificationWindowUIController.I;
+            dialogs.OpenIcon("Reward", "A gift", new Sprite { name = "Gift" }, () => { answers += "ok "; dialogs.CloseCurrentWindow(); });
+            var icon = run("show;tap IconWindowOk;show").Split("> show");
+            dialogs.OpenOkWithButtonImage("Buy", "For coins", new Sprite { name = "Coin" }, 50, () => answers += "buy ", () => { answers += "cancel "; dialogs.CloseCurrentWindow(); }, "Buy");
+            var image = run("show;tap ImageWindowCancel;show").Split("> show");
+            Assert.Contains("IconWindow/IconWindowDesc: A gift", icon[1]);
+            Assert.Contains("IconWindow/IconImage: [Gift]", icon[1]);
+            Assert.DoesNotContain("IconWindow/", icon[2]);
+            Assert.Contains("ImageWindow/ImageWindowImage: [Coin]", image[1]);
+            Assert.Contains("ImageWindow/ImageWindowCount: 50", image[1]);
+            Assert.Contains("ImageWindow/ImageWindowOkText: Buy", image[1]);
+            Assert.DoesNotContain("ImageWindow/", image[2]);
+            Assert.Equal("ok cancel ", answers);
+        });
     }
 }

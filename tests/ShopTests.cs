@@ -191,7 +191,7 @@ public class ShopTests
     /// In the test process: the scene's inventory and shop parts built on the booted game (a new run of the
     /// game's scene), typed commands run on it; afterwards its objects are gone and the coins are as before.
     /// </summary>
-    private static void InScene(Action<Func<string, string>> body)
+    internal static void InScene(Action<Func<string, string>> body)
     {
         GameBoot.Ensure();
         var coins = RpgData.Coins.Get();
