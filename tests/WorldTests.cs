@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts;
+using Newtonsoft.Json;
 using UltimateSurvival;
 using UltimateSurvival.AI;
 using UltimateSurvival.AI.Goals;
@@ -295,6 +296,51 @@ public class WorldTests
         // RawMeat ×6 comes with chance 1 in the TRex's reward list.
         Assert.Contains("LootSlot0/Icon: [RawMeat]", shown);
         Assert.Contains("LootSlot0/Stack: 6", shown);
+    }
+
+    /// <summary>A player who has played before: the main tool slot holds tool, with the given kept values.</summary>
+    private static HostRun Returning(object tool, params (string Key, string Value)[] kept)
+    {
+        var host = new HostRun();
+        var prefs = kept.ToDictionary(k => k.Key, k => k.Value);
+        prefs["velnotia_is_first_time_in_game"] = "0";
+        prefs["velnotia_inventory"] = JsonConvert.SerializeObject(new { Tools = new[] { tool } });
+        File.WriteAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"), JsonConvert.SerializeObject(prefs));
+        return host;
+    }
+
+    [Fact]
+    public void AnimalsAreSwitchedOffFarFromThePlayerAndOnAgainNear()
+    {
+        using var host = new HostRun();
+        var parts = host.Run("wait 1;goto TRex1;wait 1;goto Rock;wait 15;goto Lookout;wait 1").Split("> goto");
+        Assert.Contains("[AIBrain] TRex1: goal KillPlayer", parts[1]);
+        // 160 m away it is switched off: it neither thinks nor notices that the player has gone.
+        Assert.DoesNotContain("[AIBrain] TRex1", parts[2]);
+        // Back within 75 m it thinks again.
+        Assert.Contains("[AIBrain] TRex1: goal SatisfyHunger", parts[3]);
+    }
+
+    [Fact]
+    public void AutocraftStopsWhenTheToolBreaksAndWhenThePlayerDies()
+    {
+        // A worn Cleaver (two swings left); starving at 3 health: a hunger hit at once and every 5 s.
+        using var host = Returning(new { itemName = "Cleaver", itemCount = 1, propertyNames = new[] { "Durability" }, propertyValues = new[] { 10f } },
+            ("velnotia_player_health", "3"), ("velnotia_player_hunger", "0"));
+        var parts = host.Run("wait 1;tap AutocraftButton;wait 4;tap AutocraftButton;goto TRex1;wait 1;tap AutocraftButton;wait 10;stats").Split("> tap AutocraftButton");
+        Assert.Contains("[Mine] Tree hit for 14, health 36\n[Tool] Cleaver broke\n[Autocraft] off", parts[1].Replace("\r", ""));
+        // Bare-handed at the TRex it attacks until the player dies.
+        Assert.Matches("\\[Attack\\] TRex1 hit for 6[^>]*\\[Autocraft\\] off", parts[3]);
+        Assert.Contains("Health 0/100", parts[3]);
+    }
+
+    [Fact]
+    public void ToolButtonShowsTheCountOfAStack()
+    {
+        using var host = Returning(new { itemName = "Stone", itemCount = 5 });
+        var shown = host.Run("wait 1;show");
+        Assert.Contains("ToolButton/ToolIcon: [Stone]", shown);
+        Assert.Contains("ToolButton/ToolCount: 5", shown);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ namespace UltimateSurvival
         public Value<HitBox> AutocraftEnemy = new Value<HitBox>(null);
         /// <summary>Viewport offset of the autocraft target from the screen centre; the view turns by its x.</summary>
         public Value<Vector2> AutocraftObjectShift = new Value<Vector2>(Vector2.zero);
-        /// <summary>Picks the resource to gather; fails when none is near and no enemy is targeted.</summary>
+        /// <summary>Picks the resource to gather (with a tool in hand); fails when none is and no enemy is targeted.</summary>
         public Attempt UpdateAutocraftObject = new Attempt();
         public Value<bool> ViewLocked = new Value<bool>(false);
         /// <summary>Joystick input: (0, 1) walks forward.</summary>
@@ -111,7 +111,8 @@ namespace UltimateSurvival
 
         private bool Try_UpdateAutocraftObject()
         {
-            var nearest = Physics.OverlapSphere(transform.position, m_SearchRadius).Select(x => x.GetComponentInParent<MineableObject>())
+            // Gathering needs a tool in hand: with none (a broken one) no resource is picked.
+            var nearest = Player.EquippedItem.Get() == null ? null : Physics.OverlapSphere(transform.position, m_SearchRadius).Select(x => x.GetComponentInParent<MineableObject>())
                 .Where(x => x != null && x.CanBeOverlapped())
                 .OrderBy(x => Vector3.Distance(x.transform.position, transform.position)).FirstOrDefault();
             Player.AutocraftObject.Set(nearest);
