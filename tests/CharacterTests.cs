@@ -1,28 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json;
 using Xunit;
 
 public class CharacterTests
 {
-    /// <summary>Writes saved values into the host's store (as the game or a purchase would have saved them).</summary>
-    private static void Save(HostRun host, Dictionary<string, string> values)
-    {
-        var path = Path.Combine(host.DataDir, "ObscuredPrefs.json");
-        var prefs = File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
-        foreach (var pair in values) prefs[pair.Key] = pair.Value;
-        File.WriteAllText(path, JsonConvert.SerializeObject(prefs));
-    }
-
-    private static string Saved(HostRun host, string key)
-    {
-        var prefs = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json")));
-        return prefs.TryGetValue(key, out var value) ? value : null;
-    }
-
     private static float Stat(string output, string name, int occurrence = 0)
     {
         var matches = Regex.Matches(output, name + @" (-?[\d.]+)");
@@ -62,7 +45,7 @@ public class CharacterTests
         var output = host.Run("tap InventoryButton;tap ChangeNameButton;type TextInputField Bob;tap TextInputWindowOk;show;tap ChangeNameButton;show");
         Assert.Contains("Stats/PlayerName: Bob", output);
         Assert.Contains("OkWindow/OkWindowDesc: You can change your nickname again in 29 days", output);
-        Assert.Equal("Bob", Saved(host, "velnotia_player_name"));
+        Assert.Equal("Bob", host.Saved().GetValueOrDefault("velnotia_player_name"));
         Assert.Contains("Stats/PlayerName: Bob", host.Run("show"));
     }
 
@@ -70,7 +53,7 @@ public class CharacterTests
     public void EmptyOrUnchangedNameIsIgnoredAndStartsNoCooldown()
     {
         using var host = new HostRun();
-        Save(host, new Dictionary<string, string> { ["velnotia_player_name"] = "Ann" });
+        host.Save(new Dictionary<string, string> { ["velnotia_player_name"] = "Ann" });
         var output = host.Run("tap InventoryButton;tap ChangeNameButton;type TextInputField;tap TextInputWindowOk;" +
             "tap ChangeNameButton;type TextInputField Ann;tap TextInputWindowOk;show;" +
             "tap ChangeNameButton;type TextInputField Bob;tap TextInputWindowOk;show");
@@ -88,7 +71,7 @@ public class CharacterTests
         Assert.Equal(99f, Stat(fresh, "Hunger"), 1);
         Assert.Equal(99.3f, Stat(fresh, "Thirst"), 1);
 
-        Save(host, new Dictionary<string, string> { ["velnotia_player_hunger"] = "0.3", ["velnotia_player_thirst"] = "5" });
+        host.Save(new Dictionary<string, string> { ["velnotia_player_hunger"] = "0.3", ["velnotia_player_thirst"] = "5" });
         var starving = host.Run("wait 9;stats;show;tap InventoryButton;tap PocketSlot1;tap Use;wait 1;tap PocketSlot2;tap Use;stats");
         Assert.Equal(0f, Stat(starving, "Hunger"));
         Assert.True(Stat(starving, "Health") < 100f);
@@ -111,7 +94,7 @@ public class CharacterTests
     public void XpPastTheNeedRaisesTheLevelKeepsTheRestRefillsAndGivesPoints()
     {
         using var host = new HostRun();
-        Save(host, new Dictionary<string, string> { ["velnotia_player_hunger"] = "40", ["velnotia_player_health"] = "50" });
+        host.Save(new Dictionary<string, string> { ["velnotia_player_hunger"] = "40", ["velnotia_player_health"] = "50" });
         var output = host.Run("xp 19;stats;xp 6;stats;show");
         Assert.Contains("Level 1, XP 19/19, LearnPoints 0, Health 50/100, Hunger 40", output);
         Assert.Contains("Level 2, XP 6/139, LearnPoints 2, Health 100/100, Hunger 100, Thirst 100", output);
@@ -119,8 +102,8 @@ public class CharacterTests
         Assert.Contains("LevelProgress/LevelLabel: Level 2", output);
         Assert.Contains("XpPopup/XpPopupValue: +6 XP", output);
         // The crafting gates read the saved level; it is there after a restart.
-        Assert.Equal("2", Saved(host, "velnotia_playerLevel"));
-        Assert.Equal("2", Saved(host, "velnotia_Total_learn_points"));
+        Assert.Equal("2", host.Saved().GetValueOrDefault("velnotia_playerLevel"));
+        Assert.Equal("2", host.Saved().GetValueOrDefault("velnotia_Total_learn_points"));
         Assert.Contains("Level 2, XP 6/139", host.Run("stats"));
     }
 
@@ -128,7 +111,7 @@ public class CharacterTests
     public void XpBoostMultipliesUntilItExpires()
     {
         using var host = new HostRun();
-        Save(host, new Dictionary<string, string>
+        host.Save(new Dictionary<string, string>
         {
             ["velnotia_player_xp_boost_factor"] = "2",
             ["velnotia_player_xp_boost_expired_date"] = Epoch(DateTime.UtcNow.AddHours(1)),
@@ -136,7 +119,7 @@ public class CharacterTests
         // 10 doubled is 20: one past the need of 19; the carried-over point is not doubled again.
         Assert.Contains("Level 2, XP 1/139", host.Run("xp 5;xp 5;stats"));
 
-        Save(host, new Dictionary<string, string> { ["velnotia_player_xp_boost_expired_date"] = Epoch(DateTime.UtcNow.AddSeconds(-1)) });
+        host.Save(new Dictionary<string, string> { ["velnotia_player_xp_boost_expired_date"] = Epoch(DateTime.UtcNow.AddSeconds(-1)) });
         Assert.Contains("Level 2, XP 6/139", host.Run("xp 5;stats"));
     }
 }

@@ -27,7 +27,7 @@ public class CraftingTests
             ["velnotia_Learn_points"] = learnPoints.ToString(),
             ["velnotia_player_coins"] = coins.ToString(),
         };
-        File.WriteAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"), JsonConvert.SerializeObject(prefs));
+        host.Save(prefs);
         return host;
     }
 

@@ -1,25 +1,21 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json;
 using Xunit;
 
 public class DailyTutorialTests
 {
-    private static Dictionary<string, string> Prefs(HostRun host) =>
-        JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json")));
-
     /// <summary>Sets the last claim as if it was made that long ago, on that day of the cycle (1-based).</summary>
     private static void LastClaim(HostRun host, TimeSpan ago, int day)
     {
-        var prefs = Prefs(host);
-        prefs["lastDailyRewardClaimTime"] = (DateTime.Now - ago).Ticks.ToString();
-        prefs["lastDailyIndex"] = (day - 1).ToString();
-        File.WriteAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"), JsonConvert.SerializeObject(prefs));
+        host.Save(new Dictionary<string, string>
+        {
+            ["lastDailyRewardClaimTime"] = (DateTime.Now - ago).Ticks.ToString(),
+            ["lastDailyIndex"] = (day - 1).ToString(),
+        });
     }
 
-    private static string Inbox(HostRun host) => Prefs(host).GetValueOrDefault("inbox_inventory", "");
+    private static string Inbox(HostRun host) => host.Saved().GetValueOrDefault("inbox_inventory", "");
 
     [Fact]
     public void DailyRewardOpensOnceADayAfterTheTutorialAndClaimGoesToTheInbox()
@@ -38,7 +34,7 @@ public class DailyTutorialTests
         Assert.DoesNotContain("DailyTitle", shown[4]);
         // The second tap is refused: one inbox entry.
         Assert.Single(Regex.Matches(Inbox(host), "\"itemName\":\"CookedMeat\",\"itemCount\":3,"));
-        Assert.Equal("0", Prefs(host)["lastDailyIndex"]);
+        Assert.Equal("0", host.Saved()["lastDailyIndex"]);
 
         // Within a day of the claim the window stays shut.
         Assert.DoesNotContain("DailyTitle", host.Run("wait 3;show"));
@@ -87,8 +83,8 @@ public class DailyTutorialTests
         Assert.Contains("[AuthContext] Auth ok", first);
         Assert.Contains("TutorialIntroText", first);
         Assert.DoesNotContain("AuthStatus", first);
-        Assert.Equal("1", Prefs(host)["auth_verified"]);
-        Assert.Equal(32, Prefs(host)["auth_id"].Length);
+        Assert.Equal("1", host.Saved()["auth_verified"]);
+        Assert.Equal(32, host.Saved()["auth_id"].Length);
 
         var second = host.Run("show");
         Assert.DoesNotContain("[AuthContext]", second);
@@ -107,7 +103,7 @@ public class DailyTutorialTests
         Assert.Contains("[AuthContext] Auth ok", shown[2]);
         Assert.Contains("TutorialIntroText", shown[3]);
         Assert.DoesNotContain("AuthError", shown[3]);
-        Assert.Equal("1", Prefs(host)["auth_verified"]);
+        Assert.Equal("1", host.Saved()["auth_verified"]);
     }
 
     [Fact]
@@ -148,7 +144,7 @@ public class DailyTutorialTests
         var first = host.Run("tap TutorialSkip;show");
         Assert.Contains("[FirebaseAnalytics] TutorialSkip()", first);
         Assert.DoesNotContain("TutorialIntro", first.Split("> show")[1]);
-        Assert.Equal("0", Prefs(host)["velnotia_show_tutorial"]);
+        Assert.Equal("0", host.Saved()["velnotia_show_tutorial"]);
         Assert.DoesNotContain("Tutorial", host.Run("wait 1;show"));
     }
 }

@@ -305,7 +305,7 @@ public class WorldTests
         var prefs = kept.ToDictionary(k => k.Key, k => k.Value);
         prefs["velnotia_is_first_time_in_game"] = "0";
         prefs["velnotia_inventory"] = JsonConvert.SerializeObject(new { Tools = new[] { tool } });
-        File.WriteAllText(Path.Combine(host.DataDir, "ObscuredPrefs.json"), JsonConvert.SerializeObject(prefs));
+        host.Save(prefs);
         return host;
     }
 
