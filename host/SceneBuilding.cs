@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UltimateSurvival;
 using UltimateSurvival.Building;
@@ -98,7 +99,7 @@ public static class SceneBuilding
 
     /// <summary>
     /// The buildable database: building pieces (foundation, wall, a cooking pot, a shelter's construction site)
-    /// and furniture placed from the item of the same name (storage box, furnace).
+    /// and furniture placed from the item of the same name (storage box, furnace, campfire).
     /// </summary>
     private static BuildableDatabase Database()
     {
@@ -110,6 +111,7 @@ public static class SceneBuilding
             Piece("Shelter", false, ("Log", 2)),
             Piece("StorageBox", true, ("StorageBox", 1)),
             Piece("Furnace", true, ("Furnace", 1)),
+            Piece("Campfire", true, ("Campfire", 1)),
         };
         var pot = pieces[2].BuildableObject.gameObject.AddComponent<OneItemInteractable>();
         Set(pot, "m_WorkstationName", "CookingPot");
@@ -118,12 +120,15 @@ public static class SceneBuilding
         Set(site, "m_requiredItems", new[] { Slot("Log", 5), Slot("Stone", 3) });
         var box = pieces[4].BuildableObject.gameObject.AddComponent<LootObject>();
         Set(box, "m_Name", "StorageBox");
-        var furnace = pieces[5].BuildableObject.gameObject.AddComponent<BurnableItemInteractable>();
-        Set(furnace, "m_WorkstationName", "Furnace");
-        Set(furnace, "m_Fire", Go("FurnaceFlames", furnace.transform).AddComponent<ParticleSystem>());
-        Set(furnace, "m_FireSource", furnace.gameObject.AddComponent<AudioSource>());
-        Set(furnace, "m_FireLight", Go("FurnaceLight", furnace.transform).AddComponent<Firelight>());
-        Set(furnace, "m_DamageArea", Go("FurnaceDamage", furnace.transform).AddComponent<DamageArea>());
+        foreach (var fire in pieces.Skip(5))
+        {
+            var station = fire.BuildableObject.gameObject.AddComponent<BurnableItemInteractable>();
+            Set(station, "m_WorkstationName", fire.Name);
+            Set(station, "m_Fire", Go(fire.Name + "Flames", station.transform).AddComponent<ParticleSystem>());
+            Set(station, "m_FireSource", station.gameObject.AddComponent<AudioSource>());
+            Set(station, "m_FireLight", Go(fire.Name + "Light", station.transform).AddComponent<Firelight>());
+            Set(station, "m_DamageArea", Go(fire.Name + "Damage", station.transform).AddComponent<DamageArea>());
+        }
 
         var database = ScriptableObject.CreateInstance<BuildableDatabase>();
         Set(database, "m_buildableDtos", pieces.ToArray());

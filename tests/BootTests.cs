@@ -39,6 +39,19 @@ public class BootTests
     }
 
     [Fact]
+    public void AServedChangeOfTheAdAndAnalyticsProviderRunsInTheSameSession()
+    {
+        using var host = new HostRun();
+        var served = File.ReadAllText("Resources/GameState.json")
+            .Replace("\"currentProviderAndroid\":\"AdmobAdsProvider\"", "\"currentProviderAndroid\":\"DummyAdsProvider\"")
+            .Replace("\"currentProviderAndroid\":\"FirebaseProvider\"", "\"currentProviderAndroid\":\"DummyAnalyticsProvider\"")
+            .Replace("\"anProvidersAndroid\":[", "\"anProvidersAndroid\":[{\"name\":\"DummyAnalyticsProvider\",\"key\":\"Key2\"},");
+        var output = host.Run("wait 2", "--serve-config", Config(host.DataDir, served));
+        Assert.Contains("[DummyAdsProvider] Init", output);
+        Assert.Contains("[DummyAnalyticsProvider] Key: Key2", output);
+    }
+
+    [Fact]
     public void AdsFollowTheTagScheduleAndANetworkErrorIsRetriedAtTheNextSceneLoad()
     {
         GameBoot.Ensure();

@@ -69,4 +69,14 @@ public class BuildingTests
         Assert.Contains("Buildings restored: Shelter", host.Run("wait 1;give Stone 4;tap BuildButton;tap PlaceButton;wait 0.5"));
         Assert.Contains("Buildings restored: Foundation Shelter", host.Run("wait 1"));
     }
+
+    [Fact]
+    public void ACampfireItemIsBuiltFromTheInventoryAsAWorkingCampfire()
+    {
+        using var host = new HostRun();
+        var output = host.Run("wait 1;give Campfire;tap InventoryButton;tap PocketSlot3;tap Build;look BuildSpotSE;tap PlaceButton;wait 0.3;" +
+                              "tap BuildingPlanClose;look BuildSpotSE;tap InteractButton;show");
+        Assert.Contains("CampfireWindowCanvas/CampfireTitle: Campfire", output);
+        Assert.Contains("Buildings restored: Campfire", host.Run("wait 1"));
+    }
 }

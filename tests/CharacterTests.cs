@@ -122,4 +122,13 @@ public class CharacterTests
         host.Save(new Dictionary<string, string> { ["velnotia_player_xp_boost_expired_date"] = Epoch(DateTime.UtcNow.AddSeconds(-1)) });
         Assert.Contains("Level 2, XP 6/139", host.Run("xp 5;stats"));
     }
+
+    [Fact]
+    public void TheToolInHandFollowsTheMainToolSlotWhicheverSideTheDragStarts()
+    {
+        using var host = new HostRun();
+        var output = host.Run("wait 1;tap InventoryButton;drag MainToolSlot0 PocketSlot0;stats;drag MainToolSlot0 PocketSlot3;stats");
+        Assert.Contains("Tool StoneHatchet", output.Split("> drag")[1]);
+        Assert.Contains("Tool none", output.Split("> drag")[2]);
+    }
 }

@@ -198,4 +198,13 @@ public class CraftingTests
         // Built: the site is no longer something to interact with.
         Assert.EndsWith("Looking at: nothing", output.Split("\n> quit")[0].Trim());
     }
+
+    [Fact]
+    public void ARecipeJustLearnedLeavesTheCraftingBadge()
+    {
+        using var host = Player("Log:1", learnPoints: 2);
+        var shown = Shows(host.Run("wait 1;show;tap CraftingButton;tap BlueprintStoneHatchet;tap LearnButton;show"));
+        Assert.Contains("CraftingBadge/Count: 7", shown[0]);
+        Assert.Contains("CraftingBadge/Count: 6", shown[1]);
+    }
 }

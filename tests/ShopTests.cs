@@ -219,4 +219,16 @@ public class ShopTests
             RpgData.Coins.Set(coins);
         }
     }
+
+    [Fact]
+    public void TheShopBadgeCountsTheFreeVideoAndTheUnseenInboxOnceAcrossRestarts()
+    {
+        using var host = new HostRun();
+        Assert.Contains("ShopButtonBadgeCount: 4", host.Run("wait 1;show"));
+        var restarted = host.Run("wait 1;show;tap ShopButton;show;tap TabInbox");
+        Assert.Contains("ShopButtonBadgeCount: 4", restarted);
+        Assert.Contains("TabBestBadge/TabBestBadgeCount: 1", restarted);
+        Assert.Contains("TabInboxBadge/TabInboxBadgeCount: 3", restarted);
+        Assert.Contains("ShopButtonBadgeCount: 1", host.Run("wait 1;show"));
+    }
 }

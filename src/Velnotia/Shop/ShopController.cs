@@ -211,7 +211,7 @@ namespace Velnotia.Shop
 
         /// <summary>
         /// Empties the list, then adds items and raises OnAddedToInbox for each. A default load
-        /// also starts ids after the seeded items and counts them all as new.
+        /// also starts ids after the seeded items and counts them all as new, before the events.
         /// </summary>
         private void Load(List<InboxItemDto> items, bool isDefaultLoad = false)
         {
@@ -220,12 +220,12 @@ namespace Velnotia.Shop
             if (items != null)
             {
                 _inboxItems.AddRange(items);
-                _inboxItems.ForEach(x => OnAddedToInbox.TryInvoke(x));
                 if (isDefaultLoad)
                 {
                     InboxNextId = items.Count;
                     SetNewItemsAmount(ShopCategory.Inbox, items.Count);
                 }
+                _inboxItems.ForEach(x => OnAddedToInbox.TryInvoke(x));
             }
         }
     }

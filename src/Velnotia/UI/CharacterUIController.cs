@@ -350,12 +350,13 @@ namespace Velnotia.UI
             Bag.Setup(bagH);
             Pocket.Setup(pocketH);
 
-            // Dragging an item onto the main tool slot equips it right away. updateUI is false
-            // because the slot already shows the dragged item.
+            // Dragging an item onto the main tool slot, or the tool out of it, equips what the slot
+            // then holds right away. updateUI is false because the slot already shows it.
             MainTool.Slots[0].SlotUnderDragged.AddListener(slot =>
             {
                 UpdateMainTool(slot.CurrentItem, false);
             });
+            MainTool.Slot_EndDrag += (data, slot, collection) => UpdateMainTool(slot.CurrentItem, false);
         }
 
         private void ConfigureCharacter()

@@ -83,8 +83,9 @@ namespace Velnotia.UI
                 _details.ShowNotification("NotEnoughLearnPointsKey");
                 return;
             }
-            RpgData.LearnPoints.Set(RpgData.LearnPoints.Get() - price);
+            // Learned first: the crafting badge recounts the unlearned recipes on the points' change.
             RpgData.LearnBlueprint(item.Name);
+            RpgData.LearnPoints.Set(RpgData.LearnPoints.Get() - price);
             AppModel.AnController.CraftItem(item.Name, true);
             Refresh();
         }

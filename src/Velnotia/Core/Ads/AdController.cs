@@ -55,6 +55,7 @@ namespace Velnotia.Core.Ads
         private void UpdateAdProvider()
         {
             _adConfig = AppModel.GameState.AdConfig;
+            _providerName = GetProviderForPlatform();
             if (_adProvider != null && _adProvider.GetType().ToString() == ModelProviderType)
             {
                 return;

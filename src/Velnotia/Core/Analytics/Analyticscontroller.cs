@@ -230,6 +230,7 @@ namespace Velnotia.Core.Analytics
         private void UpdateAnalyticsProvider()
         {
             _config = AppModel.GameState.AnalyticsConfig;
+            _providerName = GetProviderForPlatform();
             if (_anProvider != null && _anProvider.GetType().ToString() == AnProviderType) { return; }
 
             CreateAnalyticsProvider();

@@ -31,6 +31,8 @@ namespace Velnotia.UI.Shop
         public void Init(ShopMainUIContainerController categoryContainerController)
         {
             _categoryContentController = categoryContainerController;
+            // The stored counts first: the Best tab's decorator adds its video badge on top.
+            UpdateView();
 
             // Only the Best tab carries a decorator; if no Best tab exists this step is skipped.
             var bestSellerButton = _navigationButtons.FirstOrDefault(x => x.ShopCategory == Velnotia.Shop.ShopCategory.Best);

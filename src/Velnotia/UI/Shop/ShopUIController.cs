@@ -89,7 +89,6 @@ namespace Velnotia.UI.Shop
             _shopNavigationUiController = GetComponentInChildren<ShopNavigationUIController>(true);
             _shopNavigationUiController.OnButtonClicked += OnNavigationBtnClicked;
             _shopNavigationUiController.Init(_shopContentController);
-            _shopNavigationUiController.UpdateView();
 
             _topCoinsButton.onClick.AddListener(OnTopMoneyCkicked);
 
@@ -119,10 +118,14 @@ namespace Velnotia.UI.Shop
             base.Close();
         }
 
+        /// <summary>
+        /// Shows the stored unseen count, which the shop controller raises before the event; the
+        /// items loaded at start are in it already.
+        /// </summary>
         private void IncInboxBadge(InboxItemDto obj)
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Inbox);
-            button.IncBadge();
+            button.UpdateView(ShopController.I.GetNewItemsAmount(ShopCategory.Inbox));
         }
 
         private void DecInboxBadge(InboxItemDto obj)
