@@ -24,6 +24,7 @@ public static class SceneCharacter
         Set(statsMessage, "m_ThirstIcon", new Sprite { name = "ThirstIcon" });
         var vitals = EngineLoop.Find("Player").AddComponent<PlayerVitals>();
         Set(vitals, "m_StatsMessage", statsMessage);
+        vitals.gameObject.AddComponent<PlayerDeathHandler>();
 
         // HUD: name, level and vitals, the health bar, the low-vital warnings.
         var stats = Go("Stats", gui).AddComponent<CharacterStatsUIController>();

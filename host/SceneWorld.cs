@@ -123,7 +123,7 @@ public static class SceneWorld
         return new LayerCullDistance { Layer = single, Distance = distance };
     }
 
-    /// <summary>A square spawn polygon whose group spawns one animal.</summary>
+    /// <summary>A square spawn polygon whose group spawns one animal; food on the ground at its middle.</summary>
     private static void Area(string name, Vector3 at, GameObject animal)
     {
         var area = Go(name);
@@ -134,6 +134,9 @@ public static class SceneWorld
             new CustomPolygonPoint(new Vector3(5, 0, 5)), new CustomPolygonPoint(new Vector3(-5, 0, 5)),
         };
         Set(area.AddComponent<AIGroupCustomPolygon>(), "m_Prefabs", new[] { animal });
+        var food = Go(name + "Food", null, typeof(SphereCollider));
+        food.transform.position = new Vector3(at.x, 0, at.z);
+        ObjectLayers.Set(food, LayerMask.NameToLayer("Food"));
     }
 
     /// <summary>A resource on the Resources layer: mined to death, then hidden until it respawns.</summary>

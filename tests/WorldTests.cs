@@ -56,13 +56,37 @@ public class WorldTests
     public void AnimalsPlanForHungerAndForThePlayerByTheirSettings()
     {
         using var host = new HostRun();
-        var parts = host.Run("wait 1;goto Lookout;wait 12;goto TRex1;wait 1;goto Diplodocus1;wait 1").Split("> goto");
+        var parts = host.Run("wait 1;goto Lookout;wait 14;goto TRex1;wait 1;goto Diplodocus1;look Diplodocus1;wait 4;look Diplodocus1").Split("> goto");
         Assert.Contains("[AIBrain] TRex1: goal SatisfyHunger, plan GoToFood, Eat", parts[1]);
         Assert.Contains("[AIBrain] Diplodocus1: goal SatisfyHunger, plan GoToFood, Eat", parts[1]);
+        // Each walks to its area's food and eats: no longer hungry, it has no plan.
+        Assert.Matches("TRex1: goal SatisfyHunger, plan GoToFood, Eat[^>]*TRex1: no plan", parts[1]);
+        Assert.Matches("Diplodocus1: goal SatisfyHunger, plan GoToFood, Eat[^>]*Diplodocus1: no plan", parts[1]);
         // The config gives the TRex a bite, the Diplodocus none: one attacks, the other runs.
         Assert.Contains("[AIBrain] TRex1: goal KillPlayer, plan ChasePlayer, AttackPlayer", parts[2]);
         // (The Diplodocus may see the player already beside the TRex.)
         Assert.Contains("[AIBrain] Diplodocus1: goal AvoidPlayer, plan RunAway", parts[2] + parts[3]);
+        // It runs off: seen 3 m away, then out of reach.
+        var looks = parts[3].Split("> look Diplodocus1");
+        Assert.Contains("Looking at: HitBox", looks[1]);
+        Assert.Contains("Looking at: nothing", looks[2]);
+    }
+
+    [Fact]
+    public void TRexComesToBiteForItsConfigDamageUntilThePlayerDiesWhoComesBackAtTheStart()
+    {
+        // A hungry, thirsty player; the config's TRex bites for 40 within 1 m.
+        using var host = Returning(new { itemName = "Cleaver", itemCount = 1 }, ("velnotia_player_hunger", "20"), ("velnotia_player_thirst", "20"));
+        var path = Path.Combine(host.DataDir, "served.json");
+        File.WriteAllText(path, File.ReadAllText("Resources/GameState.json").Replace("\"hitDamage\":17.0,\"maxAttackDistance\":14.0", "\"hitDamage\":40.0,\"maxAttackDistance\":1.0"));
+        host.Run("wait 2", "--serve-config", path);
+        var stats = host.Run("wait 1;goto Lookout;wait 1;goto TRex1;wait 1;stats;wait 2.5;stats;wait 5;stats;wait 3;stats").Split("> stats");
+        // From 3 m away it comes within 1 m to bite for 40, once a second.
+        Assert.Contains("Health 60/100", stats[1]);
+        Assert.Contains("Health 0/100", stats[2]);
+        // Five seconds after death the player is back with full health and vitals, at the start, where no TRex bites.
+        Assert.Matches("Health 100/100, Hunger (99|100)[.0-9]*, Thirst (99|100)[.0-9]*, Stamina 100", stats[3]);
+        Assert.Contains("Health 100/100", stats[4]);
     }
 
     [Fact]
@@ -324,12 +348,12 @@ public class WorldTests
     [Fact]
     public void AutocraftStopsWhenTheToolBreaksAndWhenThePlayerDies()
     {
-        // A worn Cleaver (two swings left); starving at 3 health: a hunger hit at once and every 5 s.
+        // A worn Cleaver (two swings left); 50 health: three bites of the TRex (17 each) kill.
         using var host = Returning(new { itemName = "Cleaver", itemCount = 1, propertyNames = new[] { "Durability" }, propertyValues = new[] { 10f } },
-            ("velnotia_player_health", "3"), ("velnotia_player_hunger", "0"));
-        var parts = host.Run("wait 1;tap AutocraftButton;wait 4;tap AutocraftButton;goto TRex1;wait 1;tap AutocraftButton;wait 10;stats").Split("> tap AutocraftButton");
+            ("velnotia_player_health", "50"));
+        var parts = host.Run("wait 1;tap AutocraftButton;wait 4;tap AutocraftButton;goto TRex1;wait 1;tap AutocraftButton;wait 3;stats").Split("> tap AutocraftButton");
         Assert.Contains("[Mine] Tree hit for 14, health 36\n[Tool] Cleaver broke\n[Autocraft] off", parts[1].Replace("\r", ""));
-        // Bare-handed at the TRex it attacks until the player dies.
+        // Bare-handed at the TRex it attacks until the TRex kills the player.
         Assert.Matches("\\[Attack\\] TRex1 hit for 6[^>]*\\[Autocraft\\] off", parts[3]);
         Assert.Contains("Health 0/100", parts[3]);
     }

@@ -1,5 +1,6 @@
-// Stand-in for UltimateSurvival (survival framework): the player's name, EntityVitals, GenericVitals, PlayerVitals, EntityDeathHandler, StatRegenData, StatMessageType, SoundPlayer, ItemSelectionMethod
+// Stand-in for UltimateSurvival (survival framework): the player's name, EntityVitals, GenericVitals, PlayerVitals, EntityDeathHandler, PlayerDeathHandler, StatRegenData, StatMessageType, SoundPlayer, ItemSelectionMethod
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UltimateSurvival.GUISystem;
 using UnityEngine;
@@ -117,6 +118,40 @@ namespace UltimateSurvival
                 m_EnableOnDeath.SetActive(true);
             if (m_destroyOnDeath)
                 Destroy(gameObject);
+        }
+    }
+
+    /// <summary>
+    /// The player's death: after the respawn delay the player comes back at the start point with full health and
+    /// vitals, and the entity's Respawn is sent (true: at the start point).
+    /// </summary>
+    public class PlayerDeathHandler : EntityDeathHandler
+    {
+        [SerializeField] private float m_RespawnDelay = 5f;
+
+        private Vector3 m_StartPoint;
+
+        private void Start()
+        {
+            m_StartPoint = transform.position;
+        }
+
+        protected override void On_Death()
+        {
+            base.On_Death();
+            StartCoroutine(C_Respawn());
+        }
+
+        private IEnumerator C_Respawn()
+        {
+            yield return new WaitForSeconds(m_RespawnDelay);
+            var player = (PlayerEventHandler)Entity;
+            transform.position = m_StartPoint;
+            player.Health.Current = player.Health.MaxHealth;
+            player.Hunger.Set(100f);
+            player.Thirst.Set(100f);
+            player.Stamina.Set(100f);
+            player.Respawn.Send(true);
         }
     }
 

@@ -12,7 +12,7 @@ namespace UltimateSurvival
     /// The player's event hub (health, ChangeHealth and Death come from EntityEventHandler). Equipping
     /// is answered here: ChangeEquippedItem makes the item the equipped one; OpenBuildingPlan(true)
     /// equips the "BuildingPlan" item and starts SelectBuildable, OpenBuildingPlan(false) gives the
-    /// tool held before back.
+    /// tool held before back (if the plan is in hand).
     /// </summary>
     public partial class PlayerEventHandler : EntityEventHandler
     {
@@ -62,7 +62,8 @@ namespace UltimateSurvival
             if (!open)
             {
                 SelectBuildable.ForceStop();
-                return ChangeEquippedItem.Try(m_ToolBeforePlan, true);
+                // A plan not in hand (e.g. closed on death) leaves the tool in hand.
+                return EquippedItem.Get()?.Name != "BuildingPlan" || ChangeEquippedItem.Try(m_ToolBeforePlan, true);
             }
             ItemData plan;
             if (!GameController.Instance.ItemDatabase.FindItemByName("BuildingPlan", out plan))
