@@ -80,9 +80,10 @@ public class WorldTests
         var path = Path.Combine(host.DataDir, "served.json");
         File.WriteAllText(path, File.ReadAllText("Resources/GameState.json").Replace("\"hitDamage\":17.0,\"maxAttackDistance\":14.0", "\"hitDamage\":40.0,\"maxAttackDistance\":1.0"));
         host.Run("wait 2", "--serve-config", path);
-        var stats = host.Run("wait 1;goto Lookout;wait 1;goto TRex1;wait 1;stats;wait 2.5;stats;wait 5;stats;wait 3;stats").Split("> stats");
-        // From 3 m away it comes within 1 m to bite for 40, once a second.
-        Assert.Contains("Health 60/100", stats[1]);
+        var stats = host.Run("wait 1;give LeatherHelmet;tap InventoryButton;drag PocketSlot0 HeadEquipmentSlot0;tap InventoryClose;" +
+                             "goto Lookout;wait 1;goto TRex1;wait 1;stats;wait 2.5;stats;wait 5;stats;wait 3;stats").Split("> stats");
+        // From 3 m away it comes within 1 m to bite for 40, less the helmet's 3% defence, once a second.
+        Assert.Contains("Health 61.2/100", stats[1]);
         Assert.Contains("Health 0/100", stats[2]);
         // Five seconds after death the player is back with full health and vitals, at the start, where no TRex bites.
         Assert.Matches("Health 100/100, Hunger (99|100)[.0-9]*, Thirst (99|100)[.0-9]*, Stamina 100", stats[3]);

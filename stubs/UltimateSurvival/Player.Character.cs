@@ -54,7 +54,7 @@ namespace UltimateSurvival
     public class GenericVitals : EntityVitals { }
 
     /// <summary>
-    /// The player's vitals as the config says: health regeneration, and hunger and thirst falling at their
+    /// The player's vitals as the config says: health regeneration, damage lessened by the defence, and hunger and thirst falling at their
     /// rates per second, each kept within 0..100. An empty one hurts by its damage every period and shows its stat
     /// message.
     /// </summary>
@@ -72,6 +72,8 @@ namespace UltimateSurvival
             base.Awake();
             var regen = AppModel.GameState.PlayerConfig.HealthRegeneration;
             m_HealthRegeneration = new StatRegenData(regen.IsEnabled, regen.Pause, regen.Speed);
+            // The worn clothes' defence takes its percentage off the damage taken.
+            Player.Defense.AddChangeListener(() => m_Resistance = Player.Defense.Get() / 100f);
         }
 
         /// <summary>Waits until PlayerStats has restored the saved values.</summary>
