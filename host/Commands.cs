@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// The typed commands: tap, hold, drag, type, pick (a dropdown option by its text), slide (a slider to a value), look,
-/// goto, wait, show, stats, give, xp, online (the sign-in service answers again), ad-fail (the next video fails), quit.
+/// goto, wait, show (or show one object), stats, give, xp, online (the sign-in service answers again), ad-fail (the next video fails), quit.
 /// </summary>
 public class Commands
 {
@@ -33,7 +33,7 @@ public class Commands
             case "wait":
                 EngineLoop.Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
                 return true;
-            case "show":
+            case "show" when parts.Length == 1:
                 Show();
                 return true;
             case "online":
@@ -73,6 +73,11 @@ public class Commands
             case "drag":
                 UnityEngine.EventSystems.InputSimulator.Drag(target, EngineLoop.Find(parts[2]));
                 break;
+            case "show": // one object: active or not, where, turned how far, a camera's field of view, its switched-off parts
+                var camera = target.GetComponent<Camera>();
+                _out.WriteLine($"{target.name}: {(target.activeSelf ? "active" : "inactive")}, at {target.transform.position}, turned {target.transform.eulerAngles.y:0.#}"
+                    + (camera != null ? $", fov {camera.fieldOfView:0.#}" : "") + string.Concat(target.GetComponents<Behaviour>().Where(b => !b.enabled).Select(b => ", off " + b.GetType().Name)));
+                return true;
             case "look":
                 // Points the player's view at the object; after a frame Player.RaycastData holds what it sees.
                 var view = UnityEngine.Object.FindObjectOfType<UltimateSurvival.InteractionHandler>().View;

@@ -10,7 +10,7 @@ using static SceneKit;
 /// <summary>
 /// The character's part of the game scene: the player's vitals, the HUD stats and vital warnings, the stat
 /// message, the level progress and message toast, the character screen's slot rules, equipment handler,
-/// nickname button, and the preview models (their pieces shown as pictures).
+/// nickname button, and the preview models (their pieces shown as pictures; dragged to turn them).
 /// </summary>
 public static class SceneCharacter
 {
@@ -65,7 +65,9 @@ public static class SceneCharacter
         var handler = screen.gameObject.AddComponent<CharacterEquipmentHandler>();
         Set(handler, "m_AudioSource", screen.gameObject.AddComponent<AudioSource>());
         Set(handler, "m_EquipAudio", new SoundPlayer());
-        Btn("ChangeNameButton", screen, null, character.OnChangePlayerName);
+        var nickname = Btn("ChangeNameButton", screen, null, character.OnChangePlayerName);
+        Set(nickname.gameObject.AddComponent<CanvasDependantBehaviour>(), "_behaviours", new MonoBehaviour[] { nickname });
+        nickname.GetComponentInChildren<TMPro.TextMeshProUGUI>().gameObject.AddComponent<CanvasDependantTextMeshPro>();
 
         Resources.Register("MenuModels/PlayerModelMale", Model("PlayerModelMale"));
         Resources.Register("MenuModels/PlayerModelFemale", Model("PlayerModelFemale"));
@@ -83,6 +85,10 @@ public static class SceneCharacter
     {
         var model = Go(name);
         model.AddComponent<CharacterEquipment>();
+        // Turned by dragging it (its collider takes the drag), shown only while the character screen's canvas is.
+        model.AddComponent<BoxCollider>();
+        Set(model.AddComponent<UIElementRorator>(), "m_rotationSpeed", 1f);
+        model.AddComponent<CanvasDependantGameObject>();
         var items = Resources.Load<ItemDatabase>(GameController.ItemDatabasePath).Items;
         foreach (var part in new[] { "Head:Head", "Torso:Torso", "Legs:Legs", "Feet:Feet", "Tool:Tool,Weapon", "Backpack:Backpack" })
         {

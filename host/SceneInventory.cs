@@ -52,7 +52,7 @@ public static class SceneInventory
         var bottom = Go("BottomGroup", invCanvas).AddComponent<InventoryBottomGroupUIController>();
         foreach (var b in new[] { "Use", "Split", "Drop", "Remove", "Build" })
             Set(bottom, "_" + b.ToLower() + "Btn", Btn(b, bottom.transform));
-        bottom.gameObject.SetActive(false);
+        Set(bottom.gameObject.AddComponent<DisableAtStart>(), "m_Objects", new[] { bottom.gameObject }); // its Awake wires the buttons
         Set(inv, "_bottomGroup", bottom);
 
         // Character: equipment and tool containers, the model holder (models from Resources).

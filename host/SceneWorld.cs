@@ -19,13 +19,15 @@ using static SceneKit;
 /// </summary>
 public static class SceneWorld
 {
-    /// <summary>The start scene's loading screen with an item's tip; it goes when the game scene loads.</summary>
+    /// <summary>The start scene's loading screen with an item's tip and its background camera; they go when the game scene loads.</summary>
     public static void BuildLoadingScreen()
     {
         var tips = Go("LoadingScreen", null, typeof(RectTransform), typeof(Canvas)).AddComponent<TipsController>();
         Set(tips, "_image", Go("TipIcon", tips.transform).AddComponent<Image>());
         Set(tips, "_name", Label("TipName", tips.transform));
         Set(tips, "_description", Label("TipDescription", tips.transform));
+        // The background camera panning over the island; facing back, as MoveCamera's turns at x = 54 and -54 need.
+        Go("LoadingCamera", null, typeof(Camera), typeof(MoveCamera)).transform.rotation = Quaternion.Euler(0, 180, 0);
     }
 
     public static void Build()

@@ -122,4 +122,27 @@ public class CharacterTests
         host.Save(new Dictionary<string, string> { ["velnotia_player_xp_boost_expired_date"] = Epoch(DateTime.UtcNow.AddSeconds(-1)) });
         Assert.Contains("Level 2, XP 6/139", host.Run("xp 5;stats"));
     }
+
+    [Fact]
+    public void DraggingThePreviewModelTurnsIt()
+    {
+        using var host = new HostRun();
+        // The anvil is left of the model on screen: the drag's "Mouse X" is negative, so the model turns to the right.
+        var output = host.Run("tap InventoryButton;show PlayerModelFemale(Clone);drag PlayerModelFemale(Clone) Anvil;show PlayerModelFemale(Clone)");
+        Assert.Contains("PlayerModelFemale(Clone): active, at (0.00, 0.00, 0.00), turned 0\n", output);
+        Assert.Contains("PlayerModelFemale(Clone): active, at (0.00, 0.00, 0.00), turned 166.3", output);
+    }
+
+    [Fact]
+    public void TheCharacterScreensModelAndNicknameButtonFollowItsCanvas()
+    {
+        using var host = new HostRun();
+        var parts = host.Run("tap InventoryButton;show PlayerModelFemale(Clone);show ChangeNameButton;show ChangeNameButtonText;" +
+            "tap InventoryClose;show PlayerModelFemale(Clone);show ChangeNameButton;show ChangeNameButtonText").Split("> tap InventoryClose");
+        Assert.Contains("PlayerModelFemale(Clone): active", parts[0]);
+        Assert.DoesNotContain(", off ", parts[0]);
+        Assert.Contains("PlayerModelFemale(Clone): inactive", parts[1]);
+        Assert.Contains("ChangeNameButton: active, at (0.00, 0.00, 0.00), turned 0, off Button", parts[1]);
+        Assert.Contains("ChangeNameButtonText: active, at (0.00, 0.00, 0.00), turned 0, off TextMeshProUGUI", parts[1]);
+    }
 }

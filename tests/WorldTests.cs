@@ -342,22 +342,4 @@ public class WorldTests
         Assert.Contains("ToolButton/ToolIcon: [Stone]", shown);
         Assert.Contains("ToolButton/ToolCount: 5", shown);
     }
-
-    [Fact]
-    public void CanvasDependantsFollowTheirCanvas()
-    {
-        Canvas canvas = null;
-        GameObject marker = null;
-        Scene(() =>
-        {
-            canvas = new GameObject("Panel").AddComponent<Canvas>();
-            marker = new GameObject("Marker");
-            marker.transform.SetParent(canvas.transform, false);
-            marker.AddComponent<CanvasDependantGameObject>();
-        });
-        AbstractUIController.Action(canvas, false);
-        Assert.False(marker.activeSelf);
-        AbstractUIController.Action(canvas, true);
-        Assert.True(marker.activeSelf);
-    }
 }

@@ -110,10 +110,10 @@ namespace UltimateSurvival.InputSystem
         /// <summary>Released: true once per release.</summary>
         public bool GetButtonUp(string buttonName) { return Velnotia.UI.MobileInputUtils.GetKeyUp(GetButtonKeyCode(buttonName)); }
 
-        /// <summary>This port has no pointing device: every axis rests at 0.</summary>
+        /// <summary>The engine's axis of that name.</summary>
         public float GetAxis(string axisName)
         {
-            return 0f;
+            return Input.GetAxis(axisName);
         }
     }
 }

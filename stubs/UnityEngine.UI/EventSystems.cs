@@ -113,7 +113,7 @@ namespace UnityEngine.EventSystems
         /// <summary>
         /// Press on <paramref name="from"/>, begin drag and drag there (pointerDrag = the drag handler at from),
         /// move over <paramref name="to"/> (pointerEnter and pointerCurrentRaycast.gameObject = to), release:
-        /// pointer up on from, drop on to, end drag on from.
+        /// pointer up on from, drop on to, end drag on from. A from with a collider gets OnMouseDrag with the move as "Mouse X".
         /// </summary>
         public static bool Drag(GameObject from, GameObject to)
         {
@@ -122,6 +122,12 @@ namespace UnityEngine.EventSystems
             var over = CanReceive(to) ? to : null;
             if (over != null) e.position = ScreenPoint(over, e.pressEventCamera);
             e.delta = e.position - e.pressPosition;
+            if (from.GetComponent<Collider>() != null)
+            {
+                Input.mouseX = e.delta.x * 0.1f;
+                EngineLoop.MouseDrag(from);
+                Input.mouseX = 0f;
+            }
             e.pointerCurrentRaycast = new RaycastResult { gameObject = over, screenPosition = e.position };
             Enter(e, over);
             if (e.pointerDrag != null)

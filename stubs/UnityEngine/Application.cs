@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity engine core): Application, Screen, SystemInfo, Debug, JsonUtility, KeyCode and platform enums
+// Stand-in for UnityEngine (Unity engine core): Application, Screen, Input, SystemInfo, Debug, JsonUtility, KeyCode and platform enums
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +45,13 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
+    }
+
+    /// <summary>The pointer's axes: "Mouse X" is its horizontal move this frame (pixels times the axis's 0.1), set by InputSimulator's drag.</summary>
+    public static class Input
+    {
+        internal static float mouseX;
+        public static float GetAxis(string axisName) => axisName == "Mouse X" ? mouseX : 0f;
     }
 
     public static class SystemInfo

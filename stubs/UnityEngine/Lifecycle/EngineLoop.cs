@@ -111,8 +111,8 @@ namespace UnityEngine
         }
 
         // ---- messages
-        const int AwakeMsg = 0, OnEnableMsg = 1, StartMsg = 2, UpdateMsg = 3, FixedUpdateMsg = 4, OnDisableMsg = 5, OnDestroyMsg = 6;
-        static readonly string[] messageNames = { "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "OnDisable", "OnDestroy" };
+        const int AwakeMsg = 0, OnEnableMsg = 1, StartMsg = 2, UpdateMsg = 3, FixedUpdateMsg = 4, OnDisableMsg = 5, OnDestroyMsg = 6, OnMouseDragMsg = 7;
+        static readonly string[] messageNames = { "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "OnDisable", "OnDestroy", "OnMouseDrag" };
         static readonly Dictionary<Type, MethodInfo[]> messages = new Dictionary<Type, MethodInfo[]>();
 
         static object Send(MonoBehaviour mb, int msg)
@@ -130,6 +130,12 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); }
             catch (Exception e) { Report(e); }
             return null;
+        }
+
+        /// <summary>The mouse message a pressed object with a collider gets while the pointer moves: to every script on it.</summary>
+        internal static void MouseDrag(GameObject go)
+        {
+            foreach (var c in go.eComponents.ToArray()) if (c is MonoBehaviour mb) Send(mb, OnMouseDragMsg);
         }
 
         internal static void Report(Exception e)
