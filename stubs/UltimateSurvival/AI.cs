@@ -105,8 +105,8 @@ namespace UltimateSurvival.AI
             StateData.OverrideValue("Player in sight", Settings.Detection.HasVisibleTarget(), State);
             StateData.OverrideValue("Player in range", Settings.Detection.TargetDistance() <= Settings.MaxAttackDistance, State);
             StateData.OverrideValue("Is Player Dead", GameController.LocalPlayer.Health.Current <= 0f, State);
-            var food = Food();
-            StateData.OverrideValue("Near Food", food != null && Vector3.Distance(food.position, transform.position) <= 1f, State);
+            NearestFood = FindFood();
+            StateData.OverrideValue("Near Food", NearestFood != null && Vector3.Distance(NearestFood.position, transform.position) <= 1f, State);
         }
 
         /// <summary>Plans on the world state read last; logs when the goal or the plan changes.</summary>
@@ -155,8 +155,10 @@ namespace UltimateSurvival.AI
             return true;
         }
 
-        /// <summary>The nearest food within the food range, or null.</summary>
-        public Transform Food()
+        /// <summary>The nearest food within the food range, or null, as sensed this frame.</summary>
+        public Transform NearestFood { get; private set; }
+
+        private Transform FindFood()
         {
             return Physics.OverlapSphere(transform.position, m_FoodRange, 1 << LayerMask.NameToLayer("Food"))
                 .Select(c => c.transform).OrderBy(f => Vector3.Distance(f.position, transform.position)).FirstOrDefault();
@@ -253,9 +255,8 @@ namespace UltimateSurvival.AI.Actions
 
         public override void Perform(AIBrain brain)
         {
-            var food = brain.Food();
-            if (food != null)
-                brain.MoveTowards(food.position);
+            if (brain.NearestFood != null)
+                brain.MoveTowards(brain.NearestFood.position);
         }
     }
 
