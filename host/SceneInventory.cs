@@ -92,7 +92,7 @@ public static class SceneInventory
 
         Go("InventoryStorage").AddComponent<InventoryStorage>();
         Go("StartConfig").AddComponent<StartConfigController>();
-        if (Application.installMode == ApplicationInstallMode.DeveloperBuild) // a debugging aid: developer builds only
+        if (Debug.isDebugBuild) // a debugging aid: developer builds only
         {
             var startup = Go("StartupItems").AddComponent<StartupItems>();
             var list = new ReorderableItemToAddList();

@@ -26,8 +26,8 @@ public static class SceneWorld
         Set(tips, "_image", Go("TipIcon", tips.transform).AddComponent<Image>());
         Set(tips, "_name", Label("TipName", tips.transform));
         Set(tips, "_description", Label("TipDescription", tips.transform));
-        // The background camera panning over the island; facing back, as MoveCamera's turns at x = 54 and -54 need.
-        Go("LoadingCamera", null, typeof(Camera), typeof(MoveCamera)).transform.rotation = Quaternion.Euler(0, 180, 0);
+        // The background camera panning over the island.
+        Go("LoadingCamera", null, typeof(Camera), typeof(MoveCamera));
     }
 
     public static void Build()

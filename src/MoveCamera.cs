@@ -17,11 +17,11 @@ public class MoveCamera : MonoBehaviour {
 
         if(transform.position.x >= 54)
         {
-            Direction = true;
+            Direction = false;
         }
         if(transform.position.x <= -54)
         {
-            Direction = false;
+            Direction = true;
         }
 
         if (Direction)

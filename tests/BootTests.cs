@@ -36,6 +36,13 @@ public class BootTests
         Assert.Contains("Load from " + model, refused);
         Assert.Contains("Downloaded json is corrupted", refused);
         Assert.Equal(cached, File.ReadAllBytes(model));
+
+        // An HTTP error is refused even when its body is JSON.
+        var busy = new ConfigServer.ConfigHttpServer("{\"adConfig\":null}", 503);
+        var failed = host.Run("wait 2", "--api-server", busy.Start());
+        busy.Stop();
+        Assert.Contains("error: HTTP/1.1 503", failed);
+        Assert.Equal(cached, File.ReadAllBytes(model));
     }
 
     [Fact]
@@ -49,6 +56,19 @@ public class BootTests
         var output = host.Run("wait 2", "--serve-config", Config(host.DataDir, served));
         Assert.Contains("[DummyAdsProvider] Init", output);
         Assert.Contains("[DummyAnalyticsProvider] Key: Key2", output);
+    }
+
+    [Fact]
+    public void AStartWithAnAnalyticsProviderThisPlatformLacksStillPlays()
+    {
+        using var host = new HostRun();
+        var served = File.ReadAllText("Resources/GameState.json")
+            .Replace("\"currentProviderAndroid\":\"FirebaseProvider\"", "\"currentProviderAndroid\":\"NoSuchProvider\"");
+        host.Run("wait 2", "--serve-config", Config(host.DataDir, served));
+        var next = host.Run("tap TutorialSkip;show");
+        Assert.Contains("Provider type not found: Velnotia.Analytics.NoSuchProvider", next);
+        Assert.DoesNotContain("TutorialIntro", next.Split("> show")[1]);
+        Assert.Equal("0", host.Saved()["velnotia_show_tutorial"]);
     }
 
     [Fact]
@@ -135,13 +155,13 @@ public class BootTests
     [Fact]
     public void DevFeaturesFollowTheSettingsOnlyInADeveloperBuild()
     {
-        Application.installMode = ApplicationInstallMode.Store;
+        Debug.isDebugBuild = false;
         Assert.False(DevModeController.IsFeatureEnabled(DevModeFeature.NoAds));
         Assert.StartsWith("http://promo-server.example/crossPromo/android/", Api.CrossPromoUrl);
 
-        Application.installMode = ApplicationInstallMode.DeveloperBuild;
+        Debug.isDebugBuild = true;
         Assert.True(DevModeController.IsFeatureEnabled(DevModeFeature.NoAds));
         Assert.False(DevModeController.IsFeatureEnabled(DevModeFeature.UseDevServer));
-        Application.installMode = ApplicationInstallMode.Store;
+        Debug.isDebugBuild = false;
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using Assets.Scripts.MVVM.Contexts;
+using UnityEngine;
+using Velnotia.Storage;
 using Xunit;
 
 public class DailyTutorialTests
@@ -59,6 +62,24 @@ public class DailyTutorialTests
     }
 
     [Fact]
+    public void AClaimWhileTheDoubleVideoPlaysGrantsTheRewardOnce()
+    {
+        GameBoot.Ensure();
+        RpgData.ShowTutorial = false;
+        var granted = new List<int>();
+        Action<string, int> claimed = (id, count) => granted.Add(count);
+        DailyRewardContext.OnDailyRewardClaimed += claimed;
+        var daily = new DailyRewardContext();
+        EngineLoop.Run(2.5f);
+        daily.DoubleCmd();
+        daily.ClaimCmd();
+        daily.DoubleCmd();
+        EngineLoop.Frame();
+        DailyRewardContext.OnDailyRewardClaimed -= claimed;
+        Assert.Equal(new[] { 3 }, granted);
+    }
+
+    [Fact]
     public void AMissedDayOrTheEndOfTheCycleStartsAgainAtDayOne()
     {
         using var host = new HostRun();
@@ -95,14 +116,16 @@ public class DailyTutorialTests
     public void AFailedSignInShowsTheErrorAndRetryTriesAgain()
     {
         using var host = new HostRun();
-        var shown = host.Run("show;tap AuthRetry;show;online;tap AuthRetry;wait 1;show", "--offline").Split("> show");
+        var shown = host.Run("show;tap AuthRetry;show;online;wait 20;show LoadingCamera;tap AuthRetry;wait 1;show", "--offline").Split("> show");
         Assert.Contains("AuthError/AuthErrorText: Could not sign in. Check the connection and retry.", shown[1]);
         Assert.DoesNotContain("TutorialIntro", shown[1]);
         Assert.Contains("[AuthContext] Failed to auth", shown[1]);
         Assert.Contains("AuthErrorText", shown[2]);
-        Assert.Contains("[AuthContext] Auth ok", shown[2]);
-        Assert.Contains("TutorialIntroText", shown[3]);
-        Assert.DoesNotContain("AuthError", shown[3]);
+        // Meanwhile the loading screen's camera pans to x = 54 and turns back.
+        Assert.Matches("LoadingCamera: active, at \\(4[0-9]\\.", shown[3]);
+        Assert.Contains("[AuthContext] Auth ok", shown[3]);
+        Assert.Contains("TutorialIntroText", shown[4]);
+        Assert.DoesNotContain("AuthError", shown[4]);
         Assert.Equal("1", host.Saved()["auth_verified"]);
     }
 

@@ -23,7 +23,7 @@ namespace Velnotia
         /// </summary>
         public T LoadScriptableObject<T>(string resourceName) where T: Object
         {
-            var asset = Resources.Load<T>(Path.Combine(ScriptablesFolder, resourceName));
+            var asset = Resources.Load<T>(ConcatPath(ScriptablesFolder, resourceName));
             if (asset == null)
             {
                 Log.ErrF("Scriptable object not found: {0}", resourceName);

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public enum ApplicationInstallMode { Unknown, Store, DeveloperBuild, Adhoc, Enterprise, Editor }
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 
     public static class Application
@@ -15,7 +14,6 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "velnotia-data");
         public static string identifier { get; set; } = "com.velnotia.game";
         public static string version { get; set; } = "1.0";
-        public static ApplicationInstallMode installMode { get; set; } = ApplicationInstallMode.Store;
         public static bool isPlaying => true;
         public static bool isMobilePlatform => true;
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
@@ -34,7 +32,7 @@ namespace UnityEngine
         {
             persistentDataPath = dataPath;
             Directory.CreateDirectory(dataPath);
-            installMode = developerBuild ? ApplicationInstallMode.DeveloperBuild : ApplicationInstallMode.Store;
+            Debug.isDebugBuild = developerBuild;
             runInBackground = false;
             lock (OpenedURLs) OpenedURLs.Clear();
             SystemInfo.deviceUniqueIdentifier = null;
@@ -68,6 +66,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>Stand-in: true in a developer build (the host's --dev) as in the editor; set by Application.Reset.</summary>
+        public static bool isDebugBuild { get; set; }
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("WARNING: " + message);

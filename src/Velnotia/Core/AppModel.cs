@@ -105,19 +105,19 @@ namespace Velnotia.Core
         /// <summary>
         /// Downloads the remote config, checks it, stores it encrypted and reloads GameState from
         /// it. On a network error or bad JSON it keeps the current state and leaves _modelUpdated
-        /// false.
+        /// false; an HTTP error counts as a network error.
         /// </summary>
         private static IEnumerator UpdateModel()
         {
             var server = NetworkUtils.GetConfigUrl();
 
-            var req = UnityWebRequest.Get(server);
+            using var req = UnityWebRequest.Get(server);
 
             yield return req.Send();
 
-            // Only network errors stop the routine here. An HTTP error response still reaches the
+            // Network and HTTP errors stop the routine here, so an error body never reaches the
             // JSON check below.
-            if (req.isNetworkError)
+            if (req.isNetworkError || req.isHttpError)
             {
                 Log.ErrF("Server [{0}] error: {1}", server, req.error);
                 _updateModelRoutine = null;

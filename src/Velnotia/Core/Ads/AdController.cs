@@ -89,7 +89,7 @@ namespace Velnotia.Core.Ads
                 OnSuccess.TryInvoke();
                 return;
             }
-            else if (DevModeController.IsFeatureEnabled(DevModeFeature.AlwaysShowAds))
+            else if (_adProvider != null && DevModeController.IsFeatureEnabled(DevModeFeature.AlwaysShowAds))
             {
                 _adProvider.ShowRewardedVideo(tag.ToString(), OnSuccess, OnFailed);
                 return;

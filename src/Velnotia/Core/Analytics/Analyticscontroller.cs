@@ -55,175 +55,175 @@ namespace Velnotia.Core.Analytics
 
         public void SetUserLevel(int level)
         {
-            _anProvider.TrackUserLevel(level);
+            _anProvider?.TrackUserLevel(level);
         }
 
         public void TrackPlayerEvent(string eventName)
         {
-            _anProvider.TrackEvent(PLAYER + eventName);
+            _anProvider?.TrackEvent(PLAYER + eventName);
         }
 
         public void CraftItem(string itemName, bool isLearned = false)
         {
-            _anProvider.TrackEvent((isLearned ? CRAFT_LEARN : CRAFT) + itemName);
+            _anProvider?.TrackEvent((isLearned ? CRAFT_LEARN : CRAFT) + itemName);
         }
 
         public void PlaceObject(string objectName)
         {
-            _anProvider.TrackEvent(BUILDING + objectName);
+            _anProvider?.TrackEvent(BUILDING + objectName);
         }
 
         public void Shop(bool open)
         {
-            _anProvider.TrackEvent(SHOP + (open ? "Open" : "Close"));
+            _anProvider?.TrackEvent(SHOP + (open ? "Open" : "Close"));
         }
 
         public void PurchasedShopItem(string itemName, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider.TrackEvent(SHOP_PURCHASE);
+                _anProvider?.TrackEvent(SHOP_PURCHASE);
             }
-            _anProvider.TrackEvent(SHOP_PURCHASE + itemName);
+            _anProvider?.TrackEvent(SHOP_PURCHASE + itemName);
         }
 
         public void StartBuyShopItem(string itemName, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider.TrackEvent(SHOP_START);
+                _anProvider?.TrackEvent(SHOP_START);
             }
-            _anProvider.TrackEvent(SHOP_START + itemName);
+            _anProvider?.TrackEvent(SHOP_START + itemName);
         }
 
         public void ProceedBuyShopItem(string itemName, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider.TrackEvent(SHOP_PROCEED);
+                _anProvider?.TrackEvent(SHOP_PROCEED);
             }
-            _anProvider.TrackEvent(SHOP_PROCEED + itemName);
+            _anProvider?.TrackEvent(SHOP_PROCEED + itemName);
         }
 
         public void FailedBuyShopItem(string itemName, string reason, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider.TrackEvent(SHOP_FAIL + reason);
+                _anProvider?.TrackEvent(SHOP_FAIL + reason);
             }
-            _anProvider.TrackEvent(SHOP_FAIL + itemName + reason);
+            _anProvider?.TrackEvent(SHOP_FAIL + itemName + reason);
         }
 
         public void RetryBuyShopItem(string itemName)
         {
-            _anProvider.TrackEvent(SHOP_RETRY);
-            _anProvider.TrackEvent(SHOP_RETRY + itemName);
+            _anProvider?.TrackEvent(SHOP_RETRY);
+            _anProvider?.TrackEvent(SHOP_RETRY + itemName);
         }
 
         public void ProceedRetryBuyShopItem(string itemName)
         {
-            _anProvider.TrackEvent(SHOP_RETRY_PROCEED);
-            _anProvider.TrackEvent(SHOP_RETRY_PROCEED + itemName);
+            _anProvider?.TrackEvent(SHOP_RETRY_PROCEED);
+            _anProvider?.TrackEvent(SHOP_RETRY_PROCEED + itemName);
         }
 
         public void PurchaseMore(string itemName)
         {
-            _anProvider.TrackEvent(SHOP_MORE);
-            _anProvider.TrackEvent(SHOP_MORE + itemName);
+            _anProvider?.TrackEvent(SHOP_MORE);
+            _anProvider?.TrackEvent(SHOP_MORE + itemName);
         }
 
         public void TutorialStep(int id)
         {
-            _anProvider.TrackEvent(TUTORIAL + id);
+            _anProvider?.TrackEvent(TUTORIAL + id);
         }
 
         public void TutorialStepOk(int id)
         {
-            _anProvider.TrackEvent(TUTORIAL_OK + id);
+            _anProvider?.TrackEvent(TUTORIAL_OK + id);
         }
 
         public void TutorialSkip()
         {
-            _anProvider.TrackEvent(TUTORIAL_SKIP);
+            _anProvider?.TrackEvent(TUTORIAL_SKIP);
         }
 
         public void TakeFromInbox()
         {
-            _anProvider.TrackEvent(INBOX_TAKE);
+            _anProvider?.TrackEvent(INBOX_TAKE);
         }
 
         public void RateUs(string window)
         {
-            _anProvider.TrackEvent(RATE_US + window);
+            _anProvider?.TrackEvent(RATE_US + window);
         }
 
         public void RateUsShow()
         {
-            _anProvider.TrackEvent("rateUsShow");
+            _anProvider?.TrackEvent("rateUsShow");
         }
 
         public void RateUsCancel()
         {
-            _anProvider.TrackEvent("rateUsCancel");
+            _anProvider?.TrackEvent("rateUsCancel");
         }
 
         public void RewardShow()
         {
-            _anProvider.TrackEvent("rewardShow");
+            _anProvider?.TrackEvent("rewardShow");
         }
         public void Reward()
         {
-            _anProvider.TrackEvent("rewardClaim");
+            _anProvider?.TrackEvent("rewardClaim");
         }
 
         public void DoubleReward()
         {
-           _anProvider.TrackEvent("rewardDouble");
+           _anProvider?.TrackEvent("rewardDouble");
         }
 
         public void CrossPromoClick(string clickUrl)
         {
-            _anProvider.TrackEvent(CROSSPROMO + clickUrl);
+            _anProvider?.TrackEvent(CROSSPROMO + clickUrl);
         }
 
         public void CrossPromoDeclined()
         {
-            _anProvider.TrackEvent("CrossPromodeclined");
+            _anProvider?.TrackEvent("CrossPromodeclined");
         }
 
         public void StartIntro()
         {
-            _anProvider.TrackEvent("IntroStart");
+            _anProvider?.TrackEvent("IntroStart");
         }
 
         public void StartSkipableIntro()
         {
-            _anProvider.TrackEvent("IntroStartSkipable");
+            _anProvider?.TrackEvent("IntroStartSkipable");
         }
 
         public void SkipIntro()
         {
-            _anProvider.TrackEvent("IntroSkip");
+            _anProvider?.TrackEvent("IntroSkip");
         }
 
         public void FinishIntro()
         {
-            _anProvider.TrackEvent("IntroFinish");
+            _anProvider?.TrackEvent("IntroFinish");
         }
 
         public void CrossPromoShown(string campaignId)
         {
-            _anProvider.TrackEvent("CrossPromoshown: " + campaignId);
+            _anProvider?.TrackEvent("CrossPromoshown: " + campaignId);
         }
 
         public void GeniueFail()
         {
-            _anProvider.TrackEvent("GeniueFail");
+            _anProvider?.TrackEvent("GeniueFail");
         }
 
         public void Geniue(bool isGeniue)
         {
-            _anProvider.TrackEvent(GENIUE + (isGeniue ? "True" : "False"));
+            _anProvider?.TrackEvent(GENIUE + (isGeniue ? "True" : "False"));
         }
 
 

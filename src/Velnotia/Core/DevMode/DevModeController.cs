@@ -33,7 +33,7 @@ namespace Velnotia.Core.DevMode
         {
             // The settings are read only in developer builds, so a missing asset can fail only
             // there.
-            if (Application.installMode == ApplicationInstallMode.DeveloperBuild)
+            if (Debug.isDebugBuild)
                 return _settings.EnabledFeatures.Contains(feature);
 
             return false;

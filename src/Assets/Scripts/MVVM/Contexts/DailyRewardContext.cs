@@ -220,6 +220,11 @@ namespace Assets.Scripts.MVVM.Contexts
 
         private void OnDoubleClaimed()
         {
+            if (!_isActive)
+            {
+                return;
+            }
+
             _doubled = true;
             // Only the label is doubled here; the granted amount is doubled in ItemClaimed through
             // _doubled.
