@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class CraftingTests
@@ -94,29 +95,55 @@ public class CraftingTests
         Assert.DoesNotContain("Timer", shown[2]);
     }
 
+    /// <summary>A saved item: "Name", count and, for a station's input or fuel, its time left.</summary>
+    private static object Item(string name, int count, string property = null, float left = 0) => new
+    {
+        itemName = name, itemCount = count, propertyNames = property == null ? new string[0] : new[] { property },
+        propertyValues = property == null ? new float[0] : new[] { left },
+    };
+
+    /// <summary>Stations built earlier (at 2, 0, 2 unless given a position), saved as the buildings' keeper saves them.</summary>
+    private static void Stations(HostRun host, int secondsAgo, object[] pots, object[] fires)
+    {
+        JObject Placed(object station)
+        {
+            var json = JObject.FromObject(new { position = new { X = 2, Y = 0, Z = 2 }, rotation = new { X = 0, Y = 0, Z = 0 },
+                BackupTime = System.DateTime.UtcNow.AddSeconds(-secondsAgo).Ticks });
+            json.Merge(JObject.FromObject(station));
+            return json;
+        }
+        var none = new { dataList = new object[0] };
+        File.WriteAllText(Path.Combine(host.DataDir, "buildings.json"), JsonConvert.SerializeObject(new { dataList = new[] { new
+        {
+            BuildingsHolder = none, StorageBoxesHolder = none, ConstructableItemInteractableHolder = none,
+            OneItemInteractableHolder = new { dataList = pots.Select(Placed) }, BurnableItemInteractableHolder = new { dataList = fires.Select(Placed) },
+        } } }));
+    }
+
     [Fact]
     public void CookingPotCatchesUpTheTimeSpentAway()
     {
         // A clay pot (a cooking pot built earlier) saved 10 s ago with 6 berries in it.
         using var host = Player("Log:1");
-        var pot = new
-        {
-            objName = "ClayPot", position = new { X = 2, Y = 0, Z = 2 }, rotation = new { X = 0, Y = 0, Z = 0 },
-            InputItem = new { itemName = "Berry", itemCount = 6, propertyNames = new string[0], propertyValues = new float[0] },
-            elapsedTime = 0f, BackupTime = System.DateTime.UtcNow.AddSeconds(-10).Ticks,
-        };
-        var none = new { dataList = new object[0] };
-        File.WriteAllText(Path.Combine(host.DataDir, "buildings.json"), JsonConvert.SerializeObject(new { dataList = new[] { new
-        {
-            BuildingsHolder = none, StorageBoxesHolder = none, OneItemInteractableHolder = new { dataList = new[] { pot } },
-            BurnableItemInteractableHolder = none, ConstructableItemInteractableHolder = none,
-        } } }));
-        var shown = Shows(host.Run("wait 0.5;look ClayPot;tap InteractButton;show"))[0];
+        Stations(host, 10, new[] { new { objName = "ClayPot", InputItem = Item("Berry", 6), elapsedTime = 0f } }, new object[0]);
+        var output = host.Run("wait 0.5;look ClayPot;tap InteractButton;show;wait 9;show");
+        var shown = Shows(output);
         // One tea (8 s) was made while away; the next 3 berries are under way.
-        Assert.Contains("PotResultSlot0/Icon: [BerryTea]", shown);
-        Assert.DoesNotContain("PotResultSlot0/Stack", shown);
-        Assert.Contains("PotInputSlot0/Stack: 3", shown);
-        Assert.Contains("CookingPotWindowCanvas/CookingPotWindowTimer: 00:0", shown);
+        Assert.Contains("PotResultSlot0/Icon: [BerryTea]", shown[0]);
+        Assert.DoesNotContain("PotResultSlot0/Stack", shown[0]);
+        Assert.Contains("PotInputSlot0/Stack: 3", shown[0]);
+        Assert.Contains("CookingPotWindowCanvas/CookingPotWindowTimer: 00:0", shown[0]);
+        // They make the second tea and leave the input empty.
+        Assert.Contains("PotResultSlot0/Stack: 2", shown[1]);
+        Assert.DoesNotContain("PotInputSlot0/Icon", shown[1]);
+        Assert.DoesNotContain("EXCEPTION", output);
+
+        // Saved 30 s ago with room for one more tea: only the 3 berries of that tea were used.
+        using var full = Player("Log:1");
+        Stations(full, 30, new[] { new { objName = "ClayPot", InputItem = Item("Berry", 9), OutputItem = Item("BerryTea", 9), elapsedTime = 0f } }, new object[0]);
+        shown = Shows(full.Run("wait 0.5;look ClayPot;tap InteractButton;show"));
+        Assert.Contains("PotResultSlot0/Stack: 10", shown[0]);
+        Assert.Contains("PotInputSlot0/Stack: 6", shown[0]);
     }
 
     [Fact]
@@ -151,6 +178,29 @@ public class CraftingTests
             "wait 1;tap CampfireWindowSkip;wait 0.5;show"))[0];
         Assert.Contains("CampfireOutputSlot0/Icon: [CookedMeat]", shown);
         Assert.Contains("CampfireWindowCanvas/CampfireWindowTimer: 00:09", shown);
+    }
+
+    [Fact]
+    public void CampfireAndFurnaceCatchUpNothingIntoAFullOutputOrAnotherProduct()
+    {
+        // Saved a minute ago: a campfire with a full output, a meat 4 s from cooked and a log 5 s from burnt; a furnace
+        // holding sulfur, given metal ore and coal.
+        using var host = Player("Stone:1");
+        Stations(host, 60, new object[0], new object[]
+        {
+            new { objName = "Campfire", position = new { X = 2.1f, Y = 0, Z = 2.1f }, InputItem = Item("RawMeat", 2, "Burn Time", 4),
+                FuelItem = Item("Log", 1, "Fuel Time", 5), LootItem = new { itemName = "CookedMeat", itemCount = 20 } },
+            new { objName = "Furnace", position = new { X = 2.1f, Y = 0, Z = -2.1f }, InputItem = Item("MetalOre", 3, "Burn Time", 15),
+                FuelItem = Item("Coal", 1, "Fuel Time", 40), LootItem = new { itemName = "Sulfur", itemCount = 1 } },
+        });
+        var shown = Shows(host.Run("wait 0.5;look Furnace;tap InteractButton;show;tap InventoryClose;look BuildSpotNE;tap InteractButton;" +
+            "drag CampfireOutputSlot0 PocketSlot1;drag CampfireFuelSlot0 PocketSlot2;drag PocketSlot2 CampfireFuelSlot0;wait 0.5;show"));
+        // The ore is not turned into sulfur, as it isn't while the game runs.
+        Assert.Contains("CampfireOutputSlot0/Icon: [Sulfur]", shown[0]);
+        Assert.DoesNotContain("CampfireOutputSlot0/Stack", shown[0]);
+        Assert.Contains("CampfireInputSlot0/Stack: 3", shown[0]);
+        // With the cooked meat taken, the meat cooks on from its 4 s left.
+        Assert.Contains("CampfireWindowCanvas/CampfireWindowTimer: 00:03", shown[1]);
     }
 
     [Fact]

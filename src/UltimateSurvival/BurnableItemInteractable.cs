@@ -118,9 +118,9 @@ namespace UltimateSurvival
                     UpdateItemDtoCount(_restoreData.FuelItem, fuelItemData, m_FuelProperyName, fuelSpendTime, timeTOCalculate);
                     var usedItemCount = backupItemCount - _restoreData.InputItem.ItemCount;
                     var lootCount = _restoreData.LootItem == null ? 0 : _restoreData.LootItem.ItemCount;
-                    // Integer division: with 7 inputs used and a recipe amount of 2, 3 products
-                    // are added on top of the saved loot.
-                    var newItemCount = lootCount + usedItemCount/_resultItemData.MadableRecipe.RequiredItems[0].Amount;
+                    // One product per input item used, as C_Burn makes them, added on top of the
+                    // saved loot.
+                    var newItemCount = lootCount + usedItemCount;
                     //Add new items
                     CollectionUtils.AddItem(_resultItemData, newItemCount, OutputHolder);
                     //Restore Items
@@ -137,17 +137,18 @@ namespace UltimateSurvival
         }
 
         /// <summary>
-        /// Seconds of burning until the output stack is full. With stack size 20, 5 already saved
-        /// and a recipe amount of 1, 15 inputs fit: 14 full burn times plus the current partial
-        /// time.
+        /// Seconds of burning until the output stack is full. With stack size 20 and 5 already
+        /// saved, 15 inputs fit (one product each): 14 full burn times plus the current partial
+        /// time. A full output, or a loot of another item than the input's product, takes none.
         /// </summary>
         private float CalculateOutputTime(ItemData inputItemData, ItemDto itemDto)
         {
+            if (_resultItemData.Name != inputItemData.PropertyValues.Single(x => x.Name == m_WorkstationName).String)
+                return 0;
             //item stack size minus loot(real stack size without cached (output item data is not created yet))
             var smeltStackSize = _resultItemData.StackSize - (_restoreData.LootItem == null ? 0 : _restoreData.LootItem.ItemCount);
-            var itemCountNeeded = smeltStackSize * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
             var fullInputPropertyValue = inputItemData.PropertyValues.Single(x => x.Name == m_InputProperyName);
-            return (itemCountNeeded - 1) * fullInputPropertyValue.Float.Current + itemDto.GetPropertyValueByName(m_InputProperyName);
+            return Math.Max(0, (smeltStackSize - 1) * fullInputPropertyValue.Float.Current + itemDto.GetPropertyValueByName(m_InputProperyName));
         }
 
         /// <summary>
@@ -160,11 +161,11 @@ namespace UltimateSurvival
             var propertyFloat = propertyData.Float;
             var restSimulationTime = slotTime - simulationTime;
 
-            // Both operands are cast to int. With a full time of 10 and 24 s left: 2 whole items,
-            // remainder 4, so the count becomes 3 and the slot time becomes Default * 0.4. With
-            // nothing left the count becomes 0.
-            var currentItemCount = (int) restSimulationTime/(int) propertyFloat.Current;
-            var currentBurnTime = (int) restSimulationTime%(int) propertyFloat.Current;
+            // With a full time of 10 and 24.5 s left: 2 whole items, remainder 4.5, so the count
+            // becomes 3 and the slot time becomes Default * 0.45. With nothing left the count
+            // becomes 0.
+            var currentItemCount = (int) (restSimulationTime/propertyFloat.Current);
+            var currentBurnTime = restSimulationTime%propertyFloat.Current;
             itemDto.ItemCount = currentItemCount;
             float currentSlotTime = propertyFloat.Default;
             if (currentBurnTime != 0)

@@ -132,11 +132,9 @@ namespace UltimateSurvival
         {
             var stackCountToFull = _resultItemData.StackSize - (_restoreData.OutputItem == null ? 0 : _restoreData.OutputItem.ItemCount);
 
-            var requiredInputStack = stackCountToFull * _resultItemData.MadableRecipe.RequiredItems[0].Amount;
-
-            // Time until the output stack is full. For example, stack size 20 with 18 stored, 2
-            // per craft, duration 5, elapsed 1 gives (4 - 1) * 5 + 5 - 1 = 19 seconds.
-            return (requiredInputStack - 1) * _resultItemData.MadableRecipe.Duration + _resultItemData.MadableRecipe.Duration - elapsedTime;
+            // Time until the output stack is full, one craft per output item. For example, stack
+            // size 20 with 18 stored, duration 5, elapsed 1 gives (2 - 1) * 5 + 5 - 1 = 9 seconds.
+            return (stackCountToFull - 1) * _resultItemData.MadableRecipe.Duration + _resultItemData.MadableRecipe.Duration - elapsedTime;
         }
 
         private void UpdateItemDtoCount(ItemDto itemDto, float slotTime, float simulationTime)
