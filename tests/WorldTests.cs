@@ -117,7 +117,10 @@ public class WorldTests
         area.transform.position = at;
         area.AddComponent<CustomPolygon>().points = points.Select(p => new CustomPolygonPoint(p)).ToArray();
         var group = area.AddComponent<AIGroupCustomPolygon>();
-        Set(group, "m_Prefabs", new[] { EngineLoop.Prefab("Animal") });
+        // The prefab's health is set on it, as in the inspector.
+        var animal = EngineLoop.Prefab("Animal", typeof(EntityEventHandler));
+        animal.GetComponent<EntityEventHandler>().Health.MaxHealth = 80;
+        Set(group, "m_Prefabs", new[] { animal });
         Set(group, "m_Count", 6);
         return group;
     }
@@ -142,6 +145,8 @@ public class WorldTests
             // Inside the triangle: |x - 50| shrinks toward the apex at z = 55.
             Assert.InRange(Math.Abs(p.x - 50), 0f, 5f * (55 - p.z) / 10f + 0.001f);
         }
+        // Each member comes with the prefab's health.
+        Assert.All(group.Members, m => Assert.Equal(80f, m.GetComponent<EntityEventHandler>().Health.Current));
     }
 
     [Fact]

@@ -6,6 +6,7 @@ namespace UltimateSurvival
     /// <summary>
     /// Serialized health values plus listeners told of each change.
     /// </summary>
+    [Serializable]
     public class HealthData
     {
         [SerializeField]
