@@ -105,8 +105,9 @@ public class CustomPolygon : MonoBehaviour
 				weight += weightedTriangles[i - 1].Weight;
 			}
 
-			// Triangle is a struct, so Weight is set on the local copy before that copy is added.
-			triangle.Weight = weight;
+			// Triangle is a struct, so Weight is set on the local copy before that copy is added. The
+			// last is 1 exactly, so rounding can't leave a draw of 1 without a triangle.
+			triangle.Weight = i == triangles.Count - 1 ? 1 : weight;
 			
 			weightedTriangles.Add(triangle);
 		}

@@ -15,6 +15,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             base.Open(tutorialEvent, block_Id, eventIndex);
             m_Button = tutorialEvent.m_Button;
             m_Duration = tutorialEvent.m_EventDuration;
+            m_PressDuration = 0;
         }
         /// <summary>
         /// Press time only builds while the button is held. Any frame without a press resets it, so

@@ -26,6 +26,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             if (!RpgData.ShowTutorial)
             {
                 Destroy(gameObject);    
+                return;
             }
 
             EventManager.StartListening(FINISH, On_EndTutorial);
