@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UltimateSurvival;
@@ -50,6 +52,21 @@ public class ShopTests
     }
 
     [Fact]
+    public void AnOfferItemMissingFromTheItemDatabaseLeavesOnlyItsCellsPictureEmpty()
+    {
+        using var host = new HostRun();
+        var path = Path.Combine(host.DataDir, "served.json");
+        File.WriteAllText(path, File.ReadAllText("Resources/GameState.json").Replace(
+            "{\"itemName\":\"Cleaver\",\"itemCount\":1},{\"itemName\":\"Backpack\"", "{\"itemName\":\"GoldenCleaver\",\"itemCount\":1},{\"itemName\":\"Backpack\""));
+        host.Run("wait 2", "--serve-config", path);
+        var shown = host.Run("wait 1;tap ShopButton;tap TabBest;show");
+        Assert.Contains("OfferBest2Grid2/OfferBest2Grid2Count: 1", shown);
+        Assert.DoesNotContain("OfferBest2Grid/OfferBest2Grid2:", shown);
+        Assert.Contains("OfferBest2Grid3/OfferBest2Grid3Count: 1", shown);
+        Assert.Contains("OfferBest2Grid/OfferBest2Grid3: [Backpack]", shown);
+    }
+
+    [Fact]
     public void InboxEntriesGoToTheInventoryUntilItIsFullAndAPackRollsItsItemsIntoTheInbox()
     {
         using var host = new HostRun();
@@ -71,6 +88,20 @@ public class ShopTests
         Assert.Equal(4, restarted.Split('\n').Count(l => l.Contains("/Icon: [Log]")));
         Assert.Contains("Inbox1/Inbox1Count: 44", restarted);
         Assert.Contains("Inbox3/Inbox3Count:", restarted);
+    }
+
+    [Fact]
+    public void APackWithFewerCommonItemsThanSlotsGrantsOneOfItsOwnAtEachOpen()
+    {
+        using var host = new HostRun();
+        var path = Path.Combine(host.DataDir, "served.json");
+        File.WriteAllText(path, Regex.Replace(File.ReadAllText("Resources/GameState.json"),
+            "(\"name\":\"SimplePack\",\"commonItems\":)\\[[^\\]]*\\]", "$1[{\"itemName\":\"Log\",\"itemCount\":9}]"));
+        host.Run("wait 2", "--serve-config", path);
+        host.Save(new Dictionary<string, string> { ["inbox_inventory"] = "[{\"Id\":0,\"itemName\":\"SimplePack\",\"itemCount\":6,\"gameSku\":\"Best1\"}]" });
+        // Four common slots, one common item: each of the six opens grants it.
+        host.Run("wait 1;tap ShopButton;tap TabInbox;tap Inbox0Take" + string.Concat(Enumerable.Repeat(";tap PackOpen;wait 8", 6)));
+        Assert.Equal(6, Regex.Matches(host.Saved()["inbox_inventory"], "\"itemName\":\"Log\",\"itemCount\":9").Count);
     }
 
     [Fact]

@@ -52,8 +52,9 @@ namespace Velnotia.UI.Shop.Offers
                     {
                         Log.ErrF(">>>>>data null {0}", items[i].ItemName);
                     }
+                    // An item missing from the database leaves its cell's picture empty.
                     Grid[i].Init(
-                        itemData.Icon,
+                        itemData?.Icon,
                         items[i].ItemCount.ToString());
                 }
                 else

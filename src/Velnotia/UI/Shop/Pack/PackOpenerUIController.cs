@@ -196,8 +196,9 @@ namespace Velnotia.UI.Shop.Pack
             _openButton.interactable = false;
 
             // All results are rolled and added to the inbox before any animation, so leaving
-            // mid-animation still keeps the rewards.
-            var commonIndex = UnityEngine.Random.Range(0, _commonSlots.Count);
+            // mid-animation still keeps the rewards. The common is picked among the slots this
+            // pack filled.
+            var commonIndex = UnityEngine.Random.Range(0, Mathf.Min(_commonSlots.Count, _packDto.CommonItems.Count));
             var commonItem = _commonSlots[commonIndex].SimpleItemDto;
             var rareItem = GetWithChance(_rareSlot.SimpleItemDto, _packDto.RareChance);
             var veryRareItem = GetWithChance(_veryRareSlot.SimpleItemDto, _packDto.VeryRareChance);
