@@ -47,6 +47,11 @@ public class CharacterTests
         Assert.Contains("OkWindow/OkWindowDesc: You can change your nickname again in 29 days", output);
         Assert.Equal("Bob", host.Saved().GetValueOrDefault("velnotia_player_name"));
         Assert.Contains("Stats/PlayerName: Bob", host.Run("show"));
+
+        // The last change was long ago: the next one starts a new 30 days from now.
+        host.Save(new Dictionary<string, string> { ["velnotia_player_next_time_change_name"] = Epoch(DateTime.UtcNow.AddDays(-40)) });
+        output = host.Run("tap InventoryButton;tap ChangeNameButton;type TextInputField Carl;tap TextInputWindowOk;tap ChangeNameButton;show");
+        Assert.Contains("OkWindow/OkWindowDesc: You can change your nickname again in 29 days", output);
     }
 
     [Fact]

@@ -119,9 +119,8 @@ namespace Velnotia.UI
                     if (!string.IsNullOrEmpty(newName) && !newName.Equals(RpgData.Name.Get()))
                     {
                         RpgData.Name.Set(newName);
-                        // The cooldown is added to the previous deadline, not to now. If that
-                        // deadline is long past, the new one can already be in the past too.
-                        RpgData.NextTimeChangeName += TimeSpan.FromDays(30);
+                        // The cooldown runs from now, whenever the previous deadline was.
+                        RpgData.NextTimeChangeName = DateTime.UtcNow + TimeSpan.FromDays(30);
                     }
 
                     NotificationWindowUIController.I.CloseCurrentWindow();
