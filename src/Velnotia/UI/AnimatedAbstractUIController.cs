@@ -21,18 +21,25 @@ namespace Velnotia.UI
 
         public override void Open()
         {
+            // A reopen cancels a close still waiting for its clip.
+            StopAllCoroutines();
             _animator.enabled = true;
             _animator.SetTrigger(OPEN);
             base.Open();
         }
 
         /// <summary>
-        /// The closed state is set only after the clip ends, so Open during that wait is skipped by
-        /// the base check.
+        /// The closed state is set only after the clip ends; Open during that wait cancels it, and
+        /// a second Close restarts it.
         /// </summary>
         public override void Close()
         {
+            if (!m_Opened)
+            {
+                return;
+            }
             _animator.SetTrigger(CLOSE);
+            StopAllCoroutines();
             StartCoroutine(C_Close());
         }
 

@@ -48,14 +48,12 @@ namespace Velnotia.UI
       private IEnumerator C_FillProgress(float fillTime)
       {
 	      var timePassed = 0f;
-	      // Step is worked out once from the first frame's deltaTime. For example, fillTime 5 at
-	      // 0.02s per frame adds 0.004 per frame, and the loop ends after fillTime seconds.
-	      var step = Time.deltaTime / fillTime;
-
+	      // Each frame adds its own share of the fill. For example, fillTime 5 at 0.02s per frame
+	      // adds 0.004 per frame, and the loop ends after fillTime seconds.
 	      var t = 0f;
 	      while (timePassed < fillTime)
 	      {
-		      t += step;
+		      t += Time.deltaTime / fillTime;
 		      timePassed += Time.deltaTime;
 		      _progress.fillAmount = t;
 		      yield return null;
