@@ -13,6 +13,7 @@ namespace Velnotia.UI
         private MonoBehaviour[] _behaviours;
 
         private Canvas _parentCanvas;
+        private System.Action<Canvas, bool> _onCanvasToggled;
 
         private void Start()
         {
@@ -25,14 +26,19 @@ namespace Velnotia.UI
 
             EnableBehaviours(_parentCanvas.enabled);
 
-            // The handler is never removed, so it outlives this object.
-            AbstractUIController.Action += (updatedCanvas, state) =>
+            // The handler is removed when this object is destroyed.
+            AbstractUIController.Action += _onCanvasToggled = (updatedCanvas, state) =>
             {
                 if (updatedCanvas == _parentCanvas)
                 {
                     EnableBehaviours(state);
                 }
             };
+        }
+
+        private void OnDestroy()
+        {
+            AbstractUIController.Action -= _onCanvasToggled;
         }
 
         private void EnableBehaviours(bool state)

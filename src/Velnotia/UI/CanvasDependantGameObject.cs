@@ -9,6 +9,7 @@ namespace Velnotia.UI
     public class CanvasDependantGameObject : MonoBehaviour
 	{
 		private Canvas _parentCanvas;
+		private System.Action<Canvas, bool> _onCanvasToggled;
 
         private void Start()
         {
@@ -22,16 +23,21 @@ namespace Velnotia.UI
             _parentCanvas = comps[0];
 
             // Once hidden, the object keeps reacting because the handler stays registered on the
-            // static event.
+            // static event until the object is destroyed.
             gameObject.SetActive(_parentCanvas.enabled);
 
-            AbstractUIController.Action += (updatedCanvas, state) =>
+            AbstractUIController.Action += _onCanvasToggled = (updatedCanvas, state) =>
             {
                 if (updatedCanvas == _parentCanvas)
                 {
                     gameObject.SetActive(state);
                 }
             };
+        }
+
+        private void OnDestroy()
+        {
+            AbstractUIController.Action -= _onCanvasToggled;
         }
     }
 }

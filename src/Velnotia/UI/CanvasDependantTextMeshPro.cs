@@ -13,6 +13,7 @@ namespace Velnotia.UI
         private Canvas _parentCanvas;
 
         private TextMeshProUGUI _behaviour;
+        private System.Action<Canvas, bool> _onCanvasToggled;
 
         private void Start()
         {
@@ -25,7 +26,7 @@ namespace Velnotia.UI
             _behaviour = GetComponent<TextMeshProUGUI>();
             _behaviour.enabled = _parentCanvas.enabled;
 
-            AbstractUIController.Action += (updatedCanvas, state) =>
+            AbstractUIController.Action += _onCanvasToggled = (updatedCanvas, state) =>
             {
                 // The null check guards against the text component being destroyed while the
                 // handler stays subscribed.
@@ -36,5 +37,9 @@ namespace Velnotia.UI
             };
         }
 
+        private void OnDestroy()
+        {
+            AbstractUIController.Action -= _onCanvasToggled;
+        }
     }
 }

@@ -22,6 +22,11 @@ namespace Velnotia.UI
             OnLearnPointsChanged();
         }
 
+        private void OnDestroy()
+        {
+            RpgData.LearnPoints.RemoveChangeListener(OnLearnPointsChanged);
+        }
+
         private void OnLearnPointsChanged()
         {
             _badge.UpdateValue(CraftingUIController.I.UnlearnedRecipesCount);

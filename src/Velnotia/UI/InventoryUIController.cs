@@ -161,6 +161,11 @@ namespace Velnotia.UI
 			BagContainer.Slot_PointerUp += InventorySlotPointerUp;
             Player.ConsumeItem.AddListener(OnItemConsumed);
 		}
+
+        private void OnDestroy()
+        {
+            RpgData.IsWearingBackPack.RemoveChangeListener(OnBagStateChanged);
+        }
         #region Public Methods
 
         /// <summary>

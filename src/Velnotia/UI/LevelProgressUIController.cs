@@ -77,6 +77,11 @@ namespace Velnotia.UI
 			OnProgressBarChanged();
 		}
 
+        private void OnDestroy()
+        {
+            LocalizationManager.OnLocalizeEvent -= OnLocalize;
+        }
+
         #endregion Unity Methods
 
         #region Handlers

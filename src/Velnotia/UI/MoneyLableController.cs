@@ -25,6 +25,11 @@ namespace Velnotia.UI
             OnMoneyChanged();
         }
 
+        private void OnDestroy()
+        {
+            RpgData.Coins.RemoveChangeListener(OnMoneyChanged);
+        }
+
         private void OnMoneyChanged()
         {
             _coins.text = RpgData.Coins.Get().ToString();

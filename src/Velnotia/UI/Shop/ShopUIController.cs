@@ -96,6 +96,11 @@ namespace Velnotia.UI.Shop
             ShopController.I.OnTakeFromInbox += DecInboxBadge;
         }
 
+        private void OnDestroy()
+        {
+            RpgData.Coins.RemoveChangeListener(OnMoneyChanged);
+        }
+
         public void Open(ShopCategory category)
         {
             // Opens with the last active category, then clicks the requested tab so the
