@@ -82,7 +82,8 @@ namespace Velnotia.UI
             m_ResultContainer.Setup(m_CurrentItem.ResultHolder);
 
             // The list text only refreshes when readiness changes, not when inventory counts
-            // change.
+            // change. Removed first so reopening the same anvil listens once.
+            m_CurrentItem.InputItemReadyForRepair.RemoveChangeListener(OnChanged_InputItemIsReadyForRepair);
             m_CurrentItem.InputItemReadyForRepair.AddChangeListener(OnChanged_InputItemIsReadyForRepair);
         }
 

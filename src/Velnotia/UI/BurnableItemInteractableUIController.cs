@@ -122,8 +122,10 @@ namespace Velnotia.UI
 
         protected override void OpenSpecific()
         {
-            // Listens to the item's burning flag; the local IsBurning is then seeded by hand
-            // because the listener fires only on later changes.
+            // Listens to the item's burning flag, removed first so reopening the same furnace
+            // listens once; the local IsBurning is then seeded by hand because the listener fires
+            // only on later changes.
+            m_CurrentItem.IsBurning.RemoveChangeListener(OnChanged_IsBurning);
             m_CurrentItem.IsBurning.AddChangeListener(OnChanged_IsBurning);
             m_Input.Setup(m_CurrentItem.InputHolder);
             m_Fuel.Setup(m_CurrentItem.FuelHolder);

@@ -84,8 +84,8 @@ namespace Velnotia.UI
                 Close();
                 return;
             }
-            // Earlier coroutines are not stopped here. A quick second press on an item slot can
-            // leave two pending shows.
+            // A quick second press on an item slot replaces the pending show.
+            StopAllCoroutines();
             StartCoroutine(WaitAndShow(rectTransform, data, name));
         }
 

@@ -23,11 +23,13 @@ namespace Velnotia.UI
 		private void Start()
 		{
 
-			// The warnings update only when a value changes, so nothing is shown until the first
-			// change after Start.
+			// The warnings follow each change, and are set once here for the loaded values.
 			Player.Health.AddChangeListener(OnChanged_Health);
 			Player.Thirst.AddChangeListener(OnChanged_Thirst);
 			Player.Hunger.AddChangeListener(OnChanged_Hunger);
+			OnChanged_Health(0f);
+			OnChanged_Thirst();
+			OnChanged_Hunger();
 		}
 
 		private void OnChanged_Hunger()

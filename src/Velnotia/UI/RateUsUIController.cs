@@ -94,7 +94,7 @@ namespace Velnotia.UI
 
 		private void On_InteractStop()
 		{
-			if (m_ShowOnInteractStop)
+			if (m_ShowOnInteractStop && ShowRateUs)
 			{
 				Open();
 				m_ShowOnInteractStop = false;
