@@ -34,7 +34,6 @@ namespace Paraphernalia.Utils
 
 			var nv = n;
 			var count = 2 * nv;
-			var i = 0;
 			for (int v = nv - 1; nv > 2;)
 			{
 				// If 2*nv steps pass without clipping an ear, the polygon is not simple, and only
@@ -63,8 +62,6 @@ namespace Paraphernalia.Utils
 					indices.Add(b);
 					indices.Add(c);
 
-					i++;
-
 					for (s = v, t = v + 1; t < nv; s++, t++)
 						V[s] = V[t];
 					nv--;
@@ -81,31 +78,31 @@ namespace Paraphernalia.Utils
 
 		private static float Area(Vector3[] points)
 		{
-			var num = points.Length;
-			var num2 = 0f;
-			var i = num - 1;
+			var n = points.Length;
+			var doubleArea = 0f;
+			var i = n - 1;
 			var j = 0;
-			while (j < num)
+			while (j < n)
 			{
-				var vector = points[i];
-				var vector2 = points[j];
-				num2 += vector.x * vector2.z - vector2.x * vector.z;
+				var previous = points[i];
+				var current = points[j];
+				doubleArea += previous.x * current.z - current.x * previous.z;
 				i = j++;
 			}
 
-			return num2 * 0.5f;
+			return doubleArea * 0.5f;
 		}
 
 
 		private static bool Snip(Vector3[] points, int u, int v, int w, int n, int[] V)
 		{
-			var point = points[V[u]];
-			var point2 = points[V[v]];
-			var point3 = points[V[w]];
+			var a = points[V[u]];
+			var b = points[V[v]];
+			var c = points[V[w]];
 
 			// Rejects reflex or near-degenerate corners.
-			if (Mathf.Epsilon > (point2.x - point.x) * (point3.z - point.z) -
-				(point2.z - point.z) * (point3.x - point.x))
+			if (Mathf.Epsilon > (b.x - a.x) * (c.z - a.z) -
+				(b.z - a.z) * (c.x - a.x))
 			{
 				return false;
 			}
@@ -115,8 +112,8 @@ namespace Paraphernalia.Utils
 				if (p == u || p == v || p == w)
 					continue;
 
-				var point4 = points[V[p]];
-				if (InsideTriangle(point, point2, point3, point4))
+				var other = points[V[p]];
+				if (InsideTriangle(a, b, c, other))
 				{
 					return false;
 				}
@@ -128,24 +125,24 @@ namespace Paraphernalia.Utils
 
 		private static bool InsideTriangle(Vector3 A, Vector3 B, Vector3 C, Vector3 P)
 		{
-			var num = C.x - B.x;
-			var num2 = C.z - B.z;
-			var num3 = A.x - C.x;
-			var num4 = A.z - C.z;
-			var num5 = B.x - A.x;
-			var num6 = B.z - A.z;
-			var num7 = P.x - A.x;
-			var num8 = P.z - A.z;
-			var num9 = P.x - B.x;
-			var num10 = P.z - B.z;
-			var num11 = P.x - C.x;
-			var num12 = P.z - C.z;
-			var num13 = num * num10 - num2 * num9;
-			var num14 = num5 * num8 - num6 * num7;
-			var num15 = num3 * num12 - num4 * num11;
+			var ax = C.x - B.x;
+			var az = C.z - B.z;
+			var bx = A.x - C.x;
+			var bz = A.z - C.z;
+			var cx = B.x - A.x;
+			var cz = B.z - A.z;
+			var apx = P.x - A.x;
+			var apz = P.z - A.z;
+			var bpx = P.x - B.x;
+			var bpz = P.z - B.z;
+			var cpx = P.x - C.x;
+			var cpz = P.z - C.z;
+			var aCrossBp = ax * bpz - az * bpx;
+			var cCrossAp = cx * apz - cz * apx;
+			var bCrossCp = bx * cpz - bz * cpx;
 
 			// Edges count as inside, so a point lying on a candidate edge blocks that ear.
-			return num13 >= 0f && num15 >= 0f && num14 >= 0f;
+			return aCrossBp >= 0f && bCrossCp >= 0f && cCrossAp >= 0f;
 		}
 	}
 }
