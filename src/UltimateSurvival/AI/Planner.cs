@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UltimateSurvival.AI.Actions;
 using UltimateSurvival.AI.Goals;
-using System;
 
 namespace UltimateSurvival.AI
 {
@@ -100,8 +99,6 @@ namespace UltimateSurvival.AI
                 }
             }
         }
-      
-        private static Comparison<Goal> ave;
     }
 
 }
