@@ -212,9 +212,9 @@ namespace UltimateSurvival
             else
                 _resultItemData = null;
 
-            // canSmelt ends up true when fuel or input is missing, or when a property check or the
+            // cannotSmelt ends up true when fuel or input is missing, or when a property check or the
             // output-space check fails. A running burn is then stopped.
-            var canSmelt = false;
+            var cannotSmelt = false;
             if (FuelHolder.HasItem && InputHolder.HasItem)
             {
                 if (FuelHolder.CurrentItem.HasProperty(m_FuelProperyName) && InputHolder.CurrentItem.HasProperty(m_InputProperyName) && InputHolder.CurrentItem.HasProperty(m_WorkstationName) && CanAddOutput())
@@ -231,14 +231,14 @@ namespace UltimateSurvival
                 }
                 else
                 {
-                    canSmelt = true;
+                    cannotSmelt = true;
                 }
             }
             else
             {
-                canSmelt = true;
+                cannotSmelt = true;
             }
-            if (IsBurning.Get() && canSmelt)
+            if (IsBurning.Get() && cannotSmelt)
                 StopBurning();
         }
 

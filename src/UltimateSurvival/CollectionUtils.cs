@@ -77,10 +77,10 @@ namespace UltimateSurvival
             List<ItemProperty.Value> customPropertyValues = null)
         {
             added = 0;
-            foreach (var holder in slots)
+            foreach (var slot in slots)
             {
                 // Same remainder scheme, applied through each slot's ItemHolder.
-                holder.ItemHolder.TryAddItem(itemData, amount, out var holderItemAdded, customPropertyValues);
+                slot.ItemHolder.TryAddItem(itemData, amount, out var holderItemAdded, customPropertyValues);
                 added += holderItemAdded;
                 amount -= holderItemAdded;
                 if (amount == 0)

@@ -231,8 +231,8 @@ namespace UltimateSurvival
             // Reset before chaining, so the next craft starts from zero.
             _elapsedTime = 0;
 
-            int notfittingAmount;
-            OutputHolder.TryAddItem(_resultItemData, 1, out notfittingAmount);
+            int added;
+            OutputHolder.TryAddItem(_resultItemData, 1, out added);
 
             InputHolder.RemoveFromStack(this.Recipe.RequiredItems[0].Amount);
 

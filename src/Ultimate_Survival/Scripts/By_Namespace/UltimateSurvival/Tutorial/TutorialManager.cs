@@ -57,8 +57,8 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             // The listener name is NEXT_EVENT followed by the block and event index, the same
             // string ButtonTutorialWindow triggers.
             EventManager.StartListening(NEXT_EVENT + m_TutorialStep + m_CurrentEventIndex, On_TutorialNextEvent);
-            var preventEvent = m_Blocks[m_TutorialStep].m_Events[m_CurrentEventIndex];
-            preventEvent.m_EventWindow.Open(preventEvent, m_TutorialStep, m_CurrentEventIndex);
+            var currentEvent = m_Blocks[m_TutorialStep].m_Events[m_CurrentEventIndex];
+            currentEvent.m_EventWindow.Open(currentEvent, m_TutorialStep, m_CurrentEventIndex);
         }
 
         private void On_TutorialEventHide()
