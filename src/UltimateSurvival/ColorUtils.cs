@@ -8,8 +8,7 @@ namespace UltimateSurvival
         public static string ColorToHex(Color32 color)
         {
             // Alpha is dropped, e.g. (255, 128, 0) gives "#FF8000".
-            string hex = "#" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-            return hex;
+            return "#" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace UltimateSurvival
                     var time = DateTime.UtcNow.Ticks;
 
                     //X Ticks - Y sec
-                    var realworldTime = (time - _restoreData.BackupTime) / 10000000;
+                    var realworldTime = (time - _restoreData.BackupTime) / TimeSpan.TicksPerSecond;
 
                     // Offline crafting runs for the shortest of three limits: time to use up the
                     // input, time to fill the output stack, and real time since the save.
@@ -188,11 +188,9 @@ namespace UltimateSurvival
                 : null;
 
             // UTC ticks are stored so the next load can measure the real time that passed.
-            var dto = new OneItemDto(buildable.objName, buildable.position,
+            return new OneItemDto(buildable.objName, buildable.position,
                 buildable.rotation,
                 input, output, _elapsedTime, DateTime.UtcNow.Ticks);
-
-            return dto;
         }
 
         protected override void On_SkipSuccessed(int amount)
