@@ -67,8 +67,7 @@ namespace UltimateSurvival.AI
       // -1 means not yet built; the mask is then computed once and shared by every group.
       if (_terrainMaskCache < 0)
       {
-        int 
-        mask = 0;
+        int mask = 0;
         mask |= 1 << LayerMask.NameToLayer("TerrainLayer");
         _terrainMaskCache = mask;
       }
