@@ -133,7 +133,7 @@ namespace UltimateSurvival
                         }
 
                         Player.Interact.ForceStop();
-                        SimilateFakedInput(Player.AutocraftEnemy.Get());
+                        SimulateFakedInput(Player.AutocraftEnemy.Get());
                     }
                     else
                     {
@@ -163,13 +163,13 @@ namespace UltimateSurvival
                     }
                     else
                     {
-                        SimilateFakedInput(autocraft_overlapped);
+                        SimulateFakedInput(autocraft_overlapped);
                     }
                 }
             }
         }
 
-        private void SimilateFakedInput(IOverlappedObject interactableObject)
+        private void SimulateFakedInput(IOverlappedObject interactableObject)
         {
             RaycastHit hit_info;
             Physics.Raycast(CameraPoint, Vector3.down, out hit_info, CameraPoint.y, EnvironmentElementSpawner.GetTerrainMask());
