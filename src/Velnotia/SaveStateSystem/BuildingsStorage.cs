@@ -41,13 +41,13 @@ namespace Velnotia.SaveStateSystem
             Log.InfoF("Buildings restored: {0}", string.Join(", ", _holders.ConvertAll(x => string.Join(" ", new List<BuildingPiece>(x.Pieces).ConvertAll(p => p.Name)))));
 
             _holders.ForEach(x => x.Changed.AddListener(SaveNextFrame));
-            AbstractUIController.Action += OnPanelToggled;
+            AbstractUIController.CanvasToggled += OnPanelToggled;
             SaveNextFrame();
         }
 
         private void OnDestroy()
         {
-            AbstractUIController.Action -= OnPanelToggled;
+            AbstractUIController.CanvasToggled -= OnPanelToggled;
         }
 
         private void OnPanelToggled(Canvas root, bool opened)

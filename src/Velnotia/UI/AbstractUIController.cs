@@ -6,11 +6,11 @@ namespace Velnotia.UI
 {
     /// <summary>
     /// Base for panels that show or hide a child canvas and tell listeners through the static
-    /// Action.
+    /// CanvasToggled.
     /// </summary>
     public abstract class AbstractUIController : PlayerBehaviour
     {
-        public static System.Action<Canvas, bool> Action;
+        public static System.Action<Canvas, bool> CanvasToggled;
 
         [SerializeField] bool _disableWorldCamera;
 
@@ -65,7 +65,7 @@ namespace Velnotia.UI
             if (_disableWorldCamera)
                 GameController.Instance.WorldCamera.enabled = !state;
 
-            Action.TryInvoke(Root, state);
+            CanvasToggled.TryInvoke(Root, state);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Velnotia.UI
             EnableBehaviours(_parentCanvas.enabled);
 
             // The handler is removed when this object is destroyed.
-            AbstractUIController.Action += _onCanvasToggled = (updatedCanvas, state) =>
+            AbstractUIController.CanvasToggled += _onCanvasToggled = (updatedCanvas, state) =>
             {
                 if (updatedCanvas == _parentCanvas)
                 {
@@ -38,7 +38,7 @@ namespace Velnotia.UI
 
         private void OnDestroy()
         {
-            AbstractUIController.Action -= _onCanvasToggled;
+            AbstractUIController.CanvasToggled -= _onCanvasToggled;
         }
 
         private void EnableBehaviours(bool state)

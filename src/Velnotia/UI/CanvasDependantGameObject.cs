@@ -26,7 +26,7 @@ namespace Velnotia.UI
             // static event until the object is destroyed.
             gameObject.SetActive(_parentCanvas.enabled);
 
-            AbstractUIController.Action += _onCanvasToggled = (updatedCanvas, state) =>
+            AbstractUIController.CanvasToggled += _onCanvasToggled = (updatedCanvas, state) =>
             {
                 if (updatedCanvas == _parentCanvas)
                 {
@@ -37,7 +37,7 @@ namespace Velnotia.UI
 
         private void OnDestroy()
         {
-            AbstractUIController.Action -= _onCanvasToggled;
+            AbstractUIController.CanvasToggled -= _onCanvasToggled;
         }
     }
 }

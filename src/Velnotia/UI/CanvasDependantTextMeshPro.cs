@@ -26,7 +26,7 @@ namespace Velnotia.UI
             _behaviour = GetComponent<TextMeshProUGUI>();
             _behaviour.enabled = _parentCanvas.enabled;
 
-            AbstractUIController.Action += _onCanvasToggled = (updatedCanvas, state) =>
+            AbstractUIController.CanvasToggled += _onCanvasToggled = (updatedCanvas, state) =>
             {
                 // The null check guards against the text component being destroyed while the
                 // handler stays subscribed.
@@ -39,7 +39,7 @@ namespace Velnotia.UI
 
         private void OnDestroy()
         {
-            AbstractUIController.Action -= _onCanvasToggled;
+            AbstractUIController.CanvasToggled -= _onCanvasToggled;
         }
     }
 }
