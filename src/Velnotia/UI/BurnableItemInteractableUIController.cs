@@ -131,7 +131,7 @@ namespace Velnotia.UI
             m_Fuel.Setup(m_CurrentItem.FuelHolder);
             m_LootContainer.Setup(m_CurrentItem.OutputHolder);
             IsBurning.Set(m_CurrentItem.IsBurning.Get());
-            InitRecipied(m_CurrentItem.WorkstationName);
+            InitRecipes(m_CurrentItem.WorkstationName);
 
             // Slot 0 requirements are rebuilt on every open so rules from a previous workstation
             // do not linger. Input needs both the workstation name and the input property; fuel
@@ -148,7 +148,7 @@ namespace Velnotia.UI
             return Core.AppModel.GameState.InGameConfig.PriceToSkipCrafting;
         }
 
-        private void InitRecipied(string workstationName)
+        private void InitRecipes(string workstationName)
         {
             Log.Info("recepies: " + workstationName);
             _recipesList = MonoSingleton<GameController>.Instance.ItemDatabase.GetInputElements(workstationName);

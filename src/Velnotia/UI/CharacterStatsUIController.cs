@@ -37,7 +37,7 @@ namespace Velnotia.UI
 
         private void Start()
         {
-            Player.Name.AddChangeListener(OnChange_Name);
+            Player.Name.AddChangeListener(OnChanged_Name);
             Player.Level.AddChangeListener(OnChanged_Level);
             Player.Health.AddChangeListener(OnChanged_Health);
             Player.Stamina.AddChangeListener(OnChanged_Stamina);
@@ -45,7 +45,7 @@ namespace Velnotia.UI
             Player.Hunger.AddChangeListener(OnChanged_Hunger);
 
             // Handlers run once by hand so the bars show current values before any change arrives.
-            OnChange_Name();
+            OnChanged_Name();
             OnChanged_Level();
             // The argument is unused by the handler, so any value works here.
             OnChanged_Health(1f);
@@ -54,7 +54,7 @@ namespace Velnotia.UI
             OnChanged_Hunger();
         }
 
-        private void OnChange_Name()
+        private void OnChanged_Name()
         {
             _nameLabel.text = Player.Name.Get();
         }

@@ -145,7 +145,7 @@ namespace Velnotia.UI
         {
             // Clears the selection first so no slot stays highlighted and the bottom group is
             // hidden the next time the screen opens.
-            HiglightSlot(null);
+            HighlightSlot(null);
             base.Close();
         }
 
@@ -473,11 +473,11 @@ namespace Velnotia.UI
         /// </summary>
         public void InventorySlotPointerUp(PointerEventData arg1, Slot slot)
         {
-            HiglightSlot(slot);
+            HighlightSlot(slot);
         }
         public void InventorySlotRefresh(Slot slot)
         {
-            HiglightSlot(slot);
+            HighlightSlot(slot);
         }
 
         public void OnMoneyBtnAction()
@@ -553,7 +553,7 @@ namespace Velnotia.UI
         /// for a non-null slot that holds an item, so null or an empty slot clears the selection
         /// view.
         /// </summary>
-        private void HiglightSlot(Slot slot)
+        private void HighlightSlot(Slot slot)
         {
             if (SelectedSlot != null)
             {

@@ -107,7 +107,7 @@ namespace Velnotia.UI
 			// Slots[0].
 			m_InputContainer.Setup(m_CurrentItem.InputHolder);
 			m_ResultContainer.Setup(m_CurrentItem.OutputHolder);
-			InitRecipied(m_CurrentItem.WorkstationName);
+			InitRecipes(m_CurrentItem.WorkstationName);
 			// Input slot 0 accepts only items that carry the workstation name as a required
 			// property.
 			m_InputContainer.Slots[0].RequiredProperties.List.Clear();
@@ -119,7 +119,7 @@ namespace Velnotia.UI
 			return AppModel.GameState.InGameConfig.PriceToSkipCrafting;
 		}
 
-		private void InitRecipied(string workstationName)
+		private void InitRecipes(string workstationName)
 		{
 			Log.Info("recepies: " + workstationName);
 			var items = MonoSingleton<GameController>.Instance.ItemDatabase.GetInputElements(workstationName);

@@ -48,7 +48,7 @@ namespace Velnotia.UI
             if (!m_Opened)
             {
                 m_CurrentItem = item;
-                m_CurrentItem.Skip.AddListener(On_SkipSucceded);
+                m_CurrentItem.Skip.AddListener(On_SkipSucceeded);
                 m_CurrentItem.Progress.AddChangeListener(OnChanged_RepairProgress);
                 OnChanged_RepairProgress();
 
@@ -69,7 +69,7 @@ namespace Velnotia.UI
             // nothing here.
             if (m_Opened && m_CurrentItem != null)
             {
-                m_CurrentItem.Skip.RemoveListener(On_SkipSucceded);
+                m_CurrentItem.Skip.RemoveListener(On_SkipSucceeded);
                 m_CurrentItem.Progress.RemoveChangeListener(OnChanged_RepairProgress);
             }
 
@@ -102,7 +102,7 @@ namespace Velnotia.UI
             m_CurrentItem.Skip.Try(_skipPrice);
         }
 
-        void On_SkipSucceded(int amount)
+        void On_SkipSucceeded(int amount)
         {
             if(m_OnSkippedSound)
             {

@@ -44,8 +44,8 @@ namespace Velnotia.UI.Notification
             _cancelAction = cancelAction;
 
             // Remove before add so reopening the same window never registers the handler twice.
-            _cancelButton.onClick.RemoveListener(OncancelAction);
-            _cancelButton.onClick.AddListener(OncancelAction);
+            _cancelButton.onClick.RemoveListener(OnCancelAction);
+            _cancelButton.onClick.AddListener(OnCancelAction);
         }
 
         public override void Close()
@@ -56,7 +56,7 @@ namespace Velnotia.UI.Notification
             _cancelAction = null;
         }
 
-        private void OncancelAction()
+        private void OnCancelAction()
         {
 	        _cancelAction.TryInvoke();
         }

@@ -34,11 +34,11 @@ namespace Velnotia.UI.Shop
             _videoOffer = _bestCategory.GetComponentInChildren<TimedVideoOffer>(true);
             // Calls itself right away so the badge matches the current state. It assumes a
             // TimedVideoOffer exists under the category.
-            _videoOffer.OnAvailable += OnVideoOfferAvalable;
-            OnVideoOfferAvalable(_videoOffer.IsActionAvailable);
+            _videoOffer.OnAvailable += OnVideoOfferAvailable;
+            OnVideoOfferAvailable(_videoOffer.IsActionAvailable);
         }
 
-        private void OnVideoOfferAvalable(bool state)
+        private void OnVideoOfferAvailable(bool state)
         {
             if (state)
             {

@@ -70,7 +70,7 @@ namespace Velnotia.UI.Shop
             else
             {
                 _higlighter.SetActive(true);
-                StartCoroutine(Higlight(clickedItem.transform.localPosition, 1f));
+                StartCoroutine(Highlight(clickedItem.transform.localPosition, 1f));
             }
 
             OnButtonClicked.TryInvoke(clickedItem);
@@ -92,7 +92,7 @@ namespace Velnotia.UI.Shop
         /// factor reaches 1 after about 1 / (speed * deltaTime) frames; the loop itself ends after
         /// one second of real frames.
         /// </summary>
-        private IEnumerator Higlight(Vector3 pos, float moveSpeed)
+        private IEnumerator Highlight(Vector3 pos, float moveSpeed)
         {
             float timePassed = 0f;
             float step = moveSpeed * Time.deltaTime;

@@ -90,7 +90,7 @@ namespace Velnotia.UI.Shop
             _shopNavigationUiController.OnButtonClicked += OnNavigationBtnClicked;
             _shopNavigationUiController.Init(_shopContentController);
 
-            _topCoinsButton.onClick.AddListener(OnTopMoneyCkicked);
+            _topCoinsButton.onClick.AddListener(OnTopMoneyClicked);
 
             ShopController.I.OnAddedToInbox += IncInboxBadge;
             ShopController.I.OnTakeFromInbox += DecInboxBadge;
@@ -163,7 +163,7 @@ namespace Velnotia.UI.Shop
             _purchaseProcess.SetActive(true);
         }
 
-        private void OnTopMoneyCkicked()
+        private void OnTopMoneyClicked()
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Money);
             button.Button.onClick.Invoke();
