@@ -49,13 +49,13 @@ namespace Velnotia.UI
             {
                 m_CurrentItem = item;
                 m_CurrentItem.Skip.AddListener(On_SkipSucceeded);
-                m_CurrentItem.Progress.AddChangeListener(OnChanged_RepairProgress);
-                OnChanged_RepairProgress();
+                m_CurrentItem.Progress.AddChangeListener(OnChanged_Progress);
+                OnChanged_Progress();
 
                 // The price is fixed when the window opens; later price changes are not shown
                 // until it reopens.
                 _skipPrice = GetSkipPrice();
-                m_SkipButton.GetComponent<SkipButtonController>().Init(_skipPrice);
+                m_SkipButton.Init(_skipPrice);
 
                 OpenSpecific();
             }
@@ -70,13 +70,13 @@ namespace Velnotia.UI
             if (m_Opened && m_CurrentItem != null)
             {
                 m_CurrentItem.Skip.RemoveListener(On_SkipSucceeded);
-                m_CurrentItem.Progress.RemoveChangeListener(OnChanged_RepairProgress);
+                m_CurrentItem.Progress.RemoveChangeListener(OnChanged_Progress);
             }
 
             base.Close();
         }
 
-        protected void OnChanged_RepairProgress()
+        protected void OnChanged_Progress()
         {
             m_ProgressBar.fillAmount = m_CurrentItem.Progress.Get();
 
@@ -86,8 +86,7 @@ namespace Velnotia.UI
                 var time = TimeSpan.FromSeconds(m_CurrentItem.TimeToFinish.Get());
 
                 var timerPattern = Localizer.Localize("TimerViewMinKey");
-                var timer = string.Format(timerPattern, time.Minutes, time.Seconds);
-                m_timer.text = timer;
+                m_timer.text = string.Format(timerPattern, time.Minutes, time.Seconds);
             }
 
             // Timer and skip show only while the job runs: time left and progress above zero.
