@@ -210,8 +210,7 @@ namespace Velnotia.UI
                 return;
             }
 
-            var added_bag = AddToBag(itemName, amount - added_pocket);
-            added += added_bag;
+            added += AddToBag(itemName, amount - added_pocket);
         }
 
         /// <summary>
@@ -235,12 +234,12 @@ namespace Velnotia.UI
         /// </summary>
         public int GetItemCount(string name)
         {
-            int p_count = PocketContainer.GetItemCount(name);
+            int count = PocketContainer.GetItemCount(name);
             if (RpgData.IsWearingBackPack.Get())
             {
-                p_count += BagContainer.GetItemCount(name);
+                count += BagContainer.GetItemCount(name);
             }
-            return p_count;
+            return count;
         }
 
         /// <summary>
@@ -471,7 +470,7 @@ namespace Velnotia.UI
         /// <summary>
         /// A pointer release on a slot in either container selects that slot.
         /// </summary>
-        public void InventorySlotPointerUp(PointerEventData arg1, Slot slot)
+        public void InventorySlotPointerUp(PointerEventData data, Slot slot)
         {
             HighlightSlot(slot);
         }
@@ -531,13 +530,11 @@ namespace Velnotia.UI
         }
         private bool AddToCollection(SavableItem item, string collection)
         {
-            var added = MonoSingleton<InventoryController>.Instance.TryAddItem(item, collection);
-            return added;
+            return MonoSingleton<InventoryController>.Instance.TryAddItem(item, collection);
         }
         private bool CanAddToCollection(string itemName, int amount, string collection)
         {
-            var added = MonoSingleton<InventoryController>.Instance.CanAddItem(itemName, amount, collection);
-            return added;
+            return MonoSingleton<InventoryController>.Instance.CanAddItem(itemName, amount, collection);
         }
         /// <summary>
         /// The bag view and its stub are always shown in opposite states.
