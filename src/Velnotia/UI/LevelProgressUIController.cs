@@ -90,9 +90,9 @@ namespace Velnotia.UI
         {
             UpdateLvlLabel(true);
 
-            var titleDesc = Localizer.Localize("LevelUpKey");
+            var levelUpFormat = Localizer.Localize("LevelUpKey");
             // The localized string is expected to hold a {0} placeholder for the new level.
-            MonoSingleton<MessageDisplayer>.Instance.PushMessage(string.Format(titleDesc, Player.Level.Get()), default(Color), 24);
+            MonoSingleton<MessageDisplayer>.Instance.PushMessage(string.Format(levelUpFormat, Player.Level.Get()), default(Color), 24);
         }    
 
         private void OnLocalize()

@@ -58,10 +58,10 @@ namespace Velnotia.UI
 
 				// The bar appears only when a property name is configured and the item carries
 				// that property.
-				var isPropertProgress = !string.IsNullOrEmpty(m_floatPropertyName) &&
+				var hasPropertyProgress = !string.IsNullOrEmpty(m_floatPropertyName) &&
 				                        slot.CurrentItem.HasProperty(m_floatPropertyName);
-				m_propertyProgress.gameObject.SetActive(isPropertProgress);
-				if (isPropertProgress)
+				m_propertyProgress.gameObject.SetActive(hasPropertyProgress);
+				if (hasPropertyProgress)
 				{
 					m_propertyProgress.fillAmount = slot.CurrentItem.GetPropertyValue(m_floatPropertyName).Float.Ratio;
 				}

@@ -144,8 +144,8 @@ namespace Velnotia.UI
 			if (this.m_ResultContainer.Slots[0].HasItem)
 			{
 				//Do not place to inputSlot anyItem because result item is not taken yet
-				string requeredByrecipeItemName = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
-				if (!this._selectedItem.Name.Equals(requeredByrecipeItemName))
+				string requiredByRecipeItemName = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
+				if (!this._selectedItem.Name.Equals(requiredByRecipeItemName))
 				{
 					this.m_InputContainer.Slots[0].RequiredProperties.List.Clear();
 					this.m_InputContainer.Slots[0].RequiredProperties.List.Add("dummyValueToPreventPuttingInHolder");

@@ -21,11 +21,11 @@ namespace Velnotia.UI
       private float _fillTime;
       private Coroutine _coroutine;
       
-      public void Init(float startValue, float fillTime, Action OnFilled = null)
+      public void Init(float startValue, float fillTime, Action onFilled = null)
       {	
 	      _progress.fillAmount = Mathf.Clamp01(startValue);
 	      _fillTime = fillTime;
-	      _onFilled = OnFilled;
+	      _onFilled = onFilled;
       }
       
       public void SetProgress(float value)

@@ -45,14 +45,14 @@ namespace Velnotia.UI
 			_rectTransform = GetComponent<RectTransform>();
 		}
 
-		public void Init(RequiredItem reqItem, ItemData itemData, int holdedNumb)
+		public void Init(RequiredItem reqItem, ItemData itemData, int heldCount)
 		{
 			_requiredItem = reqItem;
 			_name = _requiredItem.Name;
 			_image.sprite = itemData.Icon;
-			// With holdedNumb 2 and Amount 5 the text reads a red "2" then "/5". With 5 or more
+			// With heldCount 2 and Amount 5 the text reads a red "2" then "/5". With 5 or more
 			// held it is plain text.
-			_text.text = string.Format(holdedNumb >= reqItem.Amount ? NormalText : NeedMoreText, holdedNumb, reqItem.Amount);
+			_text.text = string.Format(heldCount >= reqItem.Amount ? NormalText : NeedMoreText, heldCount, reqItem.Amount);
 		}
 
 		public override void OnPointerDown(PointerEventData eventData)

@@ -53,8 +53,7 @@ namespace Velnotia.UI
             // argument.
             if (pattern.Count(x => x == '{') == 1 && pattern.Count(x => x == '}') == 1)
             {
-                var finalString = string.Format(pattern, Mathf.FloorToInt(value));
-                _label.text = finalString;
+                _label.text = string.Format(pattern, Mathf.FloorToInt(value));
                 Animator.SetTrigger("On");
                 return true;
             }

@@ -33,11 +33,11 @@ namespace Velnotia.UI.Building
             res.Clear();
             // Only craftable buildables that are also present in the inventory as placeable items
             // are listed.
-            var buildableND = InventoryUIController.I.GetAllPlacable();
+            var placeableNames = InventoryUIController.I.GetAllPlacable();
             var buildableDtos = GameController.Instance.BuildableDatabase.BuildableDtos;
             for (int i = 0; i < buildableDtos.Length; i++)
             {
-                if (buildableDtos[i].IsCraftable && buildableND.Contains(buildableDtos[i].Name))
+                if (buildableDtos[i].IsCraftable && placeableNames.Contains(buildableDtos[i].Name))
                 {
                     res.Add(buildableDtos[i]);
                 }

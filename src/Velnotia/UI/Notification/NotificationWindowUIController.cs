@@ -172,14 +172,14 @@ namespace Velnotia.UI.Notification
         }
         /// <param name="onOkAction">if <c>null</c> then nothing happen</param>
         /// <param name="okText">Ok</param>
-        public void OpenRecipes(string title, string description, List<RecipeItem> recies, Action onOkAction = null, string okText = null)
+        public void OpenRecipes(string title, string description, List<RecipeItem> recipes, Action onOkAction = null, string okText = null)
         {
             Open();
             
             var window = GetWindow<ScrollableNotificationWindow>();
             if (window != null)
             {
-                window.Init(title, description, recies, onOkAction, okText);
+                window.Init(title, description, recipes, onOkAction, okText);
                 GeneralWindowConfig(window, OnBgBackBtnAction);
             }
         }

@@ -17,7 +17,7 @@ namespace Velnotia.UI.Notification
         
         private readonly List<RecipeItemUIController> _recipesList = new List<RecipeItemUIController>();
         
-        public void Init(string title, string description, List<RecipeItem> recies, Action onOkAction = null, string okText = null)
+        public void Init(string title, string description, List<RecipeItem> recipes, Action onOkAction = null, string okText = null)
         {
             base.Init(title, description, onOkAction, okText);
 
@@ -28,9 +28,9 @@ namespace Velnotia.UI.Notification
                 _recipesList.AddRange(GetComponentsInChildren<RecipeItemUIController>(true));
             }
             
-            for(var i=0;i<recies.Count;i++)
+            for(var i=0;i<recipes.Count;i++)
             {
-                var recipe = recies[i];
+                var recipe = recipes[i];
                 
                 // Reuses an existing row where there is one and instantiates a prefab row only for
                 // extra recipes.
@@ -50,12 +50,12 @@ namespace Velnotia.UI.Notification
 
             // After the loop the list holds at least as many rows as recipes, so this always runs;
             // rows beyond the recipe count are hidden.
-            if (_recipesList.Count >= recies.Count)
+            if (_recipesList.Count >= recipes.Count)
             {
                 for (var i = 0; i < _recipesList.Count; i++)
                 {
                     var item = _recipesList[i];
-                    item.gameObject.SetActive(i < recies.Count);
+                    item.gameObject.SetActive(i < recipes.Count);
                 }
             }
             

@@ -127,13 +127,13 @@ namespace Velnotia.UI.Shop
         /// Shows the stored unseen count, which the shop controller raises before the event; the
         /// items loaded at start are in it already.
         /// </summary>
-        private void IncInboxBadge(InboxItemDto obj)
+        private void IncInboxBadge(InboxItemDto item)
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Inbox);
             button.UpdateView(ShopController.I.GetNewItemsAmount(ShopCategory.Inbox));
         }
 
-        private void DecInboxBadge(InboxItemDto obj)
+        private void DecInboxBadge(InboxItemDto item)
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Inbox);
             button.DecBadge();
