@@ -333,21 +333,21 @@ namespace Velnotia.UI
             Feet.Setup(feet);
 
 
-            var mainToolH = InventoryUtils.CreateListOfHolders(1);
-            var secondToolH = InventoryUtils.CreateListOfHolders(1);
-            var bagH = InventoryUtils.CreateListOfHolders(1);
-            var pocketH = InventoryUtils.CreateListOfHolders(1);
+            var mainTool = InventoryUtils.CreateListOfHolders(1);
+            var secondTool = InventoryUtils.CreateListOfHolders(1);
+            var bag = InventoryUtils.CreateListOfHolders(1);
+            var pocket = InventoryUtils.CreateListOfHolders(1);
 
             // Tool holders follow the order main, second, bag, pocket.
-            _toolsHolders.AddRange(mainToolH);
-            _toolsHolders.AddRange(secondToolH);
-            _toolsHolders.AddRange(bagH);
-            _toolsHolders.AddRange(pocketH);
+            _toolsHolders.AddRange(mainTool);
+            _toolsHolders.AddRange(secondTool);
+            _toolsHolders.AddRange(bag);
+            _toolsHolders.AddRange(pocket);
 
-            MainTool.Setup(mainToolH);
-            SecondTool.Setup(secondToolH);
-            Bag.Setup(bagH);
-            Pocket.Setup(pocketH);
+            MainTool.Setup(mainTool);
+            SecondTool.Setup(secondTool);
+            Bag.Setup(bag);
+            Pocket.Setup(pocket);
 
             // Dragging an item onto the main tool slot, or the tool out of it, equips what the slot
             // then holds right away. updateUI is false because the slot already shows it.

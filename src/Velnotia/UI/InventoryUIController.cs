@@ -196,11 +196,11 @@ namespace Velnotia.UI
         /// </summary>
         public void AddItem(string itemName, int amount, out int added)
         {
-            var added_pocket = AddToPocket(itemName, amount);
-            added = added_pocket;
+            var addedToPocket = AddToPocket(itemName, amount);
+            added = addedToPocket;
             // Returns early when the pocket took everything, so the bag is only asked for the
             // remainder.
-            if (added_pocket >= amount)
+            if (addedToPocket >= amount)
             {
                 return;
             }
@@ -210,7 +210,7 @@ namespace Velnotia.UI
                 return;
             }
 
-            added += AddToBag(itemName, amount - added_pocket);
+            added += AddToBag(itemName, amount - addedToPocket);
         }
 
         /// <summary>
@@ -219,13 +219,13 @@ namespace Velnotia.UI
         /// </summary>
         public void RemoveItem(string itemName, int amount, out int removed)
         {
-            var removed_pocket = RemoveFromPocket(itemName, amount);
-            removed = removed_pocket;
-            if (removed_pocket >= amount)
+            var removedFromPocket = RemoveFromPocket(itemName, amount);
+            removed = removedFromPocket;
+            if (removedFromPocket >= amount)
             {
                 return;
             }
-            removed += RemoveFromBag(itemName, amount - removed_pocket);
+            removed += RemoveFromBag(itemName, amount - removedFromPocket);
         }
         
         /// <summary>
@@ -408,10 +408,10 @@ namespace Velnotia.UI
         /// </summary>
         public bool TryRepopulateBagEquipment(ItemHolder newHolder)
         {
-            int free_pocket_cnt = PocketContainer.ItemHolders.Count(x => newHolder != x && !x.HasItem);
-            int bag_cnt = BagContainer.ItemHolders.Count(x => x.HasItem);
+            int freePocketCount = PocketContainer.ItemHolders.Count(x => newHolder != x && !x.HasItem);
+            int bagCount = BagContainer.ItemHolders.Count(x => x.HasItem);
 
-            if (bag_cnt > free_pocket_cnt)
+            if (bagCount > freePocketCount)
             {
                 return false;
             }

@@ -54,14 +54,14 @@ namespace Velnotia.UI
 
 		}
 
-		public void Open(LootObject lootobject)
+		public void Open(LootObject lootObject)
 		{
 			// Setup runs only on the first open; opening again while already open leaves the
 			// current loot object bound.
 			if (!m_Opened)
 			{
-		        _name.text = lootobject.Name().GetName();
-                OpenLootContainer(lootobject);
+		        _name.text = lootObject.Name().GetName();
+                OpenLootContainer(lootObject);
 		        UpdateButtonsView();
 			}
 		    base.Open();

@@ -124,9 +124,9 @@ namespace Velnotia.UI
 			Log.Info("recepies: " + workstationName);
 			var items = MonoSingleton<GameController>.Instance.ItemDatabase.GetInputElements(workstationName);
 			this._recipesList = items;
-			foreach (var i in items)
+			foreach (var recipe in items)
 			{
-				Log.Info(i.ToString());
+				Log.Info(recipe.ToString());
 			}
 		}
 

@@ -82,11 +82,11 @@ namespace Velnotia.UI
 		}
 		public void OnConcentAction()
 		{
-			var cons = LocalizerUtils.GetTitleAndDesc("Consent");
+			var consent = LocalizerUtils.GetTitleAndDesc("Consent");
 			// If the player agrees, consent is stored and a confirmation is shown. If the player
 			// declines, consent is stored as false, and a second window offers to go to the
 			// privacy URL that DataPrivacy fetches.
-			NotificationWindowUIController.I.OpenOkCancel(cons.Title, cons.Desc, () =>
+			NotificationWindowUIController.I.OpenOkCancel(consent.Title, consent.Desc, () =>
 			{
 				RpgData.Consent.Set(true);
 				NotificationWindowUIController.I.CloseCurrentWindow();

@@ -23,7 +23,7 @@ namespace Velnotia.UI.Building
         /// Always empty, so the destroy tab shows no grid items and UpdateView(true) reports a null
         /// selection.
         /// </summary>
-        private List<BuildableDatabase.BuildableDto> m_List = new List<BuildableDatabase.BuildableDto>(0);
+        private List<BuildableDatabase.BuildableDto> m_EmptyList = new List<BuildableDatabase.BuildableDto>(0);
 
         protected override void Start()
         {
@@ -54,7 +54,7 @@ namespace Velnotia.UI.Building
 
         protected override List<BuildableDatabase.BuildableDto> GetBuildableDtos()
         {
-            return m_List;
+            return m_EmptyList;
         }
     }
 }

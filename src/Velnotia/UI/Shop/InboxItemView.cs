@@ -101,10 +101,10 @@ namespace Velnotia.UI.Shop
 
         private void OnTakeAction()
         {
-            var state = ShopController.I.Take(_currentItem);
+            var taken = ShopController.I.Take(_currentItem);
             // When Take returns false, the inventory-full animation plays and the entry stays in
             // the inbox.
-            if (!state)
+            if (!taken)
             {
                 Log.Info("OnTakeAction added false");
                 _animator.SetTrigger("Show");

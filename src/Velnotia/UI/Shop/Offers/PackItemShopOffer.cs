@@ -28,24 +28,24 @@ namespace Velnotia.UI.Shop.Offers
         protected override void Init()
         {
             InitBase();
-            var rewardItemist = new List<SimpleItemDto>();
+            var rewardItems = new List<SimpleItemDto>();
             // Only the first reward item is read, and its name is used as the pack id.
             var reward = _storeItemDto.Reward.ResourceItems[0];
             var pack = AppModel.GameState.PackConfig.GetPack(reward.ItemName);
-            rewardItemist.AddRange(pack.ExtremelyRareItems);
-            rewardItemist.AddRange(pack.VeryRareItems);
-            rewardItemist.AddRange(pack.RareItems);
+            rewardItems.AddRange(pack.ExtremelyRareItems);
+            rewardItems.AddRange(pack.VeryRareItems);
+            rewardItems.AddRange(pack.RareItems);
             // Pads with random common picks to 8 cells, e.g. 3 rare items plus 5 commons;
             // duplicates can occur, and nothing is added once rare items reach 8.
-            for (int i = rewardItemist.Count; i < PreviewCount; i++)
+            for (int i = rewardItems.Count; i < PreviewCount; i++)
             {
-                rewardItemist.Add(
+                rewardItems.Add(
                     pack.CommonItems[
                         Random.Range(0, pack.CommonItems.Count)
                         ]
                     );
             }
-            _gridController.Init(rewardItemist);
+            _gridController.Init(rewardItems);
         }
     }
 }
