@@ -440,7 +440,7 @@ namespace Velnotia.UI
         /// Pocket items come first, then the bag, whether or not the backpack is worn. A name is
         /// added once for each holder that has it, so duplicates are possible.
         /// </summary>
-        public List<string> GetAllPlacable()
+        public List<string> GetAllPlaceable()
         {
             var nameList = new List<string>();
 

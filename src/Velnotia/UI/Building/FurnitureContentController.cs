@@ -33,7 +33,7 @@ namespace Velnotia.UI.Building
             res.Clear();
             // Only craftable buildables that are also present in the inventory as placeable items
             // are listed.
-            var placeableNames = InventoryUIController.I.GetAllPlacable();
+            var placeableNames = InventoryUIController.I.GetAllPlaceable();
             var buildableDtos = GameController.Instance.BuildableDatabase.BuildableDtos;
             for (int i = 0; i < buildableDtos.Length; i++)
             {
