@@ -145,7 +145,7 @@ namespace Velnotia.UI
         {
             // Clears the selection first so no slot stays highlighted and the bottom group is
             // hidden the next time the screen opens.
-            HiglightSlot(null);
+            HighlightSlot(null);
             base.Close();
         }
 
@@ -196,11 +196,11 @@ namespace Velnotia.UI
         /// </summary>
         public void AddItem(string itemName, int amount, out int added)
         {
-            var added_pocket = AddToPocket(itemName, amount);
-            added = added_pocket;
+            var addedToPocket = AddToPocket(itemName, amount);
+            added = addedToPocket;
             // Returns early when the pocket took everything, so the bag is only asked for the
             // remainder.
-            if (added_pocket >= amount)
+            if (addedToPocket >= amount)
             {
                 return;
             }
@@ -210,8 +210,7 @@ namespace Velnotia.UI
                 return;
             }
 
-            var added_bag = AddToBag(itemName, amount - added_pocket);
-            added += added_bag;
+            added += AddToBag(itemName, amount - addedToPocket);
         }
 
         /// <summary>
@@ -220,13 +219,13 @@ namespace Velnotia.UI
         /// </summary>
         public void RemoveItem(string itemName, int amount, out int removed)
         {
-            var removed_pocket = RemoveFromPocket(itemName, amount);
-            removed = removed_pocket;
-            if (removed_pocket >= amount)
+            var removedFromPocket = RemoveFromPocket(itemName, amount);
+            removed = removedFromPocket;
+            if (removedFromPocket >= amount)
             {
                 return;
             }
-            removed += RemoveFromBag(itemName, amount - removed_pocket);
+            removed += RemoveFromBag(itemName, amount - removedFromPocket);
         }
         
         /// <summary>
@@ -235,12 +234,12 @@ namespace Velnotia.UI
         /// </summary>
         public int GetItemCount(string name)
         {
-            int p_count = PocketContainer.GetItemCount(name);
+            int count = PocketContainer.GetItemCount(name);
             if (RpgData.IsWearingBackPack.Get())
             {
-                p_count += BagContainer.GetItemCount(name);
+                count += BagContainer.GetItemCount(name);
             }
-            return p_count;
+            return count;
         }
 
         /// <summary>
@@ -409,10 +408,10 @@ namespace Velnotia.UI
         /// </summary>
         public bool TryRepopulateBagEquipment(ItemHolder newHolder)
         {
-            int free_pocket_cnt = PocketContainer.ItemHolders.Count(x => newHolder != x && !x.HasItem);
-            int bag_cnt = BagContainer.ItemHolders.Count(x => x.HasItem);
+            int freePocketCount = PocketContainer.ItemHolders.Count(x => newHolder != x && !x.HasItem);
+            int bagCount = BagContainer.ItemHolders.Count(x => x.HasItem);
 
-            if (bag_cnt > free_pocket_cnt)
+            if (bagCount > freePocketCount)
             {
                 return false;
             }
@@ -441,7 +440,7 @@ namespace Velnotia.UI
         /// Pocket items come first, then the bag, whether or not the backpack is worn. A name is
         /// added once for each holder that has it, so duplicates are possible.
         /// </summary>
-        public List<string> GetAllPlacable()
+        public List<string> GetAllPlaceable()
         {
             var nameList = new List<string>();
 
@@ -471,13 +470,13 @@ namespace Velnotia.UI
         /// <summary>
         /// A pointer release on a slot in either container selects that slot.
         /// </summary>
-        public void InventorySlotPointerUp(PointerEventData arg1, Slot slot)
+        public void InventorySlotPointerUp(PointerEventData data, Slot slot)
         {
-            HiglightSlot(slot);
+            HighlightSlot(slot);
         }
         public void InventorySlotRefresh(Slot slot)
         {
-            HiglightSlot(slot);
+            HighlightSlot(slot);
         }
 
         public void OnMoneyBtnAction()
@@ -531,13 +530,11 @@ namespace Velnotia.UI
         }
         private bool AddToCollection(SavableItem item, string collection)
         {
-            var added = MonoSingleton<InventoryController>.Instance.TryAddItem(item, collection);
-            return added;
+            return MonoSingleton<InventoryController>.Instance.TryAddItem(item, collection);
         }
         private bool CanAddToCollection(string itemName, int amount, string collection)
         {
-            var added = MonoSingleton<InventoryController>.Instance.CanAddItem(itemName, amount, collection);
-            return added;
+            return MonoSingleton<InventoryController>.Instance.CanAddItem(itemName, amount, collection);
         }
         /// <summary>
         /// The bag view and its stub are always shown in opposite states.
@@ -553,7 +550,7 @@ namespace Velnotia.UI
         /// for a non-null slot that holds an item, so null or an empty slot clears the selection
         /// view.
         /// </summary>
-        private void HiglightSlot(Slot slot)
+        private void HighlightSlot(Slot slot)
         {
             if (SelectedSlot != null)
             {

@@ -107,7 +107,7 @@ namespace Velnotia.UI
 			// Slots[0].
 			m_InputContainer.Setup(m_CurrentItem.InputHolder);
 			m_ResultContainer.Setup(m_CurrentItem.OutputHolder);
-			InitRecipied(m_CurrentItem.WorkstationName);
+			InitRecipes(m_CurrentItem.WorkstationName);
 			// Input slot 0 accepts only items that carry the workstation name as a required
 			// property.
 			m_InputContainer.Slots[0].RequiredProperties.List.Clear();
@@ -119,14 +119,14 @@ namespace Velnotia.UI
 			return AppModel.GameState.InGameConfig.PriceToSkipCrafting;
 		}
 
-		private void InitRecipied(string workstationName)
+		private void InitRecipes(string workstationName)
 		{
 			Log.Info("recepies: " + workstationName);
 			var items = MonoSingleton<GameController>.Instance.ItemDatabase.GetInputElements(workstationName);
 			this._recipesList = items;
-			foreach (var i in items)
+			foreach (var recipe in items)
 			{
-				Log.Info(i.ToString());
+				Log.Info(recipe.ToString());
 			}
 		}
 
@@ -144,8 +144,8 @@ namespace Velnotia.UI
 			if (this.m_ResultContainer.Slots[0].HasItem)
 			{
 				//Do not place to inputSlot anyItem because result item is not taken yet
-				string requeredByrecipeItemName = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
-				if (!this._selectedItem.Name.Equals(requeredByrecipeItemName))
+				string requiredByRecipeItemName = m_ResultContainer.Slots[0].CurrentItem.ItemData.MadableRecipe.RequiredItems[0].Name;
+				if (!this._selectedItem.Name.Equals(requiredByRecipeItemName))
 				{
 					this.m_InputContainer.Slots[0].RequiredProperties.List.Clear();
 					this.m_InputContainer.Slots[0].RequiredProperties.List.Add("dummyValueToPreventPuttingInHolder");

@@ -90,7 +90,7 @@ namespace Velnotia.UI.Shop
             _shopNavigationUiController.OnButtonClicked += OnNavigationBtnClicked;
             _shopNavigationUiController.Init(_shopContentController);
 
-            _topCoinsButton.onClick.AddListener(OnTopMoneyCkicked);
+            _topCoinsButton.onClick.AddListener(OnTopMoneyClicked);
 
             ShopController.I.OnAddedToInbox += IncInboxBadge;
             ShopController.I.OnTakeFromInbox += DecInboxBadge;
@@ -127,13 +127,13 @@ namespace Velnotia.UI.Shop
         /// Shows the stored unseen count, which the shop controller raises before the event; the
         /// items loaded at start are in it already.
         /// </summary>
-        private void IncInboxBadge(InboxItemDto obj)
+        private void IncInboxBadge(InboxItemDto item)
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Inbox);
             button.UpdateView(ShopController.I.GetNewItemsAmount(ShopCategory.Inbox));
         }
 
-        private void DecInboxBadge(InboxItemDto obj)
+        private void DecInboxBadge(InboxItemDto item)
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Inbox);
             button.DecBadge();
@@ -163,7 +163,7 @@ namespace Velnotia.UI.Shop
             _purchaseProcess.SetActive(true);
         }
 
-        private void OnTopMoneyCkicked()
+        private void OnTopMoneyClicked()
         {
             var button = _shopNavigationUiController.GetButton(ShopCategory.Money);
             button.Button.onClick.Invoke();
