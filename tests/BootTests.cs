@@ -130,8 +130,8 @@ public class BootTests
     {
         GameBoot.Ensure();
         FirebaseAnalytics.Events.Clear();
-        AppModel.AnController.Shop(true);
-        AppModel.AnController.CraftItem("Big Stone (old)-Hatchet with a very long name");
+        AppModel.AnalyticsController.Shop(true);
+        AppModel.AnalyticsController.CraftItem("Big Stone (old)-Hatchet with a very long name");
         Assert.Equal(new[] { "shopOpen", "craft_BigStone_old__Hatchetwithaver" }, FirebaseAnalytics.Events.Select(e => e.Name));
 
         RpgData.Consent.Set(false);

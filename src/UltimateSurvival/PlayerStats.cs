@@ -192,7 +192,7 @@ namespace UltimateSurvival
                 if (m_LevelUpSound)
                     GameController.Audio.Play2D(m_LevelUpSound, m_LevelUpVolume);
 
-                AppModel.AnController.SetUserLevel(Player.Level.Get());
+                AppModel.AnalyticsController.SetUserLevel(Player.Level.Get());
 
                 int exceedingPoints = Player.XP.Get() - xpRequired;
                 Player.XP.Set(0);

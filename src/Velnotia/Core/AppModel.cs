@@ -44,7 +44,7 @@ namespace Velnotia.Core
 
         public static readonly AdController AdController;
 
-        public static readonly AnalyticsController AnController;
+        public static readonly AnalyticsController AnalyticsController;
 
         private static bool _modelUpdated;
 
@@ -72,7 +72,7 @@ namespace Velnotia.Core
             // Ads
             AdController = new AdController(GameState.AdConfig);
             // Analytics
-            AnController = new AnalyticsController(GameState.AnalyticsConfig);
+            AnalyticsController = new AnalyticsController(GameState.AnalyticsConfig);
 
             // Every scene load retries the remote fetch until one succeeds, and then shows an
             // interstitial.

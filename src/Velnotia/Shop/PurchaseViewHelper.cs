@@ -36,7 +36,7 @@ namespace Velnotia.Shop
                 NotificationWindowUIController.I.CloseCurrentWindow();
             });
 
-            AnController.PurchasedShopItem(sku);
+            AnalyticsController.PurchasedShopItem(sku);
         }
         
 
@@ -47,11 +47,11 @@ namespace Velnotia.Shop
 
 
             // Logged when the retry prompt is shown, whether or not the player retries.
-            AnController.RetryBuyShopItem(sku);
+            AnalyticsController.RetryBuyShopItem(sku);
 
             NotificationWindowUIController.I.OpenOkCancel(title, desc, () =>
             {
-                AnController.ProceedRetryBuyShopItem(sku);
+                AnalyticsController.ProceedRetryBuyShopItem(sku);
                 NotificationWindowUIController.I.CloseCurrentWindow();
                 // Without a callback, retry reruns the full store purchase, which can loop through
                 // this handler again on repeated failures.
@@ -72,7 +72,7 @@ namespace Velnotia.Shop
             // An empty reason skips the failure event; a null reason still sends it.
             if (reason != string.Empty)
             {
-                AnController.FailedBuyShopItem(sku, reason, false);
+                AnalyticsController.FailedBuyShopItem(sku, reason, false);
             }
         }
 
@@ -81,7 +81,7 @@ namespace Velnotia.Shop
         /// </summary>
         public static void HandleStorePurchase(string sku, Core.Dto.Store.StoreItemDto storeItemDto)
         {
-            AnController.ProceedBuyShopItem(sku);
+            AnalyticsController.ProceedBuyShopItem(sku);
             Core.AppModel.Store.BuyProduct(sku, () =>
             {
                 HandleSuccessPurchase(sku, storeItemDto);

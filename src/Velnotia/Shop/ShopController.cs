@@ -123,7 +123,7 @@ namespace Velnotia.Shop
                 return false;
             }
 
-            AnController.TakeFromInbox();
+            AnalyticsController.TakeFromInbox();
             var candidate = _inboxItems[index];
             var gameSku = candidate.GameSku;
             if (GameState.PackConfig.IsPack(candidate.ItemName))

@@ -86,7 +86,7 @@ namespace Velnotia.UI
             // Learned first: the crafting badge recounts the unlearned recipes on the points' change.
             RpgData.LearnBlueprint(item.Name);
             RpgData.LearnPoints.Set(RpgData.LearnPoints.Get() - price);
-            AppModel.AnController.CraftItem(item.Name, true);
+            AppModel.AnalyticsController.CraftItem(item.Name, true);
             Refresh();
         }
 
@@ -142,7 +142,7 @@ namespace Velnotia.UI
             _details.ProgressBar.SetProgress(0f);
             int added;
             InventoryUIController.I.AddItem(item.Name, 1, out added);
-            AppModel.AnController.CraftItem(item.Name);
+            AppModel.AnalyticsController.CraftItem(item.Name);
             if (added == 0)
             {
                 _details.ShowNotification("InventoryFullKey");

@@ -49,7 +49,7 @@ namespace Velnotia.UI
 		{
 			base.Open();
 			m_ShowedThisSession = true;
-			AppModel.AnController.RateUsShow();
+			AppModel.AnalyticsController.RateUsShow();
 		}
 
 		private void On_Rate()
@@ -57,7 +57,7 @@ namespace Velnotia.UI
 			if (!RpgData.IsGameRated)
 			{
 				RpgData.IsGameRated = true;	
-				AppModel.AnController.RateUs("Window");
+				AppModel.AnalyticsController.RateUs("Window");
 				SocialUtils.OpenRateUs();
 				Close();
 			}
@@ -66,7 +66,7 @@ namespace Velnotia.UI
 		private void On_Cancel()
 		{
 			Close();
-			AppModel.AnController.RateUsCancel();
+			AppModel.AnalyticsController.RateUsCancel();
 		}
 
 		private void On_ObjectPlaced()

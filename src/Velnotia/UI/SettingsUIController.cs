@@ -132,7 +132,7 @@ namespace Velnotia.UI
 		public void OnRateUsAction()
 		{
 			RpgData.IsGameRated = true;
-			AppModel.AnController.RateUs("Settings");
+			AppModel.AnalyticsController.RateUs("Settings");
 			SocialUtils.OpenRateUs();
 		}
 		

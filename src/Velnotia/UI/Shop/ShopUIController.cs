@@ -112,14 +112,14 @@ namespace Velnotia.UI.Shop
 
         public override void Open()
         {
-            AppModel.AnController.Shop(true);
+            AppModel.AnalyticsController.Shop(true);
             _shopContentController.UpdateView(m_ActiveCategory);
             base.Open();
         }
 
         public override void Close()
         {
-            AppModel.AnController.Shop(false);
+            AppModel.AnalyticsController.Shop(false);
             base.Close();
         }
 

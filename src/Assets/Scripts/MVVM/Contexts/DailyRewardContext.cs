@@ -149,7 +149,7 @@ namespace Assets.Scripts.MVVM.Contexts
             IsEnabled = true;
             IsOpened = true;
 
-            AnController.RewardShow();
+            AnalyticsController.RewardShow();
         }
 
         public void CloseWindow()
@@ -176,7 +176,7 @@ namespace Assets.Scripts.MVVM.Contexts
                 return;
             }
 
-            AnController.Reward();
+            AnalyticsController.Reward();
             ItemClaimed();
         }
 
@@ -187,7 +187,7 @@ namespace Assets.Scripts.MVVM.Contexts
                 return;
             }
 
-            AnController.DoubleReward();
+            AnalyticsController.DoubleReward();
             ShowVideo();
         }
 

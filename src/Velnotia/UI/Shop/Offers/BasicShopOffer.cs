@@ -118,7 +118,7 @@ namespace Velnotia.UI.Shop.Offers
         protected virtual void OnBtnAction()
         {
             var shopItem = sku.ToString();
-            AppModel.AnController.StartBuyShopItem(shopItem, false);
+            AppModel.AnalyticsController.StartBuyShopItem(shopItem, false);
             PurchaseViewHelper.HandleStorePurchase(shopItem, _storeItemDto);
         }
 

@@ -39,7 +39,7 @@ namespace Velnotia.UI.Shop.Offers
         protected override void OnBtnAction()
         {
             var itemName = sku.ToString();
-            AppModel.AnController.StartBuyShopItem(itemName, false);
+            AppModel.AnalyticsController.StartBuyShopItem(itemName, false);
             // A confirm dialog comes before the purchase; both the cancel button and the dialog's
             // own Cancel callback report a "_Cancel" failure to analytics.
             NotificationWindowUIController.I.OpenOkCancel(
@@ -52,12 +52,12 @@ namespace Velnotia.UI.Shop.Offers
                 () =>
                 {
                     NotificationWindowUIController.I.CloseCurrentWindow();
-                    AppModel.AnController.FailedBuyShopItem(itemName, "_Cancel", false);
+                    AppModel.AnalyticsController.FailedBuyShopItem(itemName, "_Cancel", false);
                 },
                 Price,
                 bgBackAction: () =>
                 {
-                    AppModel.AnController.FailedBuyShopItem(itemName, "_Cancel", false);
+                    AppModel.AnalyticsController.FailedBuyShopItem(itemName, "_Cancel", false);
                 }
             );
         }

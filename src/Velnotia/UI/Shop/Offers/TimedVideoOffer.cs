@@ -115,12 +115,12 @@ namespace Velnotia.UI.Shop.Offers
             // A click during cooldown opens nothing and reports a "_Timer" failure.
             if (_isActionAvailable)
             {
-                AppModel.AnController.StartBuyShopItem(IAPSKU.Video.ToString(), true);
+                AppModel.AnalyticsController.StartBuyShopItem(IAPSKU.Video.ToString(), true);
                 NotificationWindowUIController.I.OpenOkCancel(
                     Title, Description,
                     () =>
                     {
-                        AppModel.AnController.ProceedBuyShopItem(IAPSKU.Video.ToString(), true);
+                        AppModel.AnalyticsController.ProceedBuyShopItem(IAPSKU.Video.ToString(), true);
                         NotificationWindowUIController.I.CloseCurrentWindow();
                         AppModel.AdController.ShowRewardedVideo(AdTags.FreeCoins,
                             HandleVideoSuccess, HandleVideoFailed);
@@ -128,24 +128,24 @@ namespace Velnotia.UI.Shop.Offers
                     () =>
                     {
                         NotificationWindowUIController.I.CloseCurrentWindow();
-                        AppModel.AnController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Cancel", true);
+                        AppModel.AnalyticsController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Cancel", true);
                     },
                     "WatchKey".Localize(),
                     bgBackAction: () =>
                     {
-                        AppModel.AnController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Cancel", true);
+                        AppModel.AnalyticsController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Cancel", true);
                     }
                 );
             }
             else
             {
-                AppModel.AnController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Timer", true);
+                AppModel.AnalyticsController.FailedBuyShopItem(IAPSKU.Video.ToString(), "_Timer", true);
             }
         }
 
         private void HandleVideoSuccess()
         {
-            AppModel.AnController.PurchasedShopItem(IAPSKU.Video.ToString(), true);
+            AppModel.AnalyticsController.PurchasedShopItem(IAPSKU.Video.ToString(), true);
             // The cooldown starts before the reward is granted, so a second video cannot be
             // started in between.
             IncTimer();
@@ -165,7 +165,7 @@ namespace Velnotia.UI.Shop.Offers
             // An empty message skips the analytics failure event; the dialog is still shown.
             if (msg != string.Empty)
             {
-                AppModel.AnController.FailedBuyShopItem(IAPSKU.Video.ToString(), msg, true);
+                AppModel.AnalyticsController.FailedBuyShopItem(IAPSKU.Video.ToString(), msg, true);
             }
         }
 

@@ -128,9 +128,9 @@ namespace Velnotia.UI.Shop.Pack
 
         private void OnPurchaseMore()
         {
-            AppModel.AnController.StartBuyShopItem(_gameSku, false);
-            AppModel.AnController.ProceedBuyShopItem(_gameSku, false);
-            AppModel.AnController.PurchaseMore(_gameSku);
+            AppModel.AnalyticsController.StartBuyShopItem(_gameSku, false);
+            AppModel.AnalyticsController.ProceedBuyShopItem(_gameSku, false);
+            AppModel.AnalyticsController.PurchaseMore(_gameSku);
 
             var storeItem = AppModel.GameState.StoreDto.GetItem(_gameSku);
 
@@ -138,7 +138,7 @@ namespace Velnotia.UI.Shop.Pack
                 _gameSku,
                 onPurchased: () =>
                 {
-                    AppModel.AnController.PurchasedShopItem(_gameSku, false);
+                    AppModel.AnalyticsController.PurchasedShopItem(_gameSku, false);
                     // A successful purchase opens the most recent shop item through the shop
                     // controller.
                     var lastItem = ShopController.I.GetLastItem();

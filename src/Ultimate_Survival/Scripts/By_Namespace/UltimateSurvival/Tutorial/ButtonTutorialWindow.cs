@@ -29,7 +29,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
                 if (m_PressDuration > m_Duration)
                 {
                     // The analytics step id joins block and event, e.g. block 2, event 3 gives 23.
-                    AnController.TutorialStepOk(m_BlockId * 10 + m_EventId);
+                    AnalyticsController.TutorialStepOk(m_BlockId * 10 + m_EventId);
                     // This name must match the one TutorialManager listens on for this block and
                     // event.
                     EventManager.TriggerEvent(TutorialManager.NEXT_EVENT + m_BlockId + m_EventId);

@@ -19,7 +19,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
             }
             else
             {
-                AnController.TutorialSkip();
+                AnalyticsController.TutorialSkip();
                 EventManager.TriggerEvent(TutorialManager.FINISH);
             }
         }

@@ -17,7 +17,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
 
         private void On_Click()
         {
-            AnController.TutorialStepOk(m_BlockId);
+            AnalyticsController.TutorialStepOk(m_BlockId);
             // The callback runs before Close. TutorialManager uses it to register the block's show
             // and hide listeners.
             m_Callback?.Invoke();

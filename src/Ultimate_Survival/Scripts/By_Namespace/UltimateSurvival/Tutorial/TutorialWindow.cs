@@ -22,7 +22,7 @@ namespace Ultimate_Survival.Scripts.By_Namespace.UltimateSurvival.Tutorial
         /// </summary>
         public virtual void Open(TutorialManager.TutorialBlock block, int id, Action callback = null)
         {
-            AnController.TutorialStep(id);
+            AnalyticsController.TutorialStep(id);
             m_Text.text = Velnotia.Localization.Localizer.Localize(block.m_Key);
             m_BlockId = id;
             foreach (var obj in block.m_Objects)
