@@ -40,7 +40,7 @@ namespace Velnotia.Core.Analytics
 
         private static readonly ILog Log = LogManager.GetLogger(nameof(AnalyticsController));
 
-        private IAnalyticsProvider _anProvider;
+        private IAnalyticsProvider _analyticsProvider;
         private AnalyticsConfigDto _config;
         private string _providerName;
 
@@ -55,175 +55,175 @@ namespace Velnotia.Core.Analytics
 
         public void SetUserLevel(int level)
         {
-            _anProvider?.TrackUserLevel(level);
+            _analyticsProvider?.TrackUserLevel(level);
         }
 
         public void TrackPlayerEvent(string eventName)
         {
-            _anProvider?.TrackEvent(PLAYER + eventName);
+            _analyticsProvider?.TrackEvent(PLAYER + eventName);
         }
 
         public void CraftItem(string itemName, bool isLearned = false)
         {
-            _anProvider?.TrackEvent((isLearned ? CRAFT_LEARN : CRAFT) + itemName);
+            _analyticsProvider?.TrackEvent((isLearned ? CRAFT_LEARN : CRAFT) + itemName);
         }
 
         public void PlaceObject(string objectName)
         {
-            _anProvider?.TrackEvent(BUILDING + objectName);
+            _analyticsProvider?.TrackEvent(BUILDING + objectName);
         }
 
         public void Shop(bool open)
         {
-            _anProvider?.TrackEvent(SHOP + (open ? "Open" : "Close"));
+            _analyticsProvider?.TrackEvent(SHOP + (open ? "Open" : "Close"));
         }
 
         public void PurchasedShopItem(string itemName, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider?.TrackEvent(SHOP_PURCHASE);
+                _analyticsProvider?.TrackEvent(SHOP_PURCHASE);
             }
-            _anProvider?.TrackEvent(SHOP_PURCHASE + itemName);
+            _analyticsProvider?.TrackEvent(SHOP_PURCHASE + itemName);
         }
 
         public void StartBuyShopItem(string itemName, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider?.TrackEvent(SHOP_START);
+                _analyticsProvider?.TrackEvent(SHOP_START);
             }
-            _anProvider?.TrackEvent(SHOP_START + itemName);
+            _analyticsProvider?.TrackEvent(SHOP_START + itemName);
         }
 
         public void ProceedBuyShopItem(string itemName, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider?.TrackEvent(SHOP_PROCEED);
+                _analyticsProvider?.TrackEvent(SHOP_PROCEED);
             }
-            _anProvider?.TrackEvent(SHOP_PROCEED + itemName);
+            _analyticsProvider?.TrackEvent(SHOP_PROCEED + itemName);
         }
 
         public void FailedBuyShopItem(string itemName, string reason, bool isAd = false)
         {
             if (!isAd)
             {
-                _anProvider?.TrackEvent(SHOP_FAIL + reason);
+                _analyticsProvider?.TrackEvent(SHOP_FAIL + reason);
             }
-            _anProvider?.TrackEvent(SHOP_FAIL + itemName + reason);
+            _analyticsProvider?.TrackEvent(SHOP_FAIL + itemName + reason);
         }
 
         public void RetryBuyShopItem(string itemName)
         {
-            _anProvider?.TrackEvent(SHOP_RETRY);
-            _anProvider?.TrackEvent(SHOP_RETRY + itemName);
+            _analyticsProvider?.TrackEvent(SHOP_RETRY);
+            _analyticsProvider?.TrackEvent(SHOP_RETRY + itemName);
         }
 
         public void ProceedRetryBuyShopItem(string itemName)
         {
-            _anProvider?.TrackEvent(SHOP_RETRY_PROCEED);
-            _anProvider?.TrackEvent(SHOP_RETRY_PROCEED + itemName);
+            _analyticsProvider?.TrackEvent(SHOP_RETRY_PROCEED);
+            _analyticsProvider?.TrackEvent(SHOP_RETRY_PROCEED + itemName);
         }
 
         public void PurchaseMore(string itemName)
         {
-            _anProvider?.TrackEvent(SHOP_MORE);
-            _anProvider?.TrackEvent(SHOP_MORE + itemName);
+            _analyticsProvider?.TrackEvent(SHOP_MORE);
+            _analyticsProvider?.TrackEvent(SHOP_MORE + itemName);
         }
 
         public void TutorialStep(int id)
         {
-            _anProvider?.TrackEvent(TUTORIAL + id);
+            _analyticsProvider?.TrackEvent(TUTORIAL + id);
         }
 
         public void TutorialStepOk(int id)
         {
-            _anProvider?.TrackEvent(TUTORIAL_OK + id);
+            _analyticsProvider?.TrackEvent(TUTORIAL_OK + id);
         }
 
         public void TutorialSkip()
         {
-            _anProvider?.TrackEvent(TUTORIAL_SKIP);
+            _analyticsProvider?.TrackEvent(TUTORIAL_SKIP);
         }
 
         public void TakeFromInbox()
         {
-            _anProvider?.TrackEvent(INBOX_TAKE);
+            _analyticsProvider?.TrackEvent(INBOX_TAKE);
         }
 
         public void RateUs(string window)
         {
-            _anProvider?.TrackEvent(RATE_US + window);
+            _analyticsProvider?.TrackEvent(RATE_US + window);
         }
 
         public void RateUsShow()
         {
-            _anProvider?.TrackEvent("rateUsShow");
+            _analyticsProvider?.TrackEvent("rateUsShow");
         }
 
         public void RateUsCancel()
         {
-            _anProvider?.TrackEvent("rateUsCancel");
+            _analyticsProvider?.TrackEvent("rateUsCancel");
         }
 
         public void RewardShow()
         {
-            _anProvider?.TrackEvent("rewardShow");
+            _analyticsProvider?.TrackEvent("rewardShow");
         }
         public void Reward()
         {
-            _anProvider?.TrackEvent("rewardClaim");
+            _analyticsProvider?.TrackEvent("rewardClaim");
         }
 
         public void DoubleReward()
         {
-           _anProvider?.TrackEvent("rewardDouble");
+           _analyticsProvider?.TrackEvent("rewardDouble");
         }
 
         public void CrossPromoClick(string clickUrl)
         {
-            _anProvider?.TrackEvent(CROSSPROMO + clickUrl);
+            _analyticsProvider?.TrackEvent(CROSSPROMO + clickUrl);
         }
 
         public void CrossPromoDeclined()
         {
-            _anProvider?.TrackEvent("CrossPromodeclined");
+            _analyticsProvider?.TrackEvent("CrossPromodeclined");
         }
 
         public void StartIntro()
         {
-            _anProvider?.TrackEvent("IntroStart");
+            _analyticsProvider?.TrackEvent("IntroStart");
         }
 
         public void StartSkipableIntro()
         {
-            _anProvider?.TrackEvent("IntroStartSkipable");
+            _analyticsProvider?.TrackEvent("IntroStartSkipable");
         }
 
         public void SkipIntro()
         {
-            _anProvider?.TrackEvent("IntroSkip");
+            _analyticsProvider?.TrackEvent("IntroSkip");
         }
 
         public void FinishIntro()
         {
-            _anProvider?.TrackEvent("IntroFinish");
+            _analyticsProvider?.TrackEvent("IntroFinish");
         }
 
         public void CrossPromoShown(string campaignId)
         {
-            _anProvider?.TrackEvent("CrossPromoshown: " + campaignId);
+            _analyticsProvider?.TrackEvent("CrossPromoshown: " + campaignId);
         }
 
         public void GeniueFail()
         {
-            _anProvider?.TrackEvent("GeniueFail");
+            _analyticsProvider?.TrackEvent("GeniueFail");
         }
 
         public void Geniue(bool isGeniue)
         {
-            _anProvider?.TrackEvent(GENIUE + (isGeniue ? "True" : "False"));
+            _analyticsProvider?.TrackEvent(GENIUE + (isGeniue ? "True" : "False"));
         }
 
 
@@ -231,7 +231,7 @@ namespace Velnotia.Core.Analytics
         {
             _config = AppModel.GameState.AnalyticsConfig;
             _providerName = GetProviderForPlatform();
-            if (_anProvider != null && _anProvider.GetType().ToString() == AnProviderType) { return; }
+            if (_analyticsProvider != null && _analyticsProvider.GetType().ToString() == AnalyticsProviderType) { return; }
 
             CreateAnalyticsProvider();
         }
@@ -239,21 +239,21 @@ namespace Velnotia.Core.Analytics
         private void CreateAnalyticsProvider()
         {
             _providerName = GetProviderForPlatform();
-            var type = Type.GetType(AnProviderType);
+            var type = Type.GetType(AnalyticsProviderType);
 
             if (type != null)
             {
-                if (_anProvider != null)
+                if (_analyticsProvider != null)
                 {
-                    _anProvider.ClearPreviousProvider();
+                    _analyticsProvider.ClearPreviousProvider();
                 }
 
-                _anProvider = (IAnalyticsProvider)Activator.CreateInstance(type);
-                _anProvider.Init();
+                _analyticsProvider = (IAnalyticsProvider)Activator.CreateInstance(type);
+                _analyticsProvider.Init();
             }
             else
             {
-                Log.ErrF("Provider type not found: {0}", AnProviderType);
+                Log.ErrF("Provider type not found: {0}", AnalyticsProviderType);
             }
         }
 
@@ -267,6 +267,6 @@ namespace Velnotia.Core.Analytics
             return "<error>";
         }
 
-        private string AnProviderType { get { return "Velnotia.Analytics." + _providerName; } }
+        private string AnalyticsProviderType { get { return "Velnotia.Analytics." + _providerName; } }
     }
 }
