@@ -47,7 +47,7 @@ namespace Velnotia.Core.Ads
 #if UNITY_ANDROID
             return _adConfig.ProvidersManager.CurrentProviderAndroid;
 #elif UNITY_IOS
-            return _adConfig.ProvidersManager.CurrentProviderIOS;
+            return _adConfig.ProvidersManager.CurrentProvideriOS;
 #endif
             return "<error>";
         }

@@ -262,7 +262,7 @@ namespace Velnotia.Core.Analytics
 #if UNITY_ANDROID
             return _config.ProvidersManager.CurrentProviderAndroid;
 #elif UNITY_IOS
-            return _config.ProvidersManager.CurrentProviderIOS;
+            return _config.ProvidersManager.CurrentProvideriOs;
 #endif
             return "<error>";
         }
