@@ -206,13 +206,13 @@ namespace Velnotia.Core
             var playerConfigDto = GeneratePlayerConfigDto();
             var adConfigDto = generateAdsConfigDto();
             var storeDto = generateStoreDto();
-            var analyticsConfigDto = geneAnalyticsConfigDto();
+            var analyticsConfigDto = generateAnalyticsConfigDto();
             var packsConfigDto = generatePacksConfigDto();
             var meleeConfigDto = generateMeleeConfigDto();
             var spearsConfigDto = generateSpearsConfigDto();
             var hitscansConfigDto = generateHitscansConfigDto();
             var animalsConfigDto = generateAnimalsConfigDto();
-            var minableConfigDto = generateMinableConfigDto();
+            var mineableConfigDto = generateMineableConfigDto();
             var startConfigDto = generateStartConfigDto();
 
             receivedGS.PackConfig = packsConfigDto;
@@ -226,7 +226,7 @@ namespace Velnotia.Core
             receivedGS.SpearsConfig = spearsConfigDto;
             receivedGS.HitscansConfig = hitscansConfigDto;
             receivedGS.AnimalsConfig = animalsConfigDto;
-            receivedGS.MineableConfig = minableConfigDto;
+            receivedGS.MineableConfig = mineableConfigDto;
             receivedGS.StartConfigDto = startConfigDto;
 
             // Shared object references, such as the equipment reward reused by several store
@@ -260,9 +260,9 @@ namespace Velnotia.Core
         /// Mineable objects by name with their health and drop tables. Every Chance lies in the 0
         /// to 1 range, and each reward entry carries its own chance.
         /// </summary>
-        private static MineableConfigDto generateMinableConfigDto()
+        private static MineableConfigDto generateMineableConfigDto()
         {
-            var minableConfigDto = new MineableConfigDto()
+            var mineableConfigDto = new MineableConfigDto()
             {
                 Mineables = new System.Collections.Generic.List<MineableDto>()
                 {
@@ -414,7 +414,7 @@ namespace Velnotia.Core
                 }
             };
 
-            return minableConfigDto;
+            return mineableConfigDto;
         }
 
         /// <summary>
@@ -676,7 +676,7 @@ namespace Velnotia.Core
         /// A single Firebase provider for Android. CurrentProviderAndroid must equal the Name of an
         /// entry in AnProvidersAndroid.
         /// </summary>
-        private static AnalyticsConfigDto geneAnalyticsConfigDto()
+        private static AnalyticsConfigDto generateAnalyticsConfigDto()
         {
             var dto = new AnalyticsProviderDto
             {
