@@ -171,8 +171,8 @@ namespace Velnotia.Core
                         // Replace makes lists and nested objects from the JSON take the place of
                         // existing ones instead of being appended to. A reload therefore does not
                         // duplicate store items, packs or tags.
-                        var desrs = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
-                        JsonConvert.PopulateObject(json, GameState, desrs);
+                        var cacheSettings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
+                        JsonConvert.PopulateObject(json, GameState, cacheSettings);
                         // An early return on a successful cache load skips GenerateLocalization
                         // below, which only runs on the built-in asset path.
                         return;
@@ -187,8 +187,8 @@ namespace Velnotia.Core
             // No try/catch wraps this step, so a missing or malformed built-in asset throws out of
             // the static constructor or the update routine.
             json = ResourceManager.LoadTextAsset("GameState");
-            var desrss = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
-            JsonConvert.PopulateObject(json, GameState, desrss);
+            var assetSettings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
+            JsonConvert.PopulateObject(json, GameState, assetSettings);
             
             LocalizerHelper.GenerateLocalization();
         }
@@ -200,7 +200,7 @@ namespace Velnotia.Core
         /// </summary>
         private static string GenerateJson()
         {
-            var receivedGS = new GameStateDto();
+            var gameState = new GameStateDto();
             var outGameConfigDto = generateOutGameConfigDto();
             var inGameConfigDto = generateInGameConfigDto();
             var playerConfigDto = GeneratePlayerConfigDto();
@@ -215,24 +215,24 @@ namespace Velnotia.Core
             var mineableConfigDto = generateMineableConfigDto();
             var startConfigDto = generateStartConfigDto();
 
-            receivedGS.PackConfig = packsConfigDto;
-            receivedGS.AnalyticsConfig = analyticsConfigDto;
-            receivedGS.AdConfig = adConfigDto;
-            receivedGS.PlayerConfig = playerConfigDto;
-            receivedGS.InGameConfig = inGameConfigDto;
-            receivedGS.OutGameConfig = outGameConfigDto;
-            receivedGS.StoreDto = storeDto;
-            receivedGS.MeleesConfig = meleeConfigDto;
-            receivedGS.SpearsConfig = spearsConfigDto;
-            receivedGS.HitscansConfig = hitscansConfigDto;
-            receivedGS.AnimalsConfig = animalsConfigDto;
-            receivedGS.MineableConfig = mineableConfigDto;
-            receivedGS.StartConfigDto = startConfigDto;
+            gameState.PackConfig = packsConfigDto;
+            gameState.AnalyticsConfig = analyticsConfigDto;
+            gameState.AdConfig = adConfigDto;
+            gameState.PlayerConfig = playerConfigDto;
+            gameState.InGameConfig = inGameConfigDto;
+            gameState.OutGameConfig = outGameConfigDto;
+            gameState.StoreDto = storeDto;
+            gameState.MeleesConfig = meleeConfigDto;
+            gameState.SpearsConfig = spearsConfigDto;
+            gameState.HitscansConfig = hitscansConfigDto;
+            gameState.AnimalsConfig = animalsConfigDto;
+            gameState.MineableConfig = mineableConfigDto;
+            gameState.StartConfigDto = startConfigDto;
 
             // Shared object references, such as the equipment reward reused by several store
             // items, are written as separate copies under Newtonsoft's default settings. After a
             // reload those items no longer share one instance.
-            var json = JsonConvert.SerializeObject(receivedGS);
+            var json = JsonConvert.SerializeObject(gameState);
             return json;
         }
 
@@ -707,7 +707,7 @@ namespace Velnotia.Core
         /// </summary>
         private static AdConfigDto generateAdsConfigDto()
         {
-            var freeCoinss = new TagDto {TagName = "FreeCoins", Time = 1};
+            var freeCoins = new TagDto {TagName = "FreeCoins", Time = 1};
             var playerDie = new TagDto{TagName = "PlayerDie", Time = 1};
             var buildingOpen = new TagDto{TagName = "BuildingOpen", Time = 10};
             var craftingOpen = new TagDto{TagName = "CraftingOpen", Time = 10};
@@ -715,9 +715,9 @@ namespace Velnotia.Core
             var dailyReward = new TagDto{TagName = "DailyReward", Time = 1};
 
             // The order of this list is the order of EnabledAdTags in the serialized config.
-            var adEnableds = new System.Collections.Generic.List<TagDto>
+            var enabledAdTags = new System.Collections.Generic.List<TagDto>
             {
-                freeCoinss, buildingOpen, craftingOpen, settingsOpen, playerDie, dailyReward
+                freeCoins, buildingOpen, craftingOpen, settingsOpen, playerDie, dailyReward
             };
             // Identifiers
             var adMobIdentifier = new AdIdentifierDto()
@@ -783,7 +783,7 @@ namespace Velnotia.Core
             
             var adConfigDto = new AdConfigDto
             {
-                EnabledAdTags = adEnableds,
+                EnabledAdTags = enabledAdTags,
                 ProvidersManager = adProviderManager
             };
 
