@@ -232,8 +232,7 @@ namespace Velnotia.Core
             // Shared object references, such as the equipment reward reused by several store
             // items, are written as separate copies under Newtonsoft's default settings. After a
             // reload those items no longer share one instance.
-            var json = JsonConvert.SerializeObject(gameState);
-            return json;
+            return JsonConvert.SerializeObject(gameState);
         }
 
         /// <summary>
@@ -242,7 +241,7 @@ namespace Velnotia.Core
         /// </summary>
         private static StartConfigDto generateStartConfigDto()
         {
-            var r = new StartConfigDto()
+            return new StartConfigDto()
             {
                 StartItems = new System.Collections.Generic.List<SimpleItemDto>()
                 {
@@ -252,8 +251,6 @@ namespace Velnotia.Core
                     new SimpleItemDto() {ItemName = "Cleaver", ItemCount = 1},
                    }
             };
-
-            return r;
         }
 
         /// <summary>
@@ -262,7 +259,7 @@ namespace Velnotia.Core
         /// </summary>
         private static MineableConfigDto generateMineableConfigDto()
         {
-            var mineableConfigDto = new MineableConfigDto()
+            return new MineableConfigDto()
             {
                 Mineables = new System.Collections.Generic.List<MineableDto>()
                 {
@@ -413,8 +410,6 @@ namespace Velnotia.Core
                     },
                 }
             };
-
-            return mineableConfigDto;
         }
 
         /// <summary>
@@ -423,7 +418,7 @@ namespace Velnotia.Core
         /// </summary>
         private static AnimalsConfigDto generateAnimalsConfigDto()
         {
-            var animalsConfigDto = new AnimalsConfigDto()
+            return new AnimalsConfigDto()
             {
                 Animals = new System.Collections.Generic.List<AnimalDto>()
                 {
@@ -531,8 +526,6 @@ namespace Velnotia.Core
                     },
                 }
             };
-
-            return animalsConfigDto;
         }
 
         /// <summary>
@@ -541,7 +534,7 @@ namespace Velnotia.Core
         /// </summary>
         private static MeleeConfigDto generateMeleeConfigDto()
         {
-            var meleeConfigDto = new MeleeConfigDto()
+            return new MeleeConfigDto()
             {
                 Melees = new System.Collections.Generic.List<MeleeSetupDto>()
                 {
@@ -564,8 +557,6 @@ namespace Velnotia.Core
                     new MeleeSetupDto() { Name = "Cleaver", MaxReach = 2f, TimeBetweenAttacks = 0.7f, DamagePerHit = 14,  ImpactForce = 1f},
                 }
             };
-
-            return meleeConfigDto;
         }
 
         /// <summary>
@@ -574,7 +565,7 @@ namespace Velnotia.Core
         /// </summary>
         private static SpearConfigDto generateSpearsConfigDto()
         {
-            var spearsConfigDto = new SpearConfigDto()
+            return new SpearConfigDto()
             {
                 Spears = new System.Collections.Generic.List<SpearSetupDto>()
                 {
@@ -583,8 +574,6 @@ namespace Velnotia.Core
                     new SpearSetupDto() { Name = "WoodenBow", MaxReach = 23f, SpawnDelay = 1f, DamagePerLaunch = 12, MaxMasterity = 0.5f, MasterityPerLaunch = 0.001f, LaunchSpeed = 70f},
                 }
             };
-
-            return spearsConfigDto;
         }
 
         /// <summary>
@@ -593,7 +582,7 @@ namespace Velnotia.Core
         /// </summary>
         private static HitscanConfigDto generateHitscansConfigDto()
         {
-            var hitscansConfigDto = new HitscanConfigDto
+            return new HitscanConfigDto
             {
                 Hitscans = new System.Collections.Generic.List<HitscanSetupDto>()
                 {
@@ -603,8 +592,6 @@ namespace Velnotia.Core
                     new HitscanSetupDto() { Name = "AssaultRifle", MaxReach = 70f, MasterityPerShot = 0.001f, MaxMasterity = 0.5f, DamagePerShot = 30, NormalSpread = 3f, AimSpread = 0.8f},
                 }
             };
-
-            return hitscansConfigDto;
         }
 
         /// <summary>
@@ -613,14 +600,12 @@ namespace Velnotia.Core
         /// </summary>
         private static OutGameConfigDto generateOutGameConfigDto()
         {
-            var dto = new OutGameConfigDto
+            return new OutGameConfigDto
             {
                 ApiServer = "velnotia-api.example",
                 AppleId = "123456789",
                 BundleId = Application.identifier,
             };
-
-            return dto;
         }
 
         /// <summary>
@@ -629,7 +614,7 @@ namespace Velnotia.Core
         /// </summary>
         private static InGameConfigDto generateInGameConfigDto()
         {
-            var inGameConfigDto = new InGameConfigDto()
+            return new InGameConfigDto()
             {
                 PointsPerLevel = 1,
                 XpPerLevel = new System.Collections.Generic.List<int>() {19, 139, 259, 379, 499},
@@ -639,8 +624,6 @@ namespace Velnotia.Core
                 RateUsLevel = 5,
                 MagicRespawnPrice = 30
             };
-
-            return inGameConfigDto;
         }
 
         /// <summary>
@@ -659,7 +642,7 @@ namespace Velnotia.Core
 
             var thirstDto = new DepletionDto {DepletionRate = 0.07f, Damage = 1f, DamagePeriod = 8f };
 
-            var playerConfig = new PlayerConfigDto
+            return new PlayerConfigDto
             {
                 MaxHealth = 100f,
                 StaminaDepletionSpeed = 3.5f,
@@ -668,8 +651,6 @@ namespace Velnotia.Core
                 HungerDepletion = hungerDto,
                 ThirstDepletion = thirstDto,
             };
-
-            return playerConfig;
         }
 
         /// <summary>
@@ -693,12 +674,10 @@ namespace Velnotia.Core
                 AnProvidersAndroid = pList
             };
 
-            var analyticsConfigDto = new AnalyticsConfigDto
+            return new AnalyticsConfigDto
             {
                 ProvidersManager = dtoManager
             };
-
-            return analyticsConfigDto;
         }
 
         /// <summary>
@@ -781,13 +760,11 @@ namespace Velnotia.Core
                 AdProvidersiOs = adProvidersIos
             };
             
-            var adConfigDto = new AdConfigDto
+            return new AdConfigDto
             {
                 EnabledAdTags = enabledAdTags,
                 ProvidersManager = adProviderManager
             };
-
-            return adConfigDto;
         }
 
         /// <summary>
@@ -1171,7 +1148,7 @@ namespace Velnotia.Core
             
             // The pack order here is the order of Packs in the serialized config. Every pack uses
             // the same rarity chances: 0.3, 0.1 and 0.05.
-            var packConfigDto = new PackConfigDto
+            return new PackConfigDto
             {
                 Packs = new System.Collections.Generic.List<PackDto>()
                 {
@@ -1179,8 +1156,6 @@ namespace Velnotia.Core
                     , ToolsPack, ClothAndWeaponPack
                 }
             };
-
-            return packConfigDto;
         }
 
         /// <summary>
