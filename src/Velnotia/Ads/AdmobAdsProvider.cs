@@ -9,7 +9,7 @@ namespace Velnotia.Ads {
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
-    using Applovin = GoogleMobileAds.Api.Mediation.UnityAds.UnityAds;
+    using GoogleMobileAds.Api.Mediation.UnityAds;
     using UnityEngine;
     using Storage;
 
@@ -65,7 +65,7 @@ namespace Velnotia.Ads {
 
         private void On_ConsentChanged()
         {
-            Applovin.SetGDPRConsentMetaData(RpgData.Consent.Get());
+            UnityAds.SetGDPRConsentMetaData(RpgData.Consent.Get());
         }
 
         private void RequestRewardBasedVideo()
