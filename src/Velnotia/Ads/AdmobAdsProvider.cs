@@ -28,8 +28,8 @@ namespace Velnotia.Ads {
         {
             _appKey = string.Empty;
 
-            var poviderName = "AdmobAdsProvider";
-            var provider = GameState.AdConfig.ProvidersManager.AdProvidersAndroid.First(s => s.Name == poviderName);
+            var providerName = "AdmobAdsProvider";
+            var provider = GameState.AdConfig.ProvidersManager.AdProvidersAndroid.First(s => s.Name == providerName);
             foreach (var identifier in provider.Identifiers)
             {
                 switch (identifier.Name)
