@@ -36,29 +36,29 @@ namespace Velnotia.Analytics {
 
         public void TrackEvent(string eventName, Dictionary<string, object> vals)
         {
-            var l = new List<Parameter>();
+            var parameters = new List<Parameter>();
             foreach (var keyValue in vals)
             {
                 if (keyValue.Value is string)
                 {
-                    l.Add(new Parameter(keyValue.Key, (string) keyValue.Value));
+                    parameters.Add(new Parameter(keyValue.Key, (string) keyValue.Value));
                 }
                 else if (keyValue.Value is int)
                 {
-                    l.Add(new Parameter(keyValue.Key, (int)keyValue.Value));
+                    parameters.Add(new Parameter(keyValue.Key, (int)keyValue.Value));
                 }
                 else if (keyValue.Value is float || keyValue.Value is double)
                 {
-					l.Add(new Parameter(keyValue.Key, System.Convert.ToDouble(keyValue.Value)));
+					parameters.Add(new Parameter(keyValue.Key, System.Convert.ToDouble(keyValue.Value)));
                 }
                 else if (keyValue.Value is long) {
-					l.Add(new Parameter(keyValue.Key, (long)keyValue.Value));
+					parameters.Add(new Parameter(keyValue.Key, (long)keyValue.Value));
                 }
             }
 
             FirebaseAnalytics.LogEvent(
                 eventName,
-                l.ToArray()
+                parameters.ToArray()
             );
         }
 
