@@ -34,11 +34,11 @@ namespace Velnotia
                 }
                 
                 // equip last item as main tool
-                var mainTooDto = GameState.StartConfigDto.StartItems[GameState.StartConfigDto.StartItems.Count - 1];
-                UltimateSurvival.GameController.Instance.ItemDatabase.FindItemByName(mainTooDto.ItemName,
+                var mainToolDto = GameState.StartConfigDto.StartItems[GameState.StartConfigDto.StartItems.Count - 1];
+                UltimateSurvival.GameController.Instance.ItemDatabase.FindItemByName(mainToolDto.ItemName,
                     out var mainTool);
                 UI.CharacterUIController.I.UpdateMainTool(
-                    new UltimateSurvival.SavableItem(mainTool, mainTooDto.ItemCount), true);
+                    new UltimateSurvival.SavableItem(mainTool, mainToolDto.ItemCount), true);
 
                 // Cleared last, so an exception above means the items are handed out again on the
                 // next launch.

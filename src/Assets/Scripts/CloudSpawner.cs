@@ -54,9 +54,9 @@ namespace Assets.Scripts
 
         private Vector3 GetNewCloudPos()
         {
-            var newPoisiton = GetRandomPointInBox();
-            newPoisiton.z = GetRefPoint().z;
-            return newPoisiton;
+            var newPosition = GetRandomPointInBox();
+            newPosition.z = GetRefPoint().z;
+            return newPosition;
         }
 
         private Vector3 GetRefPoint()

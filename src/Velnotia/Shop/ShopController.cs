@@ -140,10 +140,10 @@ namespace Velnotia.Shop
 
             // The inventory may accept fewer than asked; the rest stays in the inbox. Example: 10
             // offered, 4 fit, 6 remain.
-            InventoryUIController.I.AddItem(candidate.ItemName, candidate.ItemCount, out var sucessCount);
-            if (sucessCount < candidate.ItemCount)
+            InventoryUIController.I.AddItem(candidate.ItemName, candidate.ItemCount, out var successCount);
+            if (successCount < candidate.ItemCount)
             {
-                candidate.ItemCount -= sucessCount;
+                candidate.ItemCount -= successCount;
             }
             else
             {
@@ -154,7 +154,7 @@ namespace Velnotia.Shop
             OnTakeFromInbox.TryInvoke(candidate);
             Save();
             // True only if at least one unit went into the inventory.
-            return sucessCount > 0;
+            return successCount > 0;
         }
 
         /// <summary>
