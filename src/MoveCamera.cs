@@ -4,11 +4,11 @@ public class MoveCamera : MonoBehaviour {
 
     public float speed = 0.1f;
     bool Direction;
-    Camera can;
+    Camera cam;
     // Use this for initialization
     void Start () {
 
-        can = GetComponent<Camera>();
+        cam = GetComponent<Camera>();
         Direction = true;
     }
 	
@@ -34,11 +34,11 @@ public class MoveCamera : MonoBehaviour {
         }
         if (transform.position.x <= 16)
         {
-            can.fieldOfView = Mathf.Lerp(can.fieldOfView, 40, Time.deltaTime / 4f);
+            cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, 40, Time.deltaTime / 4f);
         }
         if(transform.position.x >= 17)
         {
-            can.fieldOfView = Mathf.Lerp(can.fieldOfView, 60, Time.deltaTime / 4f);
+            cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, 60, Time.deltaTime / 4f);
         }
     }
 }

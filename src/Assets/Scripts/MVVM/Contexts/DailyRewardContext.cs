@@ -111,7 +111,7 @@ namespace Assets.Scripts.MVVM.Contexts
         /// </summary>
         private void CheckIfActive()
         {
-            var items = RewardItems.Count;
+            var itemCount = RewardItems.Count;
             var lastClaimedTime = LastClaimedTime;
             var lastClaimedIndex = LastClaimedIndex;
             // Counts whole elapsed days, not calendar days: a claim at 23:00 followed by a check
@@ -125,7 +125,7 @@ namespace Assets.Scripts.MVVM.Contexts
 
             // A gap longer than one day, or a finished cycle, restarts at the first day. With 7
             // items and last index 6, the next index is 0.
-            if (claimedDays > 1 || lastClaimedIndex >= items-1)
+            if (claimedDays > 1 || lastClaimedIndex >= itemCount-1)
             {
                 LastClaimedIndex = -1;
                 lastClaimedIndex = -1;
