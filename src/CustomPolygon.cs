@@ -52,9 +52,7 @@ public class CustomPolygon : MonoBehaviour
 	public Vector3 GetRandomPointInPoly()
 	{
 		var triangle = GetRandomTriangle();
-		var randomPointInTriangle = RandomPointInTriangle(triangle);
-
-		return randomPointInTriangle;
+		return RandomPointInTriangle(triangle);
 	}
 
 
@@ -172,9 +170,7 @@ public class CustomPolygon : MonoBehaviour
 		var edgeAB = triangle.B - triangle.A;
 		var edgeAC = triangle.C - triangle.A;
 
-		var pointInTriangle = triangle.A + r1 * edgeAB + r2 * edgeAC;
-
-		return pointInTriangle;
+		return triangle.A + r1 * edgeAB + r2 * edgeAC;
 	}
 
 

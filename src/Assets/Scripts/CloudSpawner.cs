@@ -48,8 +48,7 @@ namespace Assets.Scripts
             var randomInBox = new Vector3(Random.Range(0, width),
                 Random.Range(0, height),
                 Random.Range(0, depth)) - new Vector3(width / 2, height / 2, depth / 2);
-            var fromZero = randomInBox + _spawnBox.position;
-            return fromZero;
+            return randomInBox + _spawnBox.position;
         }
 
         private Vector3 GetNewCloudPos()

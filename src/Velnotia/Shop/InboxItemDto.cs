@@ -34,8 +34,7 @@ namespace Velnotia.Shop
         public override string ToString()
         {
             // GameSku is left out of the text.
-            var res = $"InboxItemDto Id:{Id}, itemName: {ItemName}, itemCount: {ItemCount}";
-            return res;
+            return $"InboxItemDto Id:{Id}, itemName: {ItemName}, itemCount: {ItemCount}";
         }
     }
 }
