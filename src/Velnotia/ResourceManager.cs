@@ -18,7 +18,7 @@ namespace Velnotia
         private Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         /// <summary>
-        /// Loads from the Scripts folder under Resources; a missing asset is logged and null is
+        /// Loads from the Scriptables folder under Resources; a missing asset is logged and null is
         /// returned.
         /// </summary>
         public T LoadScriptableObject<T>(string resourceName) where T: Object

@@ -12,7 +12,7 @@ namespace Velnotia.SaveStateSystem.Dto
         public FloatPropertyItemDto ItemRepaired;
         public float elapsedTime;
         /// <summary>
-        /// Tick value, presumably used with elapsedTime to resume progress after reload.
+        /// Tick value saved with the elapsed time.
         /// </summary>
         public long BackupTime;
 
