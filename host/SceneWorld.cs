@@ -33,7 +33,7 @@ public static class SceneWorld
     public static void Build()
     {
         var terrain = Go("Terrain").AddComponent<TerrainCollider>();
-        ObjectLayers.Set(terrain.gameObject, LayerMask.NameToLayer("TerrainLayer"));
+        terrain.gameObject.layer = LayerMask.NameToLayer("TerrainLayer");
 
         // The game controller's input buttons and camera config; the world camera at the player's eyes.
         var gc = EngineLoop.Find("GameController").GetComponent<GameController>();
@@ -138,7 +138,7 @@ public static class SceneWorld
         Set(area.AddComponent<AIGroupCustomPolygon>(), "m_Prefabs", new[] { animal });
         var food = Go(name + "Food", null, typeof(SphereCollider));
         food.transform.position = new Vector3(at.x, 0, at.z);
-        ObjectLayers.Set(food, LayerMask.NameToLayer("Food"));
+        food.layer = LayerMask.NameToLayer("Food");
     }
 
     /// <summary>A resource on the Resources layer: mined to death, then hidden until it respawns.</summary>
@@ -153,7 +153,7 @@ public static class SceneWorld
         var box = go.AddComponent<BoxCollider>();
         box.center = new Vector3(0, 2, 0);
         box.size = new Vector3(1, 4, 1);
-        ObjectLayers.Set(go, LayerMask.NameToLayer("Resources"));
+        go.layer = LayerMask.NameToLayer("Resources");
     }
 
     /// <summary>An animal prefab: its AI (goals, actions, senses), its hit box on the Animals layer.</summary>
@@ -177,7 +177,7 @@ public static class SceneWorld
         body.center = new Vector3(0, 1.2f, 0);
         body.radius = 1.5f;
         hitBox.AddComponent<HitBox>();
-        ObjectLayers.Set(hitBox, LayerMask.NameToLayer("Animals"));
+        hitBox.layer = LayerMask.NameToLayer("Animals");
         return animal;
     }
 

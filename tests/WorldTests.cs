@@ -134,7 +134,7 @@ public class WorldTests
             var ground = new GameObject("Terrain");
             ground.transform.position = new Vector3(0, 2, 0);
             ground.AddComponent<TerrainCollider>();
-            ObjectLayers.Set(ground, LayerMask.NameToLayer("TerrainLayer"));
+            ground.layer = LayerMask.NameToLayer("TerrainLayer");
             group = Group(new Vector3(50, 40, 50), new Vector3(-5, 0, -5), new Vector3(5, 0, -5), new Vector3(0, 0, 5));
         });
         Assert.Equal(6, group.Members.Count);

@@ -47,6 +47,8 @@ namespace UnityEngine
         internal readonly List<Component> eComponents = new List<Component>();
         internal bool eActive = true, eAsset, eKeep; // activeSelf, prefab asset (outside the scene), DontDestroyOnLoad
         public Transform transform { get; private set; }
+        /// <summary>The object's layer (0 unless set); Instantiate copies it.</summary>
+        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -284,6 +286,7 @@ namespace UnityEngine
             var go = src.transform is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
             EngineLoop.buildingPrefab = was;
             go.eActive = src.eActive;
+            go.layer = src.layer;
             map[src] = go; map[src.transform] = go.transform;
             foreach (var c in src.eComponents)
                 if (!(c is Transform) && !c.eDestroyed)

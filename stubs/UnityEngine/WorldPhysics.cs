@@ -220,7 +220,7 @@ namespace UnityEngine
         {
             bool triggers = q == QueryTriggerInteraction.Collide || (q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
             foreach (var col in WorldQuery.All<Collider>())
-                if (col.enabled && (layerMask & (1 << ObjectLayers.Get(col.gameObject))) != 0 && (triggers || !col.isTrigger))
+                if (col.enabled && (layerMask & (1 << col.gameObject.layer)) != 0 && (triggers || !col.isTrigger))
                     yield return col;
         }
     }
@@ -243,18 +243,6 @@ namespace UnityEngine
                     if (c != null) yield return c;
         }
     }
-
-    /// <summary>
-    /// Stand-in only, as the core GameObject has no layer yet: an object's layer (0 unless set). It is kept in a
-    /// hidden component, so Instantiate copies it.
-    /// </summary>
-    public static class ObjectLayers
-    {
-        public static int Get(GameObject go) { var h = go.GetComponent<LayerHolder>(); return h != null ? h.layer : 0; }
-        public static void Set(GameObject go, int layer) { (go.GetComponent<LayerHolder>() ?? go.AddComponent<LayerHolder>()).layer = layer; }
-    }
-
-    internal sealed class LayerHolder : Component { public int layer; }
 }
 
 namespace UnityEngine.AI
