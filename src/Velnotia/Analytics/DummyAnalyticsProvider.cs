@@ -23,7 +23,7 @@ namespace Velnotia.Analytics {
         public void Init()
         {
             Log.Info("Init");
-            var analyticsList = GameState.AnalyticsConfig.ProvidersManager.AnProvidersAndroid;
+            var analyticsList = GameState.AnalyticsConfig.ProvidersManager.AnalyticsProvidersAndroid;
             var element = analyticsList.First(x => x.Name == "DummyAnalyticsProvider");
             Log.InfoF("Key: {0}, name: {1}, value: {2}", element.Key,element.Name, element.Value);
         }

@@ -655,7 +655,7 @@ namespace Velnotia.Core
 
         /// <summary>
         /// A single Firebase provider for Android. CurrentProviderAndroid must equal the Name of an
-        /// entry in AnProvidersAndroid.
+        /// entry in AnalyticsProvidersAndroid.
         /// </summary>
         private static AnalyticsConfigDto generateAnalyticsConfigDto()
         {
@@ -671,7 +671,7 @@ namespace Velnotia.Core
             var dtoManager = new AnalyticsManagerDto
             {
                 CurrentProviderAndroid = "FirebaseProvider",
-                AnProvidersAndroid = pList
+                AnalyticsProvidersAndroid = pList
             };
 
             return new AnalyticsConfigDto

@@ -22,13 +22,13 @@ namespace Velnotia.Core.Dto.Analytics
             /// spelling.
             /// </summary>
             [JsonProperty("anProvidersAndroid")]
-            private List<AnalyticsProviderDto> _anProvidersAndroid = new List<AnalyticsProviderDto>();
+            private List<AnalyticsProviderDto> _analyticsProvidersAndroid = new List<AnalyticsProviderDto>();
             
             [JsonProperty("anProvidersiOS")]
-            private List<AnalyticsProviderDto> _anProvidersiOs = new List<AnalyticsProviderDto>();
+            private List<AnalyticsProviderDto> _analyticsProvidersiOs = new List<AnalyticsProviderDto>();
             
             [JsonProperty("anProvidersWSA")]
-            private List<AnalyticsProviderDto> _anProvidersWsa = new List<AnalyticsProviderDto>();
+            private List<AnalyticsProviderDto> _analyticsProvidersWsa = new List<AnalyticsProviderDto>();
 
             /// <summary>
             /// The property names use "iOs"/"Wsa" while the JSON keys keep "iOS"/"WSA".
@@ -55,24 +55,24 @@ namespace Velnotia.Core.Dto.Analytics
             }
 
             [JsonIgnore]
-            public List<AnalyticsProviderDto> AnProvidersAndroid
+            public List<AnalyticsProviderDto> AnalyticsProvidersAndroid
             {
-                get => this._anProvidersAndroid;
-                set => this._anProvidersAndroid = value;
+                get => this._analyticsProvidersAndroid;
+                set => this._analyticsProvidersAndroid = value;
             }
 
             [JsonIgnore]
-            public List<AnalyticsProviderDto> AnProvidersiOs
+            public List<AnalyticsProviderDto> AnalyticsProvidersiOs
             {
-                get => this._anProvidersiOs;
-                set => this._anProvidersiOs = value;
+                get => this._analyticsProvidersiOs;
+                set => this._analyticsProvidersiOs = value;
             }
 
             [JsonIgnore]
-            public List<AnalyticsProviderDto> AnProvidersWsa
+            public List<AnalyticsProviderDto> AnalyticsProvidersWsa
             {
-                get => this._anProvidersWsa;
-                set => this._anProvidersWsa = value;
+                get => this._analyticsProvidersWsa;
+                set => this._analyticsProvidersWsa = value;
             }
         }
 }
