@@ -666,12 +666,12 @@ namespace Velnotia.Core
                 Value = "key to push analytics to servers",
             };
 
-            var pList = new System.Collections.Generic.List<AnalyticsProviderDto> {dto};
+            var providers = new System.Collections.Generic.List<AnalyticsProviderDto> {dto};
 
             var dtoManager = new AnalyticsManagerDto
             {
                 CurrentProviderAndroid = "FirebaseProvider",
-                AnalyticsProvidersAndroid = pList
+                AnalyticsProvidersAndroid = providers
             };
 
             return new AnalyticsConfigDto
