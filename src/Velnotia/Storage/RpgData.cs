@@ -61,7 +61,7 @@ namespace Velnotia.Storage
         private static readonly PersistedValue<bool> _useAimAssist = new PersistedValue<bool>("velnotia_aim_assist", true);
 
         /// <summary>
-        /// Player comfirmed variable
+        /// Whether the player has given consent to data collection.
         /// </summary>
         private static readonly PersistedValue<bool> _isConsentConfirmed = new PersistedValue<bool>("velnotia_consent", true);
 
