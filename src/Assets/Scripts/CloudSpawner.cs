@@ -48,15 +48,14 @@ namespace Assets.Scripts
             var randomInBox = new Vector3(Random.Range(0, width),
                 Random.Range(0, height),
                 Random.Range(0, depth)) - new Vector3(width / 2, height / 2, depth / 2);
-            var fromZero = randomInBox + _spawnBox.position;
-            return fromZero;
+            return randomInBox + _spawnBox.position;
         }
 
         private Vector3 GetNewCloudPos()
         {
-            var newPoisiton = GetRandomPointInBox();
-            newPoisiton.z = GetRefPoint().z;
-            return newPoisiton;
+            var newPosition = GetRandomPointInBox();
+            newPosition.z = GetRefPoint().z;
+            return newPosition;
         }
 
         private Vector3 GetRefPoint()

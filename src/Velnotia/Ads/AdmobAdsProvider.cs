@@ -9,7 +9,7 @@ namespace Velnotia.Ads {
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
-    using Applovin = GoogleMobileAds.Api.Mediation.UnityAds.UnityAds;
+    using GoogleMobileAds.Api.Mediation.UnityAds;
     using UnityEngine;
     using Storage;
 
@@ -28,8 +28,8 @@ namespace Velnotia.Ads {
         {
             _appKey = string.Empty;
 
-            var poviderName = "AdmobAdsProvider";
-            var provider = GameState.AdConfig.ProvidersManager.AdProvidersAndroid.First(s => s.Name == poviderName);
+            var providerName = "AdmobAdsProvider";
+            var provider = GameState.AdConfig.ProvidersManager.AdProvidersAndroid.First(s => s.Name == providerName);
             foreach (var identifier in provider.Identifiers)
             {
                 switch (identifier.Name)
@@ -65,7 +65,7 @@ namespace Velnotia.Ads {
 
         private void On_ConsentChanged()
         {
-            Applovin.SetGDPRConsentMetaData(RpgData.Consent.Get());
+            UnityAds.SetGDPRConsentMetaData(RpgData.Consent.Get());
         }
 
         private void RequestRewardBasedVideo()

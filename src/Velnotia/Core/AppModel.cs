@@ -44,7 +44,7 @@ namespace Velnotia.Core
 
         public static readonly AdController AdController;
 
-        public static readonly AnalyticsController AnController;
+        public static readonly AnalyticsController AnalyticsController;
 
         private static bool _modelUpdated;
 
@@ -72,7 +72,7 @@ namespace Velnotia.Core
             // Ads
             AdController = new AdController(GameState.AdConfig);
             // Analytics
-            AnController = new AnalyticsController(GameState.AnalyticsConfig);
+            AnalyticsController = new AnalyticsController(GameState.AnalyticsConfig);
 
             // Every scene load retries the remote fetch until one succeeds, and then shows an
             // interstitial.
@@ -171,8 +171,8 @@ namespace Velnotia.Core
                         // Replace makes lists and nested objects from the JSON take the place of
                         // existing ones instead of being appended to. A reload therefore does not
                         // duplicate store items, packs or tags.
-                        var desrs = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
-                        JsonConvert.PopulateObject(json, GameState, desrs);
+                        var cacheSettings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
+                        JsonConvert.PopulateObject(json, GameState, cacheSettings);
                         // An early return on a successful cache load skips GenerateLocalization
                         // below, which only runs on the built-in asset path.
                         return;
@@ -187,8 +187,8 @@ namespace Velnotia.Core
             // No try/catch wraps this step, so a missing or malformed built-in asset throws out of
             // the static constructor or the update routine.
             json = ResourceManager.LoadTextAsset("GameState");
-            var desrss = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
-            JsonConvert.PopulateObject(json, GameState, desrss);
+            var assetSettings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
+            JsonConvert.PopulateObject(json, GameState, assetSettings);
             
             LocalizerHelper.GenerateLocalization();
         }
@@ -200,40 +200,39 @@ namespace Velnotia.Core
         /// </summary>
         private static string GenerateJson()
         {
-            var receivedGS = new GameStateDto();
+            var gameState = new GameStateDto();
             var outGameConfigDto = generateOutGameConfigDto();
             var inGameConfigDto = generateInGameConfigDto();
             var playerConfigDto = GeneratePlayerConfigDto();
             var adConfigDto = generateAdsConfigDto();
             var storeDto = generateStoreDto();
-            var analyticsConfigDto = geneAnalyticsConfigDto();
+            var analyticsConfigDto = generateAnalyticsConfigDto();
             var packsConfigDto = generatePacksConfigDto();
             var meleeConfigDto = generateMeleeConfigDto();
             var spearsConfigDto = generateSpearsConfigDto();
             var hitscansConfigDto = generateHitscansConfigDto();
             var animalsConfigDto = generateAnimalsConfigDto();
-            var minableConfigDto = generateMinableConfigDto();
+            var mineableConfigDto = generateMineableConfigDto();
             var startConfigDto = generateStartConfigDto();
 
-            receivedGS.PackConfig = packsConfigDto;
-            receivedGS.AnalyticsConfig = analyticsConfigDto;
-            receivedGS.AdConfig = adConfigDto;
-            receivedGS.PlayerConfig = playerConfigDto;
-            receivedGS.InGameConfig = inGameConfigDto;
-            receivedGS.OutGameConfig = outGameConfigDto;
-            receivedGS.StoreDto = storeDto;
-            receivedGS.MeleesConfig = meleeConfigDto;
-            receivedGS.SpearsConfig = spearsConfigDto;
-            receivedGS.HitscansConfig = hitscansConfigDto;
-            receivedGS.AnimalsConfig = animalsConfigDto;
-            receivedGS.MineableConfig = minableConfigDto;
-            receivedGS.StartConfigDto = startConfigDto;
+            gameState.PackConfig = packsConfigDto;
+            gameState.AnalyticsConfig = analyticsConfigDto;
+            gameState.AdConfig = adConfigDto;
+            gameState.PlayerConfig = playerConfigDto;
+            gameState.InGameConfig = inGameConfigDto;
+            gameState.OutGameConfig = outGameConfigDto;
+            gameState.StoreDto = storeDto;
+            gameState.MeleesConfig = meleeConfigDto;
+            gameState.SpearsConfig = spearsConfigDto;
+            gameState.HitscansConfig = hitscansConfigDto;
+            gameState.AnimalsConfig = animalsConfigDto;
+            gameState.MineableConfig = mineableConfigDto;
+            gameState.StartConfigDto = startConfigDto;
 
             // Shared object references, such as the equipment reward reused by several store
             // items, are written as separate copies under Newtonsoft's default settings. After a
             // reload those items no longer share one instance.
-            var json = JsonConvert.SerializeObject(receivedGS);
-            return json;
+            return JsonConvert.SerializeObject(gameState);
         }
 
         /// <summary>
@@ -242,7 +241,7 @@ namespace Velnotia.Core
         /// </summary>
         private static StartConfigDto generateStartConfigDto()
         {
-            var r = new StartConfigDto()
+            return new StartConfigDto()
             {
                 StartItems = new System.Collections.Generic.List<SimpleItemDto>()
                 {
@@ -252,17 +251,15 @@ namespace Velnotia.Core
                     new SimpleItemDto() {ItemName = "Cleaver", ItemCount = 1},
                    }
             };
-
-            return r;
         }
 
         /// <summary>
         /// Mineable objects by name with their health and drop tables. Every Chance lies in the 0
         /// to 1 range, and each reward entry carries its own chance.
         /// </summary>
-        private static MineableConfigDto generateMinableConfigDto()
+        private static MineableConfigDto generateMineableConfigDto()
         {
-            var minableConfigDto = new MineableConfigDto()
+            return new MineableConfigDto()
             {
                 Mineables = new System.Collections.Generic.List<MineableDto>()
                 {
@@ -413,8 +410,6 @@ namespace Velnotia.Core
                     },
                 }
             };
-
-            return minableConfigDto;
         }
 
         /// <summary>
@@ -423,7 +418,7 @@ namespace Velnotia.Core
         /// </summary>
         private static AnimalsConfigDto generateAnimalsConfigDto()
         {
-            var animalsConfigDto = new AnimalsConfigDto()
+            return new AnimalsConfigDto()
             {
                 Animals = new System.Collections.Generic.List<AnimalDto>()
                 {
@@ -531,8 +526,6 @@ namespace Velnotia.Core
                     },
                 }
             };
-
-            return animalsConfigDto;
         }
 
         /// <summary>
@@ -541,7 +534,7 @@ namespace Velnotia.Core
         /// </summary>
         private static MeleeConfigDto generateMeleeConfigDto()
         {
-            var meleeConfigDto = new MeleeConfigDto()
+            return new MeleeConfigDto()
             {
                 Melees = new System.Collections.Generic.List<MeleeSetupDto>()
                 {
@@ -564,8 +557,6 @@ namespace Velnotia.Core
                     new MeleeSetupDto() { Name = "Cleaver", MaxReach = 2f, TimeBetweenAttacks = 0.7f, DamagePerHit = 14,  ImpactForce = 1f},
                 }
             };
-
-            return meleeConfigDto;
         }
 
         /// <summary>
@@ -574,7 +565,7 @@ namespace Velnotia.Core
         /// </summary>
         private static SpearConfigDto generateSpearsConfigDto()
         {
-            var spearsConfigDto = new SpearConfigDto()
+            return new SpearConfigDto()
             {
                 Spears = new System.Collections.Generic.List<SpearSetupDto>()
                 {
@@ -583,8 +574,6 @@ namespace Velnotia.Core
                     new SpearSetupDto() { Name = "WoodenBow", MaxReach = 23f, SpawnDelay = 1f, DamagePerLaunch = 12, MaxMasterity = 0.5f, MasterityPerLaunch = 0.001f, LaunchSpeed = 70f},
                 }
             };
-
-            return spearsConfigDto;
         }
 
         /// <summary>
@@ -593,7 +582,7 @@ namespace Velnotia.Core
         /// </summary>
         private static HitscanConfigDto generateHitscansConfigDto()
         {
-            var hitscansConfigDto = new HitscanConfigDto
+            return new HitscanConfigDto
             {
                 Hitscans = new System.Collections.Generic.List<HitscanSetupDto>()
                 {
@@ -603,8 +592,6 @@ namespace Velnotia.Core
                     new HitscanSetupDto() { Name = "AssaultRifle", MaxReach = 70f, MasterityPerShot = 0.001f, MaxMasterity = 0.5f, DamagePerShot = 30, NormalSpread = 3f, AimSpread = 0.8f},
                 }
             };
-
-            return hitscansConfigDto;
         }
 
         /// <summary>
@@ -613,14 +600,12 @@ namespace Velnotia.Core
         /// </summary>
         private static OutGameConfigDto generateOutGameConfigDto()
         {
-            var dto = new OutGameConfigDto
+            return new OutGameConfigDto
             {
                 ApiServer = "velnotia-api.example",
                 AppleId = "123456789",
                 BundleId = Application.identifier,
             };
-
-            return dto;
         }
 
         /// <summary>
@@ -629,7 +614,7 @@ namespace Velnotia.Core
         /// </summary>
         private static InGameConfigDto generateInGameConfigDto()
         {
-            var inGameConfigDto = new InGameConfigDto()
+            return new InGameConfigDto()
             {
                 PointsPerLevel = 1,
                 XpPerLevel = new System.Collections.Generic.List<int>() {19, 139, 259, 379, 499},
@@ -639,8 +624,6 @@ namespace Velnotia.Core
                 RateUsLevel = 5,
                 MagicRespawnPrice = 30
             };
-
-            return inGameConfigDto;
         }
 
         /// <summary>
@@ -659,7 +642,7 @@ namespace Velnotia.Core
 
             var thirstDto = new DepletionDto {DepletionRate = 0.07f, Damage = 1f, DamagePeriod = 8f };
 
-            var playerConfig = new PlayerConfigDto
+            return new PlayerConfigDto
             {
                 MaxHealth = 100f,
                 StaminaDepletionSpeed = 3.5f,
@@ -668,15 +651,13 @@ namespace Velnotia.Core
                 HungerDepletion = hungerDto,
                 ThirstDepletion = thirstDto,
             };
-
-            return playerConfig;
         }
 
         /// <summary>
         /// A single Firebase provider for Android. CurrentProviderAndroid must equal the Name of an
-        /// entry in AnProvidersAndroid.
+        /// entry in AnalyticsProvidersAndroid.
         /// </summary>
-        private static AnalyticsConfigDto geneAnalyticsConfigDto()
+        private static AnalyticsConfigDto generateAnalyticsConfigDto()
         {
             var dto = new AnalyticsProviderDto
             {
@@ -685,20 +666,18 @@ namespace Velnotia.Core
                 Value = "key to push analytics to servers",
             };
 
-            var pList = new System.Collections.Generic.List<AnalyticsProviderDto> {dto};
+            var providers = new System.Collections.Generic.List<AnalyticsProviderDto> {dto};
 
             var dtoManager = new AnalyticsManagerDto
             {
                 CurrentProviderAndroid = "FirebaseProvider",
-                AnProvidersAndroid = pList
+                AnalyticsProvidersAndroid = providers
             };
 
-            var analyticsConfigDto = new AnalyticsConfigDto
+            return new AnalyticsConfigDto
             {
                 ProvidersManager = dtoManager
             };
-
-            return analyticsConfigDto;
         }
 
         /// <summary>
@@ -707,7 +686,7 @@ namespace Velnotia.Core
         /// </summary>
         private static AdConfigDto generateAdsConfigDto()
         {
-            var freeCoinss = new TagDto {TagName = "FreeCoins", Time = 1};
+            var freeCoins = new TagDto {TagName = "FreeCoins", Time = 1};
             var playerDie = new TagDto{TagName = "PlayerDie", Time = 1};
             var buildingOpen = new TagDto{TagName = "BuildingOpen", Time = 10};
             var craftingOpen = new TagDto{TagName = "CraftingOpen", Time = 10};
@@ -715,9 +694,9 @@ namespace Velnotia.Core
             var dailyReward = new TagDto{TagName = "DailyReward", Time = 1};
 
             // The order of this list is the order of EnabledAdTags in the serialized config.
-            var adEnableds = new System.Collections.Generic.List<TagDto>
+            var enabledAdTags = new System.Collections.Generic.List<TagDto>
             {
-                freeCoinss, buildingOpen, craftingOpen, settingsOpen, playerDie, dailyReward
+                freeCoins, buildingOpen, craftingOpen, settingsOpen, playerDie, dailyReward
             };
             // Identifiers
             var adMobIdentifier = new AdIdentifierDto()
@@ -781,13 +760,11 @@ namespace Velnotia.Core
                 AdProvidersiOs = adProvidersIos
             };
             
-            var adConfigDto = new AdConfigDto
+            return new AdConfigDto
             {
-                EnabledAdTags = adEnableds,
+                EnabledAdTags = enabledAdTags,
                 ProvidersManager = adProviderManager
             };
-
-            return adConfigDto;
         }
 
         /// <summary>
@@ -1171,7 +1148,7 @@ namespace Velnotia.Core
             
             // The pack order here is the order of Packs in the serialized config. Every pack uses
             // the same rarity chances: 0.3, 0.1 and 0.05.
-            var packConfigDto = new PackConfigDto
+            return new PackConfigDto
             {
                 Packs = new System.Collections.Generic.List<PackDto>()
                 {
@@ -1179,8 +1156,6 @@ namespace Velnotia.Core
                     , ToolsPack, ClothAndWeaponPack
                 }
             };
-
-            return packConfigDto;
         }
 
         /// <summary>
